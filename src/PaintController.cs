@@ -1,0 +1,54 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class PaintController : MonoBehaviour {
+
+    public GameObject WaxBrush;
+    public GameObject EraserBrush;
+    public GameObject Painter;
+
+	void Start () 
+    {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () 
+    {
+	
+	}
+
+    void disableAllBrushes()
+    {
+        EraserBrush.SetActive(false);
+    }
+
+    void enableWaxBrush()
+    {
+        disableAllBrushes();
+        WaxBrush.SetActive(false);
+    }
+
+    /// <summary>
+    /// Hides the other brushes before showing the eraser.
+    /// </summary>
+    void enableEraserBrush()
+    {
+        disableAllBrushes();
+        EraserBrush.SetActive(true);
+    }
+
+    void SetPainterToBrush()
+    {
+        // SendMessage calls any method named SelectBrush on Painter's components. With no
+        // receiver, Unity logs an error by default.
+        Painter.SendMessage("SelectBrush");
+    }
+
+    void SetPainterToEraser()
+    {
+        Painter.SendMessage("SelectEraser");
+    }
+
+
+}
