@@ -298,7 +298,7 @@ public class ContarScript : GeneralControllerScript
 	public void clickInfoBoxNew()
 	{
 		
-		this.clickInfoBox(null);
+		this.clickInfoBox();
 		
 	}
 	

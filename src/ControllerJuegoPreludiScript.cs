@@ -76,18 +76,18 @@ public class ControllerJuegoPreludiScript : MonoBehaviour
 		reproducirSnd.color = IndexesScript.getColorJuego1 ();
 		reproducirFondo.color = IndexesScript.getColorJuego2 ();
 
-		reproducirTxt.text = Utilities.getLocalizedMessage("reproTxt");
+		reproducirTxt.text = UtilitiesViewers.getLocalizedMessage("reproTxt");
 
-		facilTxt.text = Utilities.getLocalizedMessage("facilTxt");
-		medTxt.text = Utilities.getLocalizedMessage("medioTxt");
-		supTxt.text = Utilities.getLocalizedMessage("dificilTxt");
+		facilTxt.text = UtilitiesViewers.getLocalizedMessage("facilTxt");
+		medTxt.text = UtilitiesViewers.getLocalizedMessage("medioTxt");
+		supTxt.text = UtilitiesViewers.getLocalizedMessage("dificilTxt");
 
-		corregirTxt.text = Utilities.getLocalizedMessage ("corregirTxt");
+		corregirTxt.text = UtilitiesViewers.getLocalizedMessage ("corregirTxt");
 
-		tituloTxt.text = Utilities.getLocalizedMessage("juegoTxt3");
+		tituloTxt.text = UtilitiesViewers.getLocalizedMessage("juegoTxt3");
 
-		volverAJugarTxt.text = Utilities.getLocalizedMessage ("tornarJugarTxtLb");
-		siTxt.text = Utilities.getLocalizedMessage ("siTxtLb");
+		volverAJugarTxt.text = UtilitiesViewers.getLocalizedMessage ("tornarJugarTxtLb");
+		siTxt.text = UtilitiesViewers.getLocalizedMessage ("siTxtLb");
 	}
 		
 	public void reproducir()

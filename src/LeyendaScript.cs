@@ -86,23 +86,23 @@ public class LeyendaScript : MonoBehaviour
 		// Starts at zero scale so the tween at the end of Start grows the background in.
 		fondo.gameObject.transform.localScale = new Vector3 (0, 0, 0);
 
-		tituloTxt.text = Utilities.getLocalizedMessage ("leyendaTxt");
+		tituloTxt.text = UtilitiesViewers.getLocalizedMessage ("leyendaTxt");
 		// The three sections repeat the same labels, so one lookup fills every copy. The second
 		// set has no accompaniment, karaoke or note-reader labels, and the third has no game
 		// label.
-		metronomoTxt.text = metronomoTxt2.text = metronomoTxt3.text = Utilities.getLocalizedMessage ("metronomoTxt3");
-		jocTxt.text = jocTxt2.text =  Utilities.getLocalizedMessage ("juegoTxt3");
-		retrocederTxt.text = retrocederTxt2.text = retrocederTxt3.text = Utilities.getLocalizedMessage ("retrocederTxt");
-		zoomTxt.text = zoomTxt2.text = zoomTxt3.text = Utilities.getLocalizedMessage ("zoomTxt");
-		avenzarTxt.text = avenzarTxt2.text = avenzarTxt3.text = Utilities.getLocalizedMessage ("avanzarTxt");
-		danzaTxt.text = danzaTxt2.text = danzaTxt3.text = Utilities.getLocalizedMessage ("danzaTxt");
-		ampliacionTxt.text = ampliacionTxt2.text = ampliacionTxt3.text = Utilities.getLocalizedMessage ("ampliacionTxt");
-		musicogramasTxt.text = musicogramasTxt2.text = musicogramasTxt3.text = Utilities.getLocalizedMessage ("musicogramasTxt");
-		pautadoTxt.text = pautadoTxt2.text = pautadoTxt3.text = Utilities.getLocalizedMessage ("pintarTxt");
-		acompnayamientosTxt.text = acompnayamientosTxt3.text = Utilities.getLocalizedMessage ("acompnayamientosTxt");
-		karaokePartituraTxt.text = karaokePartituraTxt3.text = Utilities.getLocalizedMessage ("karaokePartituraTxt");
-		karaokeTxt.text = karaokeTxt3.text = Utilities.getLocalizedMessage ("karaokeTxt");
-		lectorNotasTxt.text = lectorNotasTxt3.text = Utilities.getLocalizedMessage ("lectorNotasTxt");
+		metronomoTxt.text = metronomoTxt2.text = metronomoTxt3.text = UtilitiesViewers.getLocalizedMessage ("metronomoTxt3");
+		jocTxt.text = jocTxt2.text =  UtilitiesViewers.getLocalizedMessage ("juegoTxt3");
+		retrocederTxt.text = retrocederTxt2.text = retrocederTxt3.text = UtilitiesViewers.getLocalizedMessage ("retrocederTxt");
+		zoomTxt.text = zoomTxt2.text = zoomTxt3.text = UtilitiesViewers.getLocalizedMessage ("zoomTxt");
+		avenzarTxt.text = avenzarTxt2.text = avenzarTxt3.text = UtilitiesViewers.getLocalizedMessage ("avanzarTxt");
+		danzaTxt.text = danzaTxt2.text = danzaTxt3.text = UtilitiesViewers.getLocalizedMessage ("danzaTxt");
+		ampliacionTxt.text = ampliacionTxt2.text = ampliacionTxt3.text = UtilitiesViewers.getLocalizedMessage ("ampliacionTxt");
+		musicogramasTxt.text = musicogramasTxt2.text = musicogramasTxt3.text = UtilitiesViewers.getLocalizedMessage ("musicogramasTxt");
+		pautadoTxt.text = pautadoTxt2.text = pautadoTxt3.text = UtilitiesViewers.getLocalizedMessage ("pintarTxt");
+		acompnayamientosTxt.text = acompnayamientosTxt3.text = UtilitiesViewers.getLocalizedMessage ("acompnayamientosTxt");
+		karaokePartituraTxt.text = karaokePartituraTxt3.text = UtilitiesViewers.getLocalizedMessage ("karaokePartituraTxt");
+		karaokeTxt.text = karaokeTxt3.text = UtilitiesViewers.getLocalizedMessage ("karaokeTxt");
+		lectorNotasTxt.text = lectorNotasTxt3.text = UtilitiesViewers.getLocalizedMessage ("lectorNotasTxt");
 
 
 

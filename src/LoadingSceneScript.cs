@@ -26,7 +26,7 @@ public class LoadingSceneScript : MonoBehaviour {
 		GameState.Instance.SaveStars = true;
 		GameState.Instance.ShowStars = true;
 		Debug.Log ("Consuktamos si hay internet " + GameState.Instance.ActiveUserLanguaje);
-		loadingTxt.text = Utilities.getLocalizedMessage ("loading");
+		loadingTxt.text = UtilitiesViewers.getLocalizedMessage ("loading");
 		StartCoroutine (checkInternetConnection(isConnected => {
 			if(isConnected)
 				GameState.Instance.HasInternet = true;

@@ -66,9 +66,9 @@ public class MentonomoScript : MonoBehaviour {
 	
 		
 		
-		this.activoTxt.text = Utilities.getLocalizedMessage("activoTxt");
-		this.inactivoTxt.text = Utilities.getLocalizedMessage("inactivoTxt");
-		this.metronomoTxt.text = Utilities.getLocalizedMessage("metronomoTxt");
+		this.activoTxt.text = UtilitiesViewers.getLocalizedMessage("activoTxt");
+		this.inactivoTxt.text = UtilitiesViewers.getLocalizedMessage("inactivoTxt");
+		this.metronomoTxt.text = UtilitiesViewers.getLocalizedMessage("metronomoTxt");
 		pestanyaSup.color = IndexesScript.getPenstanyaColor ();
 		pestanyaInf.color = IndexesScript.getPenstanyaColor2 ();
 	

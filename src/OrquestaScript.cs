@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using SimpleJSON;
 using UnityEngine.SceneManagement;
 using System.IO;
 using System.Linq;

@@ -11,7 +11,7 @@ public class PentagramaScript : MonoBehaviour{
 	void Start () {
 		
 		// The localized title is upper-cased before it is shown.
-		titulo.text = Utilities.getLocalizedMessage("pentagramaTxt").ToUpper();
+		titulo.text = UtilitiesViewers.getLocalizedMessage("pentagramaTxt").ToUpper();
 		
 	}//END Start
 	

@@ -607,7 +607,7 @@ public class UtilitiesViewers {
 
             if (name.Contains(".zip")) {
 
-                ZipUtil.Unzip(cachedAssetBundle, Application.persistentDataPath);
+                Zipit.ExtractZipFile(cachedAssetBundle, string.Empty, Application.persistentDataPath);
                 Debug.Log("*****HEMOS DESCOMPRIMIDO EN " + Application.persistentDataPath);
             }
 		}
@@ -644,7 +644,7 @@ public class UtilitiesViewers {
 
 			cache.Close();
 
-			ZipUtil.Unzip(cachedAssetBundle, Application.persistentDataPath);
+			Zipit.ExtractZipFile(cachedAssetBundle, string.Empty, Application.persistentDataPath);
 			Debug.Log("*****HEMOS DESCOMPRIMIDO EN " + Application.persistentDataPath);
             File.Delete(cachedAssetBundle);
 		}

@@ -1,0 +1,71 @@
+/// <summary>
+/// A touchable element of a card page (TouchableScript.Touchable).
+/// </summary>
+public class ElementTouchable {
+
+	private string id;
+	private string imageName;
+	private float posInitialX;
+	private float posInitialY;
+	private float posInitialZ;
+	private float valueTag;
+
+	public string Id {
+		get {
+			return this.id;
+		}
+		set {
+			id = value;
+		}
+	}
+
+	public string ImageName {
+		get {
+			return this.imageName;
+		}
+		set {
+			imageName = value;
+		}
+	}
+
+	public float PosInitialX {
+		get {
+			return this.posInitialX;
+		}
+		set {
+			posInitialX = value;
+		}
+	}
+
+	public float PosInitialY {
+		get {
+			return this.posInitialY;
+		}
+		set {
+			posInitialY = value;
+		}
+	}
+
+	public float PosInitialZ {
+		get {
+			return this.posInitialZ;
+		}
+		set {
+			posInitialZ = value;
+		}
+	}
+
+	public float ValueTag {
+		get {
+			return this.valueTag;
+		}
+		set {
+			valueTag = value;
+		}
+	}
+
+	public string getLabelForLanguage(string lang) {
+		return string.Empty;
+	}
+
+}

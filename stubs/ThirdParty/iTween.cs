@@ -1,0 +1,175 @@
+// Stands in for the iTween animation library. Each call adds an iTween component to the target;
+// the player loop's Update moves it over "time" seconds (default 1) after "delay" (default 0)
+// with the "easetype" curve (default easeOutExpo), sets the end value exactly, repeats with
+// "looptype" (loop, pingPong), and at the end sends "oncomplete" (with "oncompleteparams") to
+// "oncompletetarget" (default: the target) through SendMessage. Keys are read whatever their case.
+// Values: "x", "y", "z" (float, int or double; an axis left out keeps its value) or a whole
+// Vector3 as "scale" (ScaleTo), "position" (MoveTo) or "amount" (MoveBy, RotateBy).
+// MoveTo and MoveBy work in world space ("islocal" true makes MoveTo local); rotations use the
+// local Euler angles, RotateTo in degrees and RotateBy in turns. When a tween starts, the running
+// tweens of the same kind on the object stop.
+using System;
+using System.Collections;
+using UnityEngine;
+
+public class iTween : MonoBehaviour
+{
+	public enum EaseType { linear, easeInSine, easeOutSine, easeInOutSine, easeInQuad, easeOutQuad, easeInOutQuad, easeOutExpo, easeOutElastic, easeInOutElastic }
+	public enum LoopType { none, loop, pingPong }
+
+	string kind;
+	Hashtable args;
+	float time = 1, delay, elapsed;
+	EaseType easeType = EaseType.easeOutExpo;
+	LoopType loopType = LoopType.none;
+	bool running, reverse;
+	Vector3 from, to;
+
+	public static Hashtable Hash(params object[] args)
+	{
+		Hashtable table = new Hashtable();
+		for (int i = 0; i + 1 < args.Length; i += 2)
+			table[args[i]] = args[i + 1];
+		return table;
+	}
+
+	public static void ScaleTo(GameObject target, Hashtable args) { Launch(target, args, "scale"); }
+	public static void MoveTo(GameObject target, Hashtable args) { Launch(target, args, "move"); }
+	public static void MoveBy(GameObject target, Hashtable args) { Launch(target, args, "moveby"); }
+	public static void RotateTo(GameObject target, Hashtable args) { Launch(target, args, "rotate"); }
+	public static void RotateBy(GameObject target, Hashtable args) { Launch(target, args, "rotateby"); }
+
+	static void Launch(GameObject target, Hashtable args, string kind)
+	{
+		Hashtable lower = new Hashtable();
+		foreach (DictionaryEntry e in args)
+			lower[e.Key.ToString().ToLowerInvariant()] = e.Value;
+		iTween tween = target.AddComponent<iTween>();
+		tween.kind = kind;
+		tween.args = lower;
+		if (lower.ContainsKey("time")) tween.time = Convert.ToSingle(lower["time"]);
+		if (lower.ContainsKey("delay")) tween.delay = Convert.ToSingle(lower["delay"]);
+		EaseType ease;
+		if (lower.ContainsKey("easetype") && Enum.TryParse(lower["easetype"].ToString(), out ease)) tween.easeType = ease;
+		LoopType loop;
+		if (lower.ContainsKey("looptype") && Enum.TryParse(lower["looptype"].ToString(), out loop)) tween.loopType = loop;
+	}
+
+	void Update()
+	{
+		if (!running) {
+			delay -= Time.deltaTime;
+			if (delay > 0)
+				return;
+			Begin();
+			elapsed = -delay;	// the part of the frame left after the delay
+		} else {
+			elapsed += Time.deltaTime;
+		}
+		if (elapsed < time) {
+			float t = Ease(easeType, elapsed / time);
+			Apply(reverse ? to + (from - to) * t : from + (to - from) * t);
+			return;
+		}
+		elapsed = 0;
+		if (loopType == LoopType.loop) {
+			Apply(from);
+		} else if (loopType == LoopType.pingPong) {
+			Apply(reverse ? from : to);
+			reverse = !reverse;
+		} else {
+			Apply(to);
+			Destroy(this);
+			GameObject target = args.ContainsKey("oncompletetarget") ? (GameObject)args["oncompletetarget"] : gameObject;
+			if (args.ContainsKey("oncomplete") && target != null)
+				target.SendMessage((string)args["oncomplete"], args["oncompleteparams"]);
+		}
+	}
+
+	/** Takes the start value now and stops the running tweens of the same kind. */
+	void Begin()
+	{
+		running = true;
+		foreach (iTween other in GetComponents<iTween>())
+			if (other != this && other.running && other.kind == kind)
+				Destroy(other);
+		Transform tr = transform;
+		switch (kind) {
+		case "scale":
+			from = tr.localScale;
+			to = Target(from, "scale");
+			break;
+		case "move":
+			from = IsLocal() ? tr.localPosition : tr.position;
+			to = Target(from, "position");
+			break;
+		case "moveby":
+			from = tr.position;
+			to = from + Target(Vector3.zero, "amount");
+			break;
+		case "rotate":
+			from = tr.localEulerAngles;
+			to = Target(from, "rotation");
+			break;
+		case "rotateby":
+			from = tr.localEulerAngles;
+			to = from + Target(Vector3.zero, "amount") * 360f;
+			break;
+		}
+	}
+
+	/** The Vector3 given under the key, else the start value with the "x", "y", "z" given. */
+	Vector3 Target(Vector3 start, string key)
+	{
+		if (args.ContainsKey(key) && args[key] is Vector3)
+			return (Vector3)args[key];
+		Vector3 v = start;
+		if (args.ContainsKey("x")) v.x = Convert.ToSingle(args["x"]);
+		if (args.ContainsKey("y")) v.y = Convert.ToSingle(args["y"]);
+		if (args.ContainsKey("z")) v.z = Convert.ToSingle(args["z"]);
+		return v;
+	}
+
+	bool IsLocal()
+	{
+		return args.ContainsKey("islocal") && Convert.ToBoolean(args["islocal"]);
+	}
+
+	void Apply(Vector3 v)
+	{
+		Transform tr = transform;
+		switch (kind) {
+		case "scale": tr.localScale = v; break;
+		case "move": if (IsLocal()) tr.localPosition = v; else tr.position = v; break;
+		case "moveby": tr.position = v; break;
+		default: tr.localEulerAngles = v; break;
+		}
+	}
+
+	static float Ease(EaseType type, float t)
+	{
+		const float halfPi = (float)(Math.PI / 2);
+		switch (type) {
+		case EaseType.easeInSine: return 1 - Cos(t * halfPi);
+		case EaseType.easeOutSine: return Sin(t * halfPi);
+		case EaseType.easeInOutSine: return (1 - Cos(t * 2 * halfPi)) / 2;
+		case EaseType.easeInQuad: return t * t;
+		case EaseType.easeOutQuad: return t * (2 - t);
+		case EaseType.easeInOutQuad: return t < 0.5f ? 2 * t * t : 1 - 2 * (1 - t) * (1 - t);
+		case EaseType.easeOutExpo: return 1 - Pow2(-10 * t);
+		case EaseType.easeOutElastic: return Elastic(t);
+		case EaseType.easeInOutElastic: return t < 0.5f ? (1 - Elastic(1 - 2 * t)) / 2 : (1 + Elastic(2 * t - 1)) / 2;
+		default: return t;
+		}
+	}
+
+	/** Overshoots and settles on 1, as a spring. */
+	static float Elastic(float t)
+	{
+		return 1 - Pow2(-10 * t) * Cos(t * 6 * (float)Math.PI);
+	}
+
+	static float Cos(float a) { return (float)Math.Cos(a); }
+	static float Sin(float a) { return (float)Math.Sin(a); }
+	static float Pow2(float a) { return (float)Math.Pow(2, a); }
+}

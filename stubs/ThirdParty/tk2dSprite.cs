@@ -1,0 +1,116 @@
+// Stands in for 2D Toolkit's sprite and text components (tk2dBaseSprite, tk2dSprite,
+// tk2dTextMesh), its UI items (tk2dUIItem, tk2dUIDragItem), tk2dCamera and tk2dSystem.
+// Nothing is drawn: a sprite keeps its collection, sprite id, colour, scale and sorting order,
+// and its bounds come from the sprite's size in its collection (pixels / pixels per meter) and
+// the transform's world position and scale.
+using UnityEngine;
+
+[RequireComponent(typeof(MeshRenderer))]
+public class tk2dBaseSprite : MonoBehaviour
+{
+	public tk2dSpriteCollectionData collection;
+	public int spriteId;
+	public Color color = Color.white;
+	public Vector3 scale = Vector3.one;
+	public int SortingOrder;
+
+	void Awake()
+	{
+		// What RequireComponent would add in Unity.
+		if (GetComponent<MeshRenderer>() == null)
+			gameObject.AddComponent<MeshRenderer>();
+	}
+
+	public tk2dSpriteDefinition GetCurrentSpriteDef()
+	{
+		if (collection == null || spriteId < 0 || spriteId >= collection.spriteDefinitions.Length)
+			return null;
+		return collection.spriteDefinitions[spriteId];
+	}
+
+	public void SetSprite(int newSpriteId)
+	{
+		spriteId = newSpriteId;
+	}
+
+	public bool SetSprite(string spriteName)
+	{
+		return SetSprite(collection, spriteName);
+	}
+
+	public bool SetSprite(tk2dSpriteCollectionData newCollection, string spriteName)
+	{
+		int id = newCollection == null ? -1 : newCollection.GetSpriteIdByName(spriteName);
+		if (id < 0) {
+			Debug.Log("tk2dSprite " + name + ": no sprite \"" + spriteName + "\" in the collection");
+			return false;
+		}
+		collection = newCollection;
+		spriteId = id;
+		return true;
+	}
+
+	/** The trimmed sprite's box in the world. */
+	public Bounds GetBounds()
+	{
+		tk2dSpriteDefinition def = GetCurrentSpriteDef();
+		return def == null ? WorldBounds(Vector3.zero, Vector3.zero) : WorldBounds(def.offset, def.size);
+	}
+
+	/** The box of the sprite's whole source picture in the world. */
+	public Bounds GetUntrimmedBounds()
+	{
+		tk2dSpriteDefinition def = GetCurrentSpriteDef();
+		return def == null ? WorldBounds(Vector3.zero, Vector3.zero) : WorldBounds(Vector3.zero, def.untrimmedSize);
+	}
+
+	Bounds WorldBounds(Vector3 offset, Vector3 size)
+	{
+		Vector3 s = Vector3.Scale(transform.lossyScale, scale);
+		s = new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z));
+		return new Bounds(transform.position + Vector3.Scale(offset, s), Vector3.Scale(size, s));
+	}
+}
+
+public class tk2dSprite : tk2dBaseSprite
+{
+}
+
+public class tk2dTextMesh : MonoBehaviour
+{
+	public string text = "";
+	public Color color = Color.white;
+}
+
+public class tk2dUIItem : MonoBehaviour
+{
+}
+
+public class tk2dUIDragItem : MonoBehaviour
+{
+}
+
+public class tk2dCamera : MonoBehaviour
+{
+	static tk2dCamera instance;
+
+	/** The scene's tk2d camera (the first one found while none is known). */
+	public static tk2dCamera Instance
+	{
+		get
+		{
+			if (instance == null)
+				instance = FindObjectOfType<tk2dCamera>();
+			return instance;
+		}
+	}
+
+	/** The visible area in world units: the screen, as the camera maps a pixel to a unit. */
+	public Rect ScreenExtents { get { return new Rect(0, 0, Screen.width, Screen.height); } }
+}
+
+public static class tk2dSystem
+{
+	/** "2x" picks the @2x atlases (LoadingSceneScript sets it); "1x" until then. */
+	public static string CurrentPlatform = "1x";
+}
