@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-public static class Scenes
+public static partial class Scenes
 {
 	public static void RegisterAll()
 	{
@@ -12,7 +12,21 @@ public static class Scenes
 		// Scenes that the code loads but that hold none of these scripts.
 		foreach (string empty in new[] { "AgeSelectorScene", "SelectorCuadernosScene", "MainMenu_scene" })
 			SceneManager.Register(empty, () => { });
+		RegisterBook();
+		RegisterMusic();
+		RegisterGame();
+		RegisterViewers();
+		RegisterCalls();
+		RegisterPaint();
 	}
+
+	// Each group of scenes registers its builders in a file of its own.
+	static partial void RegisterBook();
+	static partial void RegisterMusic();
+	static partial void RegisterGame();
+	static partial void RegisterViewers();
+	static partial void RegisterCalls();
+	static partial void RegisterPaint();
 
 	/** A UI object with a RectTransform under a parent. */
 	public static GameObject UI(string name, Transform parent, float width = 100, float height = 100)
