@@ -8,9 +8,18 @@ public class ContainerScript : MonoBehaviour {
 	private ElementContainer container;
 
 	public void showContainer() {
+		transform.localPosition = new Vector3(container.PosInitialX, container.PosInitialY, container.PosInitialZ);
+		gameObject.SetActive(true);
 	}
 
+	/// <summary>
+	/// A filled container shows its substitution picture, when it has one.
+	/// </summary>
 	public void showSustitucionImage() {
+		if (container.ImageSustitucionName.Length > 0) {
+			tk2dSprite sprite = GetComponent<tk2dSprite>();
+			sprite.SetSprite(sprite.collection, UtilitiesViewers.stringWithoutExtension(container.ImageSustitucionName));
+		}
 	}
 
 	public ElementContainer Container {

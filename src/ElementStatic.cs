@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 /// <summary>
 /// A static element of a card page.
 /// </summary>
@@ -9,6 +11,7 @@ public class ElementStatic {
 	private int posInitialZ;
 	private int result;
 	private string resultPosition;
+	private Dictionary<object,object> sounds;
 
 	public string ImageName {
 		get {
@@ -64,8 +67,23 @@ public class ElementStatic {
 		}
 	}
 
+	public Dictionary<object,object> Sounds {
+		get {
+			return this.sounds;
+		}
+		set {
+			sounds = value;
+		}
+	}
+
+	/// <summary>
+	/// The sound file for the language, or "" when it has none.
+	/// </summary>
 	public string getSoundForLanguage(string lang) {
-		return string.Empty;
+		if (sounds == null || lang == null || !sounds.ContainsKey(lang)) {
+			return string.Empty;
+		}
+		return (string)sounds[lang];
 	}
 
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 /// <summary>
 /// A touchable element of a card page (TouchableScript.Touchable).
 /// </summary>
@@ -9,6 +11,7 @@ public class ElementTouchable {
 	private float posInitialY;
 	private float posInitialZ;
 	private float valueTag;
+	private Dictionary<object,object> label;
 
 	public string Id {
 		get {
@@ -64,8 +67,23 @@ public class ElementTouchable {
 		}
 	}
 
+	public Dictionary<object,object> Label {
+		get {
+			return this.label;
+		}
+		set {
+			label = value;
+		}
+	}
+
+	/// <summary>
+	/// The label in the language, or "" when it has none.
+	/// </summary>
 	public string getLabelForLanguage(string lang) {
-		return string.Empty;
+		if (label == null || lang == null || !label.ContainsKey(lang)) {
+			return string.Empty;
+		}
+		return (string)label[lang];
 	}
 
 }

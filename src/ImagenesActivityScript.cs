@@ -31,12 +31,10 @@ public class ImagenesActivityScript : MonoBehaviour
 
         pestanyaEfecto.transform.localScale = new Vector3(0, 0, 0);
         pestanyaImagen.color = IndexesScript.getPenstanyaColor();
+        StartCoroutine(loadData(GameState.Instance.GameData));
     }
 
 
-    /// <summary>
-    /// Nothing in this class starts this coroutine; the caller has to.
-    /// </summary>
     public IEnumerator loadData(IDictionary gameData)
     {
         tituloCancion.text = (string)gameData["titulo"];

@@ -247,6 +247,7 @@ public class MainViewScript : MonoBehaviour {
 		if (pdfDocument.GetPageCount () < 20) {
 			barraSuperior.IsDemoVersion();
 		}
+		botoneraInferior.GetComponent<PaginatorInferiorScript> ().paintPages (pdfDocument.GetPageCount ());
 		
 		string filePath = Path.Combine(Application.persistentDataPath,GameState.Instance.ActiveUserAge+"_"+GameState.Instance.ActiveUserLanguaje+"/ejercicios.json");
 		if (File.Exists(filePath))

@@ -773,10 +773,8 @@ public class NotebooksController {
 		
 		for (int i=1; i <= kNumFichasPorCuaderno; i++)
 		{
-			idx = i.ToString();
-			// The number follows a literal "F0", so worksheet 3 gives "F03" but worksheet 12 gives
-			// "F012".
-			codeFile = workbook.NotebookID+"F0"+idx;
+			idx = i.ToString("00");
+			codeFile = workbook.NotebookID+"F"+idx;
 			string folderName = codeFile;
 			
 			string route = folderLocation+"/"+codeFile+"/"+codeFile+".plist";

@@ -26,7 +26,7 @@ public class PaintController : MonoBehaviour {
     void enableWaxBrush()
     {
         disableAllBrushes();
-        WaxBrush.SetActive(false);
+        WaxBrush.SetActive(true);
     }
 
     /// <summary>

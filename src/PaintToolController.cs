@@ -5,13 +5,14 @@ using System;
 using System.Timers;
 
 /// <summary>
-/// Drawing surface for the canvas ("Lienzo"); Update only logs touches, and the paint routines are
-/// never started from this class.
+/// Drawing surface for the canvas ("Lienzo"); Update draws the first finger's touch through Draw,
+/// and the coroutine paint routines are never started from this class.
 /// </summary>
 public class PaintToolController : MonoBehaviour {
 
 	/// <summary>
-	/// Set after the first Draw so later calls join the new point to the previous one with a line.
+	/// Set after the first Draw so later calls join the new point to the previous one with a line;
+	/// a touch that begins starts a new line.
 	/// </summary>
 	private bool hasPrevious = false;
 	
@@ -93,6 +94,10 @@ public class PaintToolController : MonoBehaviour {
 			Ray ray = viewCamera.ScreenPointToRay( touch.position );
 
 			Debug.Log("SCREENHEIGHT" + Screen.height + "      RAY POSITION : " + ray.GetPoint(0).x + "," + ray.GetPoint(0).y);
+
+			// Draw takes the point relative to the canvas's origin, in world units.
+			if (touch.phase == TouchPhase.Began) hasPrevious = false;
+			Draw(ray.GetPoint(0) - Lienzo.position);
 	   }//END if (Input.touchCount < 1)
 	}//END Update
 
@@ -100,6 +105,21 @@ public class PaintToolController : MonoBehaviour {
 	void gotoBack () {
 		Application.LoadLevel("MainMenu_scene");
 	}//END gotoBack
+
+	/// <summary>
+	/// The colour the eraser replaced, given back by SelectBrush.
+	/// </summary>
+	private Color colorBeforeEraser;
+
+	// Sent by PaintController: the eraser paints with the background colour.
+	void SelectEraser () {
+		if (brushColor != backgroundColor) colorBeforeEraser = brushColor;
+		brushColor = backgroundColor;
+	}//END SelectEraser
+
+	void SelectBrush () {
+		if (brushColor == backgroundColor) brushColor = colorBeforeEraser;
+	}//END SelectBrush
 	
 
 	IEnumerator PaintBrush() {
@@ -243,10 +263,10 @@ public class PaintToolController : MonoBehaviour {
 				int boucleGrayX = 0;
 				int boucleGrayY = 0;
 				
-				// Small brushes paint a fixed block from pixel (0,0), not around point.
+				// Small brushes paint a brushSize block from (x - half, y - half), as big ones do.
 				if(brushSize < 3) {
-					for(int i = 0; i < brushSize; i++) {
-						for(int j = 0; j <= brushSize; j++) {
+					for(int i = x - half; i < x - half + brushSize; i++) {
+						for(int j = y - half; j < y - half + brushSize; j++) {
 							if(i >= 0 && i < texWidth && j >= 0 && j < texHeight) {
 								colors32Draw[j * texWidth + i] = brushColor;
 							}
@@ -279,6 +299,11 @@ public class PaintToolController : MonoBehaviour {
 			}
 
 			void Draw(Vector2 point) {
+				// The mask is a full square of the brush's colour, rebuilt when the size or colour changes.
+				if(fill.Count != brushSize * brushSize || (fill.Count > 0 && fill[0] != brushColor)) {
+					fill.Clear();
+					for(int i = 0; i < brushSize * brushSize; i++) fill.Add(brushColor);
+				}
 				// Maps a local position to pixels, e.g. x 0.5 on a canvas scaled 2 with a
 				// 1024-wide texture gives 256.
 				int x = (int)((point.x / Lienzo.transform.localScale.x)*texWidth);

@@ -22,7 +22,7 @@ public class PaintTouchControl : MonoBehaviour {
 
     void Start()
     {
-        Texture2D texture = new Texture2D(resWidth, resHeight);
+        texture = new Texture2D(resWidth, resHeight);
         GetComponent<Renderer>().material.mainTexture = texture;
           
         for (int y = 0; y < texture.height; ++y)

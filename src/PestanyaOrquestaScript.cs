@@ -10,8 +10,27 @@ public class PestanyaOrquestaScript : MonoBehaviour {
 	public Text tituloPestanya;
 	public AudioSource audioSrc;
 	public string urlVideo;
+	public OrquestaScript parent;
 
+	/// <summary>
+	/// Shows the part's name on the tab and loads its track from urlVideo into audioSrc.
+	/// </summary>
 	public IEnumerator updateImage(string pista, string nombre) {
-		yield break;
+		tituloPestanya.text = nombre;
+		WWW www = new WWW(urlVideo);
+		yield return www;
+		if (www.error != null) {
+			Debug.Log("Error: Can't load track " + pista + "! - " + www.error);
+			yield break;
+		}
+		audioSrc.clip = www.GetAudioClip(false);
+	}
+
+	/// <summary>
+	/// Plays this tab's part alone: the parent stops every part first.
+	/// </summary>
+	public void playThisSong() {
+		parent.desselec();
+		audioSrc.Play();
 	}
 }

@@ -5,6 +5,10 @@ using UnityEngine;
 /// </summary>
 public class UpperBarScript : MonoBehaviour {
 
+	// The mark of the demo edition, hidden until the viewer finds a demo document.
+	public GameObject demo;
+
 	public void IsDemoVersion() {
+		demo.SetActive (true);
 	}
 }

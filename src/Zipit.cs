@@ -178,7 +178,7 @@ public class Zipit : MonoBehaviour {
 
 
         // setup a filestream for the destination file
-        string destPath = DstFile + "\\" + entry.Name;
+        string destPath = Path.Combine(DstFile, entry.Name);
         // Only the first entry of the archive is extracted, and only when it resolves inside
         // DstFile.
         if (!IsInsideFolder(DstFile, destPath)) {

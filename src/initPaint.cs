@@ -7,7 +7,7 @@ public class initPaint : MonoBehaviour {
         // Fills a 128x128 texture solid red. Apply then uploads every pixel in one call rather
         // than once per pixel.
         Texture2D texture = new Texture2D(128, 128);
-        GameObject thePlane = new GameObject();
+        GameObject thePlane = GameObject.CreatePrimitive(PrimitiveType.Plane);
         thePlane.GetComponent<Renderer>().material.mainTexture = texture;
         
         for (int y = 0; y < texture.height; ++y)

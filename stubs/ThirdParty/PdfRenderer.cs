@@ -1,6 +1,6 @@
 // Stands in for Paroxe's PDF Renderer asset (namespace Paroxe.PdfRenderer). The document's pages
 // are counted with the PdfPig package; the renderer is not rebuilt: RenderPageToTexture gives a
-// blank texture (a new Texture2D) of the asked size. A file that can't be opened logs a line and
+// blank texture (a new Texture2D) of the asked size, named "page N" after the page asked for. A file that can't be opened logs a line and
 // counts 0 pages, which MainViewScript takes as the demo edition.
 using System;
 using UnityEngine;
@@ -51,7 +51,9 @@ namespace Paroxe.PdfRenderer
 	{
 		public Texture2D RenderPageToTexture(PDFPage page, int width, int height)
 		{
-			return new Texture2D(width, height);
+			Texture2D tex = new Texture2D(width, height);
+			tex.name = "page " + page.PageIndex;
+			return tex;
 		}
 	}
 }

@@ -1,10 +1,11 @@
 // Stand-in for the Unity engine's media: textures that keep real pixels (PNG/JPEG decoded with
-// StbImageSharp), sprites, materials and renderers as plain holders, colliders with bounds, a
+// StbImageSharp, PNG encoded with zlib from System.IO.Compression), sprites, materials and renderers as plain holders, colliders with bounds, a
 // camera that maps screen pixels to world units 1:1, Graphics/RenderTexture as plain stand-ins
 // (nothing is drawn), audio clips whose length comes from the file (WAV header), an AudioSource
 // that stands in for the sound device (its time runs with the player loop), and WWW.
 using System;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Net.Http;
 using StbImageSharp;
@@ -80,6 +81,49 @@ namespace UnityEngine
 					pixels[y * width + x] = new Color32(image.Data[s], image.Data[s + 1], image.Data[s + 2], image.Data[s + 3]);
 				}
 			return true;
+		}
+
+		/** An 8-bit RGBA PNG of the pixels (top row first), its data compressed with zlib. */
+		public byte[] EncodeToPNG()
+		{
+			var data = new MemoryStream();
+			using (var z = new ZLibStream(data, CompressionLevel.Optimal, true))
+				for (int y = height - 1; y >= 0; y--)
+				{
+					z.WriteByte(0);
+					for (int x = 0; x < width; x++)
+					{
+						Color32 c = pixels[y * width + x];
+						z.Write(new[] { c.r, c.g, c.b, c.a }, 0, 4);
+					}
+				}
+			var png = new MemoryStream();
+			png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, 0, 8);
+			var header = new byte[13];
+			System.Buffers.Binary.BinaryPrimitives.WriteInt32BigEndian(header, width);
+			System.Buffers.Binary.BinaryPrimitives.WriteInt32BigEndian(header.AsSpan(4), height);
+			header[8] = 8; header[9] = 6;
+			PngChunk(png, "IHDR", header);
+			PngChunk(png, "IDAT", data.ToArray());
+			PngChunk(png, "IEND", new byte[0]);
+			return png.ToArray();
+		}
+
+		static void PngChunk(Stream png, string type, byte[] data)
+		{
+			byte[] body = System.Text.Encoding.ASCII.GetBytes(type).Concat(data).ToArray();
+			var number = new byte[4];
+			System.Buffers.Binary.BinaryPrimitives.WriteInt32BigEndian(number, data.Length);
+			png.Write(number, 0, 4);
+			png.Write(body, 0, body.Length);
+			uint crc = 0xFFFFFFFF;
+			foreach (byte b in body)
+			{
+				crc ^= b;
+				for (int k = 0; k < 8; k++) crc = (crc >> 1) ^ (0xEDB88320u & (0u - (crc & 1)));
+			}
+			System.Buffers.Binary.BinaryPrimitives.WriteUInt32BigEndian(number, ~crc);
+			png.Write(number, 0, 4);
 		}
 	}
 
@@ -176,6 +220,12 @@ namespace UnityEngine
 		public bool isReadyToPlay { get { return true; } }
 		public int frequency { get; internal set; }
 
+		/** A clip of lengthSamples samples at frequency Hz (its samples are not kept). */
+		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
+		{
+			return new AudioClip { name = name, length = (float)lengthSamples / frequency, frequency = frequency };
+		}
+
 		/** Reads a WAV file's header; null when the data is not a sound that can be read. */
 		internal static AudioClip FromData(string name, byte[] data)
 		{
@@ -252,7 +302,7 @@ namespace UnityEngine
 				Uri uri;
 				if (!url.Contains("://")) data = File.ReadAllBytes(url);
 				else if (!Uri.TryCreate(url, UriKind.Absolute, out uri)) error = "malformed URL";
-				else if (uri.IsFile) data = File.ReadAllBytes(uri.LocalPath);
+				else if (uri.IsFile) data = File.ReadAllBytes(uri.IsUnc ? Uri.UnescapeDataString(url.Substring(7)) : uri.LocalPath);	// "file:///" + "/abs/path" reads as UNC
 				else if ((uri.Scheme == "http" || uri.Scheme == "https") && (uri.Host == "localhost" || uri.Host == "127.0.0.1"))
 				{
 					using (HttpResponseMessage response = client.GetAsync(uri).GetAwaiter().GetResult())

@@ -87,6 +87,7 @@ namespace UnityEngine
 	public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
 	public class GameObject : Object
 	{
@@ -212,6 +213,14 @@ namespace UnityEngine
 				else if (go.name == name) return go;
 			}
 			return null;
+		}
+
+		/** An object named after the primitive, with a renderer (no mesh or collider is kept). */
+		public static GameObject CreatePrimitive(PrimitiveType type)
+		{
+			var go = new GameObject(type.ToString());
+			go.AddComponent<MeshRenderer>();
+			return go;
 		}
 
 		internal override void DestroyNow()

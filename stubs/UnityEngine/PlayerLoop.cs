@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's player loop: Awake/OnEnable at creation, Start before a
-// component's first Update, Update, coroutines, LateUpdate, then the destroys that are due and
-// a scene load asked for during the frame. The host calls Step(dt) once a frame. Also here:
+// component's first Update, the mouse messages (OnMouseEnter/OnMouseOver/OnMouseExit) of the
+// collider under the pointer, Update, coroutines, LateUpdate, then the destroys that are due and
+// a scene load asked for during the frame (additive loads too). The host calls Step(dt) once a frame. Also here:
 // Instantiate's cloning and the scene manager.
 using System;
 using System.Collections;
@@ -16,6 +17,7 @@ namespace UnityEngine
 		internal static bool inFrame;
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<KeyValuePair<Object, double>> destroyQueue = new List<KeyValuePair<Object, double>>();
+		static Collider mouseOver;
 
 		/** Runs one frame of dt seconds. */
 		public static void Step(float dt)
@@ -31,6 +33,7 @@ namespace UnityEngine
 						b.started = true;
 						Lifecycle.Invoke(b, "Start", null, false);
 					}
+				MouseMessages();
 				foreach (Behaviour b in behaviours)
 					if (b.started && b.isActiveAndEnabled) Lifecycle.Invoke(b, "Update", null, false);
 				foreach (GameObject go in GameObject.all.ToList())
@@ -55,6 +58,32 @@ namespace UnityEngine
 				Input.EndFrame();
 			}
 			SceneManager.LoadPending();
+		}
+
+		/**
+		 * The nearest enabled collider under Input.mousePosition (through the main camera) gets
+		 * OnMouseEnter when the pointer comes onto it, OnMouseOver every frame it stays, and
+		 * OnMouseExit when it leaves.
+		 */
+		static void MouseMessages()
+		{
+			Collider hit = null;
+			Camera camera = Camera.main;
+			if (camera != null)
+			{
+				Vector3 p = camera.ScreenToWorldPoint(Input.mousePosition);
+				foreach (GameObject go in GameObject.all.ToList())
+				{
+					Collider c = go.activeInHierarchy ? go.GetComponent<Collider>() : null;
+					if (c == null || !c.enabled) continue;
+					Bounds b = c.bounds;
+					if (p.x >= b.min.x && p.x <= b.max.x && p.y >= b.min.y && p.y <= b.max.y && (hit == null || b.min.z < hit.bounds.min.z)) hit = c;
+				}
+			}
+			if (mouseOver != null && mouseOver != hit) mouseOver.gameObject.SendMessage("OnMouseExit", null, SendMessageOptions.DontRequireReceiver);
+			if (hit != null && hit != mouseOver) hit.gameObject.SendMessage("OnMouseEnter", null, SendMessageOptions.DontRequireReceiver);
+			mouseOver = hit;
+			if (hit != null) hit.gameObject.SendMessage("OnMouseOver", null, SendMessageOptions.DontRequireReceiver);
 		}
 
 		/** The host's view of the world: the live objects that have no parent (templates left out). */
@@ -323,6 +352,7 @@ namespace UnityEngine.SceneManagement
 	{
 		static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
 		static readonly List<string> order = new List<string>();
+		static readonly List<string> pendingAdditive = new List<string>();
 		static string building, pending;
 		public static string activeSceneName { get; private set; } = "";
 
@@ -342,11 +372,22 @@ namespace UnityEngine.SceneManagement
 			else Load(sceneName);
 		}
 
+		/** Additive: builds the scene beside the others, destroying none (at the end of the frame when called from a script). */
+		public static void LoadScene(string sceneName, LoadSceneMode mode)
+		{
+			if (mode == LoadSceneMode.Single) LoadScene(sceneName);
+			else if (PlayerLoop.inFrame) pendingAdditive.Add(sceneName);
+			else Build(sceneName);
+		}
+
 		internal static void LoadPending()
 		{
 			string name = pending;
 			pending = null;
 			if (name != null) Load(name);
+			List<string> additive = pendingAdditive.ToList();
+			pendingAdditive.Clear();
+			foreach (string scene in additive) Build(scene);
 		}
 
 		static void Load(string sceneName)
@@ -355,8 +396,9 @@ namespace UnityEngine.SceneManagement
 				if (go.transform.parent == null && !go.keptOnLoad) go.DestroyNow();
 			activeSceneName = sceneName;
 			Build(sceneName);
+			// As in Unity, the kept objects and the new scene's active ones hear of the load.
 			foreach (GameObject go in GameObject.all.ToList())
-				if (go.keptOnLoad && go.transform.parent == null)
+				if (go.transform.parent == null && !go.isTemplate && !go.destroyed)
 					foreach (MonoBehaviour m in go.GetComponentsInChildren<MonoBehaviour>())
 						Lifecycle.Invoke(m, "OnLevelWasLoaded", order.IndexOf(sceneName), true);
 		}
