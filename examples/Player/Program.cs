@@ -8,7 +8,7 @@
 //   drag PATH X1 Y1 X2 Y2             begin/drag/end handlers of the object's scripts
 //   show [PATH]                       the active objects under PATH and what they show
 //   scene NAME                        loads a scene
-// PATH is an object's name or its path from the root ("a/b"); "-" with a type name reaches a
+// PATH is an object's name, NAME#N the Nth (from 0) of that name, or its path from the root ("a/b"); "-" with a type name reaches a
 // static member, e.g. "set - GameState.Instance.ActiveUserAge 3".
 using System;
 using System.Collections;
@@ -78,10 +78,14 @@ public static class Player
 
 	static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
-	/** An object by path from a root ("a/b"), or by name anywhere; active ones first. */
+	/** An object by path from a root ("a/b"), or by name anywhere, active ones first; "NAME#N" is the Nth (from 0) of that name. */
 	public static GameObject Find(string path)
 	{
 		var roots = PlayerLoop.Roots();
+		int hash = path.LastIndexOf('#');
+		if (hash > 0)
+			return roots.SelectMany(r => r.GetComponentsInChildren<Transform>(true)).Select(t => t.gameObject)
+				.Where(g => g.name == path.Substring(0, hash)).ElementAtOrDefault(int.Parse(path.Substring(hash + 1)));
 		if (path.Contains("/"))
 		{
 			string[] parts = path.Split(new[] { '/' }, 2);
@@ -102,7 +106,12 @@ public static class Player
 		string[] parts = member.Split('.');
 		object target;
 		int i = 1;
-		if (path == "-") target = FindType(parts[0]);
+		if (path == "-")
+		{
+			// The longest leading names that make a type: "GameState" or "UnityEngine.Random".
+			for (i = parts.Length - 1; i > 1 && FindType(string.Join(".", parts.Take(i)), false) == null; i--) { }
+			target = FindType(string.Join(".", parts.Take(i)), true);
+		}
 		else
 		{
 			GameObject go = Find(path);
@@ -115,14 +124,15 @@ public static class Player
 		return target;
 	}
 
-	static Type FindType(string name)
+	static Type FindType(string name, bool required)
 	{
 		foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
 		{
 			Type t = a.GetType(name);
 			if (t != null) return t;
 		}
-		throw new Exception("no type " + name);
+		if (required) throw new Exception("no type " + name);
+		return null;
 	}
 
 	const BindingFlags All = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy;
@@ -161,8 +171,23 @@ public static class Player
 		if (m == null) throw new Exception(t.Name + " has no method " + last + " taking " + args.Length);
 		object[] values = m.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
 		object result = m.Invoke(self, values);
-		if (result is IEnumerator && self is MonoBehaviour) ((MonoBehaviour)self).StartCoroutine((IEnumerator)result);
+		if (result is IEnumerator) (self as MonoBehaviour ?? Host()).StartCoroutine((IEnumerator)result);
+		else if (result is ICollection) Console.WriteLine("= [" + string.Join(", ", ((ICollection)result).Cast<object>()) + "]");
+		else if (result != null) Console.WriteLine("= " + result);
 		return result;
+	}
+
+	/** Runs the coroutines of static methods, as the script that calls them would. */
+	class CoroutineHost : MonoBehaviour { }
+	static CoroutineHost host;
+	static MonoBehaviour Host()
+	{
+		if (host == null)
+		{
+			host = new GameObject("Player").AddComponent<CoroutineHost>();
+			UnityEngine.Object.DontDestroyOnLoad(host);
+		}
+		return host;
 	}
 
 	static object Convert(string value, Type type)

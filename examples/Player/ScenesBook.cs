@@ -49,14 +49,19 @@ public static partial class Scenes
 		main.p2.transform.localPosition = new Vector3(472, -360, 0);
 		main.nextGo = UI("next", canvas.transform, 60, 60);
 		main.nextGo.AddComponent<Image>();
+		main.nextGo.transform.localPosition = new Vector3(480, 0, 0);
 		main.prevGo = UI("prev", canvas.transform, 60, 60);
 		main.prevGo.AddComponent<Image>();
+		main.prevGo.transform.localPosition = new Vector3(-480, 0, 0);
 		main.lupaZoomIn = UI("lupaZoomIn", canvas.transform, 60, 60);
 		main.lupaZoomIn.AddComponent<Image>();
+		main.lupaZoomIn.transform.localPosition = new Vector3(460, 340, 0);
 		main.lupaZoomOut = UI("lupaZoomOut", canvas.transform, 60, 60);
 		main.lupaZoomOut.AddComponent<Image>();
+		main.lupaZoomOut.transform.localPosition = new Vector3(460, 340, 0);
 
 		GameObject barra = UI("barraSuperior", canvas.transform, Screen.width, 80);
+		barra.transform.localPosition = new Vector3(0, 344, 0);
 		main.barraSuperior = barra.AddComponent<UpperBarScript>();
 		Text demo = UI("demo", barra.transform, 120, 40).AddComponent<Text>();
 		demo.text = "DEMO";
@@ -65,6 +70,7 @@ public static partial class Scenes
 
 		// The bottom buttons: one per pair of pages, copied from "bola".
 		GameObject botonera = UI("botoneraInferior", canvas.transform, Screen.width, 40);
+		botonera.transform.localPosition = new Vector3(0, -364, 0);
 		var paginator = botonera.AddComponent<PaginatorInferiorScript>();
 		GameObject bola = UI("bola", botonera.transform, 30, 30);
 		bola.AddComponent<Image>();

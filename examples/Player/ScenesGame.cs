@@ -73,7 +73,7 @@ public static partial class Scenes
 		var game = canvas.AddComponent<ControllerJuegoPreludiScript>();
 
 		GameObject panel = UI("pestanyaEfecto", canvas.transform, 1000, 700);
-		panel.transform.localScale = Vector3.zero;
+		panel.transform.localScale = new Vector3(0, 0, 1);
 		game.pestanyaEfecto = panel;
 		game.pestanyaImg = Picture("pestanya", panel.transform, 0, 300, 400, 60);
 		game.tituloTxt = Label("tituloTxt", game.pestanyaImg.transform);

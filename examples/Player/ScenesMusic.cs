@@ -2,8 +2,8 @@
 // ("Tipo5Scene"), the staff screen ("PentagramaScene"), and the overlays under their scripts'
 // names: the picture slideshow ("ImagenesActivityScript"), the metronome ("MentonomoScript") and
 // the legend ("LeyendaScript"). Each tab template is an inactive child beside which the screen
-// puts its tabs. When a screen is started on its own, the age and language come from the first
-// <age>_<language> folder of the data, and GameData from <d>/ejercicios.json ("canciones"): the
+// puts its tabs. When a screen is started on its own, the age and language (when no language is
+// set) come from the first <age>_<language> folder of the data, and GameData from <d>/ejercicios.json ("canciones"): the
 // first song of type 1 (score), 5 (orchestra), or with "fondos" and no "pistas" (slideshow).
 using System.Collections;
 using System.IO;
@@ -26,8 +26,8 @@ public static partial class Scenes
 		SceneManager.Register("PentagramaScene", PentagramaScene);
 	}
 
-	/** The GameState a song screen cannot start without, when no earlier scene chose it. */
-	static void MusicSongData(string tipo)
+	/** The age and language that the screens read their data by, when no earlier scene chose them. */
+	static void MusicUser()
 	{
 		GameState state = GameState.Instance;
 		if (state.ActiveUserLanguaje == null && Directory.Exists(Application.persistentDataPath))
@@ -41,6 +41,13 @@ public static partial class Scenes
 				break;
 			}
 		}
+	}
+
+	/** The song a song screen cannot start without, when no earlier scene chose it. */
+	static void MusicSongData(string tipo)
+	{
+		MusicUser();
+		GameState state = GameState.Instance;
 		if (state.GameData != null) return;
 		string file = Application.persistentDataPath + "/" + state.ActiveUserAge + "_" + state.ActiveUserLanguaje + "/ejercicios.json";
 		if (!File.Exists(file)) return;
@@ -140,6 +147,7 @@ public static partial class Scenes
 	/** Off at 60 ("Andante"), the slider at 10 of the 39 tempos, a 0.05 s tick. */
 	static void MentonomoScene()
 	{
+		MusicUser();
 		GameObject canvas = UI("Mentonomo", null, Screen.width, Screen.height);
 		var script = canvas.AddComponent<MentonomoScript>();
 		script.sound = canvas.AddComponent<AudioSource>();
@@ -169,6 +177,7 @@ public static partial class Scenes
 	/** The legend: a tab and a background sprite per age (1 to 6), and three sections of labels, hidden. */
 	static void LeyendaScene()
 	{
+		MusicUser();
 		GameObject canvas = UI("Leyenda", null, Screen.width, Screen.height);
 		var script = canvas.AddComponent<LeyendaScript>();
 		script.fondo = MusicUI<Image>("fondo", canvas.transform, 1800, 1200);
@@ -192,6 +201,7 @@ public static partial class Scenes
 
 	static void PentagramaScene()
 	{
+		MusicUser();
 		GameObject canvas = UI("Pentagrama", null, Screen.width, Screen.height);
 		canvas.AddComponent<PentagramaScript>().titulo = MusicUI<Text>("titulo", canvas.transform, 800, 60);
 		GameObject menu = UI("menuButton", canvas.transform, 120, 120);

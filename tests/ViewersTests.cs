@@ -1,0 +1,239 @@
+using System;
+using System.IO;
+using System.IO.Compression;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class ViewersTests
+{
+	/** The test notebook (a free and a differences worksheet) in the data folder, with a 1x1 PNG for each atlas and a short WAV; then the viewer's scene for the sheet. */
+	static void OpenSheet(TestWorld world, string sheet, string scene)
+	{
+		string notebook = Path.Combine(world.DataPath, "3_ES", "C00001");
+		foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "data", "Viewers", "3_ES", "C00001"), "*", SearchOption.AllDirectories))
+		{
+			string to = Path.Combine(notebook, Path.GetRelativePath(Path.Combine(AppContext.BaseDirectory, "data", "Viewers", "3_ES", "C00001"), file));
+			Directory.CreateDirectory(Path.GetDirectoryName(to));
+			File.Copy(file, to, true);
+		}
+		foreach (string card in new[] { "C00001F01", "C00001F02" }) File.WriteAllBytes(Path.Combine(notebook, card, card + ".png"), Png());
+		File.WriteAllBytes(Path.Combine(notebook, "C00001F01", "hola.wav"), Wav());
+
+		Player.Start("AgeSelectorScene");
+		GameState.Instance.ActiveUserAge = 3;
+		GameState.Instance.ActiveUserLanguaje = "ES";
+		GameState.Instance.CurrentNotebookCode = "C00001";
+		GameState.Instance.CurrentSheetCode = sheet;
+		Player.Execute("scene " + scene);
+	}
+
+	static byte[] Png()
+	{
+		var png = new MemoryStream();
+		png.Write(new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A });
+		Chunk(png, "IHDR", new byte[] { 0, 0, 0, 1, 0, 0, 0, 1, 8, 2, 0, 0, 0 });
+		Chunk(png, "IDAT", ZLibStream(new byte[] { 0, 255, 255, 255 }));
+		Chunk(png, "IEND", new byte[0]);
+		return png.ToArray();
+	}
+
+	static byte[] ZLibStream(byte[] data)
+	{
+		var output = new MemoryStream();
+		using (var z = new ZLibStream(output, CompressionLevel.Optimal)) z.Write(data);
+		return output.ToArray();
+	}
+
+	static void Chunk(Stream s, string type, byte[] data)
+	{
+		byte[] typeBytes = System.Text.Encoding.ASCII.GetBytes(type);
+		s.Write(BigEndian((uint)data.Length));
+		s.Write(typeBytes);
+		s.Write(data);
+		uint crc = 0xFFFFFFFF;
+		foreach (byte[] part in new[] { typeBytes, data })
+			foreach (byte b in part)
+			{
+				crc ^= b;
+				for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1;
+			}
+		s.Write(BigEndian(~crc));
+	}
+
+	static byte[] BigEndian(uint v) { return new[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v }; }
+
+	static byte[] Wav()
+	{
+		var wav = new MemoryStream();
+		var w = new BinaryWriter(wav);
+		w.Write("RIFF".ToCharArray()); w.Write(36 + 16000); w.Write("WAVEfmt ".ToCharArray());
+		w.Write(16); w.Write((short)1); w.Write((short)1); w.Write(8000); w.Write(16000); w.Write((short)2); w.Write((short)16);
+		w.Write("data".ToCharArray()); w.Write(16000); w.Write(new byte[16000]);
+		return wav.ToArray();
+	}
+
+	static Page CurrentPage(string controller)
+	{
+		return Player.Find(controller).GetComponent<ViewerController>().getCurrentPage();
+	}
+
+	static void AssertStars(int stars)
+	{
+		GameObject splash = Player.Find("ExitoSplashPrefab(Clone)");
+		for (int i = 1; i <= 3; i++) Assert.Equal(i <= stars, splash.transform.Find("Estrella" + i).gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void FreeViewerShowsEachPageAfterTheStatementAndEndsWithThreeStars()
+	{
+		using (var world = new TestWorld())
+		{
+			OpenSheet(world, "C00001F01", "Libre");
+			Assert.Equal("Toca el sol y lleva la pelota a la caja", Player.Find("txtEnunciado").GetComponent<tk2dTextMesh>().text);
+			Assert.False(Player.Find("Static0").activeInHierarchy);
+			Assert.Equal("fondo", Player.Find("sprBackground").GetComponent<tk2dSprite>().GetCurrentSpriteDef().name);
+
+			// Dismissing the statement shows the page and runs the scroll sequence, paused till it ends.
+			Player.Execute("call LibreController LibreScript.clickInfoBox null");
+			foreach (string shown in new[] { "Static0", "Button0", "Touchablesol", "Draggable0" }) Assert.True(Player.Find(shown).activeInHierarchy);
+			Assert.Equal(new Vector3(800, 600, 0), Player.Find("Touchablesol").transform.position);
+			Player.Wait(3);
+			Assert.Equal(768f, Player.Find("sprBackground").transform.position.x);
+			Assert.True(GameState.Instance.getGamePaused());
+			Player.Wait(4);
+			Assert.Equal(512f, Player.Find("sprBackground").transform.position.x);
+			Assert.False(GameState.Instance.getGamePaused());
+
+			Player.Execute("call Static0 StaticScript.click null");
+			Assert.True(Player.Find("Static0").GetComponent<AudioSource>().isPlaying);
+
+			// A wrong touchable and a drop outside the box score nothing; the drop goes back and counts a fail.
+			Player.Execute("call Touchablenube TouchableScript.click null");
+			Player.Execute("drag Draggable0 100 100 300 300");
+			Assert.Equal(new Vector3(100, 100, 0), Player.Find("Draggable0").transform.position);
+			Assert.Equal(0, CurrentPage("LibreController").SuccessCounter);
+			Assert.Equal(1, CurrentPage("LibreController").Fails);
+
+			// Both goals of the first page bring the second.
+			Player.Execute("call Touchablesol TouchableScript.click null");
+			Player.Execute("drag Draggable0 100 100 700 200");
+			Assert.Equal("cajallena", Player.Find("Containercaja").GetComponent<tk2dSprite>().GetCurrentSpriteDef().name);
+			Player.Wait(0.1f);
+			Assert.Equal(1, CurrentPage("LibreController").NumPage);
+			Assert.False(Player.Find("Pagina0").activeInHierarchy);
+			Assert.True(Player.Find("Touchableluna").activeInHierarchy);
+
+			Player.Execute("call Touchableluna TouchableScript.click null");
+			Player.Wait(0.5f);
+			Assert.True(GameState.Instance.getGameOver());
+			AssertStars(3);
+		}
+	}
+
+	[Fact]
+	public void DifferencesCountEachPairOnceAndAllOfThemGiveThreeStars()
+	{
+		using (var world = new TestWorld())
+		{
+			OpenSheet(world, "C00001F02", "Differences");
+			Assert.Equal("Encuentra las tres diferencias", Player.Find("txtEnunciado").GetComponent<tk2dTextMesh>().text);
+
+			// While the statement shows, taps are not taken.
+			Player.Execute("call Touchablea1 TouchableScript.click null");
+			Player.Wait(0.1f);
+			Assert.Equal(0, CurrentPage("DifferencesController").SuccessCounter);
+
+			Player.Execute("call DifferencesController DifferencesScript.clickInfoBox");
+			Player.Execute("call Touchablea1 TouchableScript.click null");
+			Player.Wait(0.1f);
+			Player.Execute("call Touchableb1 TouchableScript.click null");
+			Player.Wait(0.1f);
+			Assert.Equal(1, CurrentPage("DifferencesController").SuccessCounter);
+			Assert.Equal(3, CurrentPage("DifferencesController").SuccessGoals);
+
+			Player.Execute("call Touchableb2 TouchableScript.click null");
+			Player.Execute("call Touchablea3 TouchableScript.click null");
+			Player.Wait(2);
+			Assert.Equal(3, CurrentPage("DifferencesController").SuccessCounter);
+			AssertStars(3);
+		}
+	}
+
+	[Fact]
+	public void DifferencesStarsFollowTheFoundOnesWhenTheGameEndsEarly()
+	{
+		using (var world = new TestWorld())
+		{
+			// One of three found: at least half (integer division) gives two stars.
+			OpenSheet(world, "C00001F02", "Differences");
+			Player.Execute("call DifferencesController DifferencesScript.clickInfoBox");
+			Player.Execute("call Touchablea2 TouchableScript.click null");
+			Player.Wait(0.1f);
+			Player.Execute("call - GameState.Instance.setGameOver true");
+			Player.Wait(2);
+			AssertStars(2);
+
+			// None found when a countdown runs out: the game ends with no stars.
+			Player.Execute("scene Differences");
+			Player.Execute("call DifferencesController DifferencesScript.clickInfoBox");
+			Player.Execute("call DifferencesController DifferencesScript.initCounter 1 true true");
+			Player.Wait(0.5f);
+			Assert.False(GameState.Instance.getGameOver());
+			Player.Wait(3);
+			Assert.True(GameState.Instance.getGameOver());
+			AssertStars(0);
+		}
+	}
+
+	[Fact]
+	public void RandomPageSelectionKeepsTheAskedNumberOfPages()
+	{
+		using (var world = new TestWorld())
+		{
+			OpenSheet(world, "C00001F01", "Libre");
+			var pages = typeof(ViewerController).GetField("listPages", BindingFlags.Instance | BindingFlags.NonPublic);
+			object libre = Player.Find("LibreController").GetComponent<LibreScript>();
+			Player.Execute("call LibreController LibreScript.selectRandomPages 0");
+			Assert.Equal(2, ((System.Collections.IList)pages.GetValue(libre)).Count);
+			Player.Execute("call LibreController LibreScript.selectRandomPages 1");
+			Player.Wait(0.1f);
+			Assert.Single((System.Collections.IList)pages.GetValue(libre));
+			Assert.Single(Player.Find("PagesContainer").GetComponentsInChildren<Transform>(true), t => t.name.StartsWith("Pagina"));
+		}
+	}
+
+	[Fact]
+	public void FingerScrollsTheBackgroundWithinTheScreen()
+	{
+		using (var world = new TestWorld())
+		{
+			Player.Start(UtilitiesViewers.kSceneSeleccionObjetivos);
+			Transform background = Player.Find("sprBackground").transform;
+			var scrolling = typeof(SeleccionObjetivosScript).GetField("backgroundScrolling", BindingFlags.Instance | BindingFlags.NonPublic);
+			object seleccion = Player.Find("SeleccionObjetivosController").GetComponent<SeleccionObjetivosScript>();
+
+			Player.Execute("touch 500 300 Began");
+			Assert.False((bool)scrolling.GetValue(seleccion));
+			Player.Execute("touch 400 300 Moved");
+			Assert.Equal(412f, background.position.x);
+			Assert.True((bool)scrolling.GetValue(seleccion));
+
+			// Steps under 5 pixels wait; a move that would take it near the screen's edge is refused.
+			Player.Execute("touch 398 300 Moved");
+			Assert.Equal(412f, background.position.x);
+			Player.Execute("touch 395 300 Moved");
+			Assert.Equal(407f, background.position.x);
+			Player.Execute("touch 1010 300 Moved");
+			Assert.Equal(407f, background.position.x);
+			Player.Execute("touch 1010 300 Ended");
+
+			// Paused, the finger does nothing.
+			GameState.Instance.setGamePaused(true);
+			Player.Execute("touch 500 300 Began");
+			Player.Execute("touch 300 300 Moved");
+			Assert.Equal(407f, background.position.x);
+			GameState.Instance.setGamePaused(false);
+		}
+	}
+}
