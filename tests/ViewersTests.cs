@@ -21,6 +21,7 @@ public class ViewersTests
 		File.WriteAllBytes(Path.Combine(notebook, "C00001F01", "hola.wav"), Wav());
 
 		Player.Start("AgeSelectorScene");
+		tk2dSystem.CurrentPlatform = "1x";
 		GameState.Instance.ActiveUserAge = 3;
 		GameState.Instance.ActiveUserLanguaje = "ES";
 		GameState.Instance.CurrentNotebookCode = "C00001";
@@ -209,6 +210,7 @@ public class ViewersTests
 		using (var world = new TestWorld())
 		{
 			Player.Start(UtilitiesViewers.kSceneSeleccionObjetivos);
+			GameState.Instance.setGamePaused(false);
 			Transform background = Player.Find("sprBackground").transform;
 			var scrolling = typeof(SeleccionObjetivosScript).GetField("backgroundScrolling", BindingFlags.Instance | BindingFlags.NonPublic);
 			object seleccion = Player.Find("SeleccionObjetivosController").GetComponent<SeleccionObjetivosScript>();
