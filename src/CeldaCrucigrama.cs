@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// One letter cell of a crossword word.
+/// One letter cell of a crossword word. The marker (the cell being typed into) shows the selected
+/// background instead of the unselected one.
 /// </summary>
 public class CeldaCrucigrama : MonoBehaviour {
 
@@ -14,12 +15,19 @@ public class CeldaCrucigrama : MonoBehaviour {
 	public GameObject touchablePrefab;
 
 	public void showMarcador() {
+		sprBackgroundSelected.gameObject.SetActive(true);
+		sprBackgroundUnSelected.gameObject.SetActive(false);
 	}
 
 	public void hideMarcador() {
+		sprBackgroundSelected.gameObject.SetActive(false);
+		sprBackgroundUnSelected.gameObject.SetActive(true);
 	}
 
+	/// <summary>
+	/// The typed letter is the goal, as the keyboard sends it (its case included).
+	/// </summary>
 	public bool isLetterCorrect() {
-		return false;
+		return txtLetter.text.Equals(letterGoal);
 	}
 }

@@ -248,6 +248,7 @@ public class CrucigramaScript : ViewerController {
 		int index = Random.Range (0, word.Length);
 		touchablePrefab.GetComponent<TouchableScript>().listCeldasCrucigrama [index].GetComponent<CeldaCrucigrama> ().txtLetter.text = touchablePrefab.GetComponent<TouchableScript> ().listCeldasCrucigrama [index].GetComponent<CeldaCrucigrama> ().letterGoal;
 		touchablePrefab.GetComponent<TouchableScript>().listCeldasCrucigrama [index].GetComponent<CeldaCrucigrama> ().txtLetter.color = new Color (0f, 0f, 0f, 0.45f);
+		touchablePrefab.GetComponent<TouchableScript>().listCeldasCrucigrama [index].GetComponent<CeldaCrucigrama> ().isHint = true;
 		(touchablePrefab.GetComponent<TouchableScript> ().txtLabel).gameObject.SetActive (false);
 	}
 	#endregion

@@ -10,6 +10,7 @@ public class MatrixCellScript : MonoBehaviour {
 	public ElementMatrixCell eMatrixCell;
 	
 	private Dictionary<object, object> strokes;
+	private MatrixScript matrix;
 	
 	void Start () {
 	
@@ -27,8 +28,15 @@ public class MatrixCellScript : MonoBehaviour {
 
 	}
 	
+	/// <summary>
+	/// Puts the cell at its position on the page and reads its groups of strokes, if it has any.
+	/// </summary>
 	public void showMatrixCell() {
-
+		transform.localPosition = new Vector3(eMatrixCell.PosInitialX, eMatrixCell.PosInitialY, eMatrixCell.PosInitialZ);
+		strokes = eMatrixCell.Strokes;
+		if (strokes != null) {
+			matrix = new MatrixScript(strokes);
+		}
 	}
 	
 	public void effectScaleDownUp(float scaleDown, float time){
@@ -67,6 +75,12 @@ public class MatrixCellScript : MonoBehaviour {
 		}
 		set {
 			eMatrixCell = value;
+		}
+	}
+	
+	public MatrixScript Matrix {
+		get {
+			return matrix;
 		}
 	}
 	

@@ -92,9 +92,7 @@ public class PuzzleDraggableScript : MonoBehaviour {
 
             bool resultado = false;
 
-            // This list is created empty here, so the loop below finds no container and the
-            // release falls through to the fail branch.
-            List<GameObject> listContainerPrefabs = new List<GameObject>();
+            List<GameObject> listContainerPrefabs = viewerController.getCurrentPage().ListContainersPrefabs;
             foreach (GameObject containerPrefab in listContainerPrefabs)
             {
                 if (checkForContainer(containerPrefab))
@@ -127,7 +125,7 @@ public class PuzzleDraggableScript : MonoBehaviour {
             }
 
             // Reached when the piece missed every container or hit a wrong one; either way the
-            // controller's fail count goes up by one.
+            // controller's fail count goes up by one and the piece goes back to its initial position.
             if (!analizado)
             {
                 Debug.Log("Fallo!!!");
@@ -148,6 +146,7 @@ public class PuzzleDraggableScript : MonoBehaviour {
                     mainController.GetComponent<PuzzleScript>().playAudioBounce();
                 }
                 mainController.GetComponent<PuzzleScript>().Fails = mainController.GetComponent<PuzzleScript>().Fails + 1;
+                effectMoveToInitialPosition(0.5f);
 
             }
         }

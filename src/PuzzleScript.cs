@@ -21,6 +21,7 @@ public class PuzzleScript : ViewerController
     void Start()
     {
         Debug.Log("Start de PuzzleScript");
+        draggablePrefabPath = "Prefabs/Viewer/PuzzleDraggablePrefab";
         initCard();
         initPages();
         counterPrefab.SetActive(false);                
@@ -62,7 +63,7 @@ public class PuzzleScript : ViewerController
 
     #region Show Elements  
     
-    private void showElements()
+    protected override void showElements()
     {
         Debug.Log("Entra en ShowElements ");
         foreach (Page pageItem in listPages)
@@ -182,12 +183,13 @@ public class PuzzleScript : ViewerController
 
 
     /// <summary>
-    /// Stars come from total fails over all pages against the threshold T: up to T gives 3, up to
+    /// Stars come from total fails (the controller's, counted by the pieces, and the pages') against
+    /// the threshold T: up to T gives 3, up to
     /// 2T gives 2, up to 3T gives 1, more gives 0. For example, with T = 3, 5 fails give 2 stars.
     /// </summary>
     private int calculateStars()
     {
-        int totalFails = 0;
+        int totalFails = fails;
         foreach (Page page in listPages)
         {
             
@@ -220,6 +222,7 @@ public class PuzzleScript : ViewerController
     {
         successSplashShowing = true;
         exitoSplashPrefab = Instantiate(Resources.Load("Prefabs/Viewer/ExitoSplashPrefab", typeof(GameObject))) as GameObject;
+        exitoSplashPrefab.GetComponent<ExitoScript>().stars = calculateStars();
         StartCoroutine(exitoSplashPrefab.GetComponent<ExitoScript>().showExito());
 
         StartCoroutine(stopAllStaticsAudios());

@@ -25,19 +25,31 @@ public class TouchableScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Shows it at the position with its label in the user's language, and enables it.
+	/// Shows it at the position with its label in the user's language, and enables it. A blank of
+	/// the text viewer has its label as its solution and shows one "_" a letter, typed from the
+	/// first.
 	/// </summary>
 	public void showTouchableAtPosition(Vector3 position) {
 		transform.localPosition = position;
 		txtLabel.text = touchable.getLabelForLanguage(GameState.Instance.ActiveUserLanguaje);
+		if (mainController != null && mainController.GetComponent<TextoScript>() != null) {
+			solutionText = txtLabel.text;
+			txtLabel.text = new string('_', solutionText.Length);
+			indexLetter = 0;
+		}
 		enabledTouchable = true;
 		gameObject.SetActive(true);
 	}
 
 	/// <summary>
-	/// Writes the letter at indexLetter of the label and moves on to the next one.
+	/// Writes the letter at indexLetter of the label and moves on to the next one. The text
+	/// viewer's delete steps back before and after writing "_", so on the first letter it stays
+	/// there.
 	/// </summary>
 	public void setText(string text) {
+		if (indexLetter < 0) {
+			indexLetter = 0;
+		}
 		char[] letters = txtLabel.text.ToCharArray();
 		if (indexLetter >= 0 && indexLetter < letters.Length) {
 			letters[indexLetter] = text[0];

@@ -29,6 +29,8 @@ public class ViewerController : MonoBehaviour {
 	protected GameObject exitoSplashPrefab;
 	protected int stars;
 	protected bool successSplashShowing;
+	// The prefab of the pages' draggables (the puzzle's pieces have one of their own).
+	protected string draggablePrefabPath = "Prefabs/Viewer/DraggablePrefab";
 
 	private bool hasScroll;
 	private bool hasObjetivoUnico;
@@ -90,6 +92,9 @@ public class ViewerController : MonoBehaviour {
 	///     "Contenedores"  containers: "id", "imagen", "imagenSustitucion", "x", "y", "z"
 	///     "Objetivos"     objectives: "tocables" (array of touchable ids)
 	///     "Posiciones"    positions:  "x", "y"
+	///     "CeldasMatriz"  matrix cells: "imagen", "x", "y", "z", "trazos" (dictionary of groups
+	///                     "1", "2"..., each a dictionary of strokes "1", "2"..., each a
+	///                     dictionary of cells "1", "2"...: "x", "y")
 	///   and "CeldaDefecto" (dictionary): the crossword's cell, "imagen", "imagenSustitucion", "x",
 	///   "y", "z". Positions are local to the page; numbers may be integers or reals.
 	/// A page's goals are its correct touchables and its draggables that have containers; the
@@ -129,6 +134,8 @@ public class ViewerController : MonoBehaviour {
 				readStatic(eStatic, dic);
 				GameObject prefab = createElement("Prefabs/Viewer/StaticPrefab", "Static" + page.ListStaticsPrefabs.Count, eStatic.ImageName, page);
 				prefab.GetComponent<StaticScript>().Static = eStatic;
+				prefab.GetComponent<FreeStaticPrefabScript>().Static = eStatic;
+				prefab.GetComponent<FreeStaticPrefabScript>().Card = card;
 				page.ListStaticsPrefabs.Add(prefab);
 			}
 
@@ -178,8 +185,13 @@ public class ViewerController : MonoBehaviour {
 				if (draggable.ListContainersIds.Count > 0) {
 					page.SuccessGoals++;
 				}
-				GameObject prefab = createElement("Prefabs/Viewer/DraggablePrefab", "Draggable" + page.ListDraggablesPrefabs.Count, draggable.ImageName, page);
+				GameObject prefab = createElement(draggablePrefabPath, "Draggable" + page.ListDraggablesPrefabs.Count, draggable.ImageName, page);
 				prefab.GetComponent<DraggableScript>().Draggable = draggable;
+				if (prefab.GetComponent<PuzzleDraggableScript>() != null) {
+					prefab.GetComponent<PuzzleDraggableScript>().Prefab = prefab;
+					prefab.GetComponent<PuzzleDraggableScript>().Draggable = draggable;
+					prefab.GetComponent<PuzzleDraggableScript>().MainController = controller;
+				}
 				page.ListDraggablesPrefabs.Add(prefab);
 			}
 
@@ -234,6 +246,19 @@ public class ViewerController : MonoBehaviour {
 			}
 
 			page.ListMatrixCellPrefabs = new ArrayList();
+			foreach (Dictionary<object,object> dic in getList(pageDic, "CeldasMatriz")) {
+				ElementMatrixCell matrixCell = new ElementMatrixCell();
+				matrixCell.ImageName = getString(dic, "imagen");
+				matrixCell.PosInitialX = getFloat(dic, "x");
+				matrixCell.PosInitialY = getFloat(dic, "y");
+				matrixCell.PosInitialZ = getFloat(dic, "z");
+				matrixCell.Strokes = dic.ContainsKey("trazos") ? (Dictionary<object,object>)dic["trazos"] : null;
+				GameObject prefab = createElement("Prefabs/Viewer/MatrixCellPrefab", "MatrixCell" + page.ListMatrixCellPrefabs.Count, matrixCell.ImageName, page);
+				prefab.GetComponent<MatrixCellScript>().MatrixCell = matrixCell;
+				prefab.GetComponent<MatrixCellScript>().Prefab = prefab;
+				prefab.GetComponent<MatrixCellScript>().Card = card;
+				page.ListMatrixCellPrefabs.Add(prefab);
+			}
 			listPages.Add(page);
 		}
 	}

@@ -18,6 +18,8 @@ public static partial class Scenes
 		RegisterViewers();
 		RegisterCalls();
 		RegisterPaint();
+		RegisterMaze();
+		RegisterWords();
 	}
 
 	// Each group of scenes registers its builders in a file of its own.
@@ -27,6 +29,8 @@ public static partial class Scenes
 	static partial void RegisterViewers();
 	static partial void RegisterCalls();
 	static partial void RegisterPaint();
+	static partial void RegisterMaze();
+	static partial void RegisterWords();
 
 	/** A UI object with a RectTransform under a parent. */
 	public static GameObject UI(string name, Transform parent, float width = 100, float height = 100)

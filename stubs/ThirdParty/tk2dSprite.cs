@@ -82,12 +82,77 @@ public class tk2dTextMesh : MonoBehaviour
 	public Color color = Color.white;
 }
 
+/**
+ * A pressable item: the pointer (the first touch, else the mouse; the camera maps a screen pixel
+ * to a world unit) going down over its collider presses the frontmost item there, which sends its
+ * down message to sendMessageTarget; going up sends the release message. While pressed, the drag
+ * items that name it follow the pointer.
+ */
 public class tk2dUIItem : MonoBehaviour
 {
+	public GameObject sendMessageTarget;
+	public string SendMessageOnDownMethodName = "";
+	public string SendMessageOnReleaseMethodName = "";
+
+	bool isPressed;
+	public bool IsPressed { get { return isPressed; } }
+
+	void Update()
+	{
+		Vector3 p = Input.mousePosition;
+		bool down = Input.GetMouseButtonDown(0), held = Input.GetMouseButton(0), up = Input.GetMouseButtonUp(0);
+		if (Input.touchCount > 0) {
+			Touch t = Input.touches[0];
+			p = t.position;
+			down = t.phase == TouchPhase.Began;
+			up = t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled;
+			held = !up;
+		}
+		if (down && Frontmost(p) == this) {
+			isPressed = true;
+			foreach (tk2dUIDragItem drag in FindObjectsOfType<tk2dUIDragItem>())
+				if (drag.uiItem == this && drag.enabled) drag.Press(p);
+			Send(SendMessageOnDownMethodName);
+		} else if (isPressed && (held || up)) {
+			foreach (tk2dUIDragItem drag in FindObjectsOfType<tk2dUIDragItem>())
+				if (drag.uiItem == this && drag.enabled) drag.Follow(p);
+			if (up) {
+				isPressed = false;
+				Send(SendMessageOnReleaseMethodName);
+			}
+		}
+	}
+
+	/** The active item whose collider holds the point, nearest the camera (smallest z). */
+	static tk2dUIItem Frontmost(Vector3 p)
+	{
+		tk2dUIItem found = null;
+		foreach (tk2dUIItem item in FindObjectsOfType<tk2dUIItem>()) {
+			Collider c = item.GetComponent<Collider>();
+			if (!item.enabled || c == null || !c.enabled) continue;
+			Bounds b = c.bounds;
+			if (p.x >= b.min.x && p.x <= b.max.x && p.y >= b.min.y && p.y <= b.max.y && (found == null || b.center.z < found.GetComponent<Collider>().bounds.center.z))
+				found = item;
+		}
+		return found;
+	}
+
+	void Send(string method)
+	{
+		if (sendMessageTarget != null && !string.IsNullOrEmpty(method))
+			sendMessageTarget.SendMessage(method, null, SendMessageOptions.DontRequireReceiver);
+	}
 }
 
+/** Moves its object with the pointer while its item is pressed, keeping the offset and the depth. */
 public class tk2dUIDragItem : MonoBehaviour
 {
+	public tk2dUIItem uiItem;
+
+	Vector3 offset;
+
+	internal void Press(Vector3 p) { offset = transform.position - new Vector3(p.x, p.y, transform.position.z); }
+	internal void Follow(Vector3 p) { transform.position = new Vector3(p.x + offset.x, p.y + offset.y, transform.position.z); }
 }
 
 public class tk2dCamera : MonoBehaviour

@@ -80,6 +80,16 @@ namespace UnityEngine
 						if (c is T && !c.destroyed) return (T)(Object)c;
 			return null;
 		}
+
+		public static T[] FindObjectsOfType<T>() where T : Object
+		{
+			var found = new List<T>();
+			foreach (GameObject go in GameObject.all.ToList())
+				if (go.activeInHierarchy)
+					foreach (Component c in go.components)
+						if (c is T && !c.destroyed) found.Add((T)(Object)c);
+			return found.ToArray();
+		}
 	}
 
 	public class HideInInspector : Attribute { }
