@@ -161,7 +161,7 @@ public class CallsTests
 				Assert.Null(UtilitiesViewers.getAtlasFromPersistentPathFichas("none", atlas));
 
 				string wav = In(world, "sound.wav");
-				File.WriteAllBytes(wav, Wav());
+				File.WriteAllBytes(wav, TestWorld.Wav(0.1f));
 				AudioSource audio = Host().gameObject.AddComponent<AudioSource>();
 				Host().StartCoroutine(UtilitiesViewers.LoadAudioFromPath(wav, audio));
 				Player.Wait(Player.Step);
@@ -180,17 +180,6 @@ public class CallsTests
 			}
 			finally { Environment.SetEnvironmentVariable("DATA_PATH", null); }
 		}
-	}
-
-	/** A 16-bit mono WAV of 800 samples at 8 kHz (0.1 s). */
-	static byte[] Wav()
-	{
-		var m = new MemoryStream();
-		var w = new BinaryWriter(m);
-		w.Write("RIFF".ToCharArray()); w.Write(36 + 1600); w.Write("WAVEfmt ".ToCharArray());
-		w.Write(16); w.Write((short)1); w.Write((short)1); w.Write(8000); w.Write(16000); w.Write((short)2); w.Write((short)16);
-		w.Write("data".ToCharArray()); w.Write(1600); w.Write(new byte[1600]);
-		return m.ToArray();
 	}
 
 	[Fact]

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using System.Text;
 using UnityEngine;
@@ -38,45 +37,9 @@ public class MusicTests
 
 	static void Song(string json) { GameState.Instance.GameData = (IDictionary)MiniJSON.Json.Deserialize(json); }
 
-	static void Png(string path, int w, int h)
-	{
-		var raw = new MemoryStream();
-		using (var z = new ZLibStream(raw, CompressionLevel.Fastest, true))
-			for (int y = 0; y < h; y++) { z.WriteByte(0); z.Write(new byte[w * 3], 0, w * 3); }
-		var png = new MemoryStream();
-		png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, 0, 8);
-		Chunk(png, "IHDR", Be(w).Concat(Be(h)).Concat(new byte[] { 8, 2, 0, 0, 0 }).ToArray());
-		Chunk(png, "IDAT", raw.ToArray());
-		Chunk(png, "IEND", new byte[0]);
-		File.WriteAllBytes(path, png.ToArray());
-	}
+	static void Png(string path, int w, int h) { File.WriteAllBytes(path, TestWorld.Png(w, h)); }
 
-	static byte[] Be(int v) { return new[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v }; }
-
-	static void Chunk(Stream s, string type, byte[] data)
-	{
-		byte[] body = Encoding.ASCII.GetBytes(type).Concat(data).ToArray();
-		uint crc = 0xffffffff;
-		foreach (byte b in body)
-		{
-			crc ^= b;
-			for (int k = 0; k < 8; k++) crc = (crc >> 1) ^ (0xedb88320 & (uint)-(int)(crc & 1));
-		}
-		s.Write(Be(data.Length), 0, 4);
-		s.Write(body, 0, body.Length);
-		s.Write(Be((int)~crc), 0, 4);
-	}
-
-	/** 8-bit mono at 8000 Hz. */
-	static void Wav(string path, float seconds)
-	{
-		int n = (int)(8000 * seconds);
-		var w = new BinaryWriter(File.Create(path));
-		w.Write(Encoding.ASCII.GetBytes("RIFF")); w.Write(36 + n); w.Write(Encoding.ASCII.GetBytes("WAVEfmt "));
-		w.Write(16); w.Write((short)1); w.Write((short)1); w.Write(8000); w.Write(8000); w.Write((short)1); w.Write((short)8);
-		w.Write(Encoding.ASCII.GetBytes("data")); w.Write(n); w.Write(Enumerable.Repeat((byte)128, n).ToArray());
-		w.Close();
-	}
+	static void Wav(string path, float seconds) { File.WriteAllBytes(path, TestWorld.Wav(seconds)); }
 
 	static T Get<T>(string path) where T : Component { return Player.Find(path).GetComponent<T>(); }
 	static string Size(string path) { Vector2 s = ((RectTransform)Player.Find(path).transform).sizeDelta; return System.Math.Round(s.x) + "x" + System.Math.Round(s.y); }

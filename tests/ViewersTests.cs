@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.IO.Compression;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -17,8 +16,8 @@ public class ViewersTests
 			Directory.CreateDirectory(Path.GetDirectoryName(to));
 			File.Copy(file, to, true);
 		}
-		foreach (string card in new[] { "C00001F01", "C00001F02" }) File.WriteAllBytes(Path.Combine(notebook, card, card + ".png"), Png());
-		File.WriteAllBytes(Path.Combine(notebook, "C00001F01", "hola.wav"), Wav());
+		foreach (string card in new[] { "C00001F01", "C00001F02" }) File.WriteAllBytes(Path.Combine(notebook, card, card + ".png"), TestWorld.Png(1, 1));
+		File.WriteAllBytes(Path.Combine(notebook, "C00001F01", "hola.wav"), TestWorld.Wav(1f));
 
 		Player.Start("AgeSelectorScene");
 		tk2dSystem.CurrentPlatform = "1x";
@@ -27,51 +26,6 @@ public class ViewersTests
 		GameState.Instance.CurrentNotebookCode = "C00001";
 		GameState.Instance.CurrentSheetCode = sheet;
 		Player.Execute("scene " + scene);
-	}
-
-	static byte[] Png()
-	{
-		var png = new MemoryStream();
-		png.Write(new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A });
-		Chunk(png, "IHDR", new byte[] { 0, 0, 0, 1, 0, 0, 0, 1, 8, 2, 0, 0, 0 });
-		Chunk(png, "IDAT", ZLibStream(new byte[] { 0, 255, 255, 255 }));
-		Chunk(png, "IEND", new byte[0]);
-		return png.ToArray();
-	}
-
-	static byte[] ZLibStream(byte[] data)
-	{
-		var output = new MemoryStream();
-		using (var z = new ZLibStream(output, CompressionLevel.Optimal)) z.Write(data);
-		return output.ToArray();
-	}
-
-	static void Chunk(Stream s, string type, byte[] data)
-	{
-		byte[] typeBytes = System.Text.Encoding.ASCII.GetBytes(type);
-		s.Write(BigEndian((uint)data.Length));
-		s.Write(typeBytes);
-		s.Write(data);
-		uint crc = 0xFFFFFFFF;
-		foreach (byte[] part in new[] { typeBytes, data })
-			foreach (byte b in part)
-			{
-				crc ^= b;
-				for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1;
-			}
-		s.Write(BigEndian(~crc));
-	}
-
-	static byte[] BigEndian(uint v) { return new[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v }; }
-
-	static byte[] Wav()
-	{
-		var wav = new MemoryStream();
-		var w = new BinaryWriter(wav);
-		w.Write("RIFF".ToCharArray()); w.Write(36 + 16000); w.Write("WAVEfmt ".ToCharArray());
-		w.Write(16); w.Write((short)1); w.Write((short)1); w.Write(8000); w.Write(16000); w.Write((short)2); w.Write((short)16);
-		w.Write("data".ToCharArray()); w.Write(16000); w.Write(new byte[16000]);
-		return wav.ToArray();
 	}
 
 	static Page CurrentPage(string controller)

@@ -18,6 +18,7 @@ public static partial class Scenes
 		RegisterViewers();
 		RegisterCalls();
 		RegisterPaint();
+		RegisterCards();
 		RegisterMaze();
 		RegisterWords();
 	}
@@ -29,6 +30,7 @@ public static partial class Scenes
 	static partial void RegisterViewers();
 	static partial void RegisterCalls();
 	static partial void RegisterPaint();
+	static partial void RegisterCards();
 	static partial void RegisterMaze();
 	static partial void RegisterWords();
 
