@@ -145,7 +145,7 @@ public class PaintTests
 			Player.Start("initPaint");
 			var plane = (Texture2D)Player.Find("Plane").GetComponent<Renderer>().material.mainTexture;
 			Assert.Equal(128, plane.width);
-			Assert.All(plane.GetPixels(), c => Assert.Equal(Color.red, c));
+			Assert.All(plane.GetPixels32(), c => Assert.Equal((Color32)Color.red, c));
 		}
 	}
 

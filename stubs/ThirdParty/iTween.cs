@@ -14,7 +14,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum EaseType { linear, easeInSine, easeOutSine, easeInOutSine, easeInQuad, easeOutQuad, easeInOutQuad, easeOutExpo, easeOutElastic, easeInOutElastic }
+	public enum EaseType { linear, easeInSine, easeOutExpo, easeOutElastic, easeInOutElastic }
 	public enum LoopType { none, loop, pingPong }
 
 	string kind;
@@ -151,11 +151,6 @@ public class iTween : MonoBehaviour
 		const float halfPi = (float)(Math.PI / 2);
 		switch (type) {
 		case EaseType.easeInSine: return 1 - Cos(t * halfPi);
-		case EaseType.easeOutSine: return Sin(t * halfPi);
-		case EaseType.easeInOutSine: return (1 - Cos(t * 2 * halfPi)) / 2;
-		case EaseType.easeInQuad: return t * t;
-		case EaseType.easeOutQuad: return t * (2 - t);
-		case EaseType.easeInOutQuad: return t < 0.5f ? 2 * t * t : 1 - 2 * (1 - t) * (1 - t);
 		case EaseType.easeOutExpo: return 1 - Pow2(-10 * t);
 		case EaseType.easeOutElastic: return Elastic(t);
 		case EaseType.easeInOutElastic: return t < 0.5f ? (1 - Elastic(1 - 2 * t)) / 2 : (1 + Elastic(2 * t - 1)) / 2;
@@ -170,6 +165,5 @@ public class iTween : MonoBehaviour
 	}
 
 	static float Cos(float a) { return (float)Math.Cos(a); }
-	static float Sin(float a) { return (float)Math.Sin(a); }
 	static float Pow2(float a) { return (float)Math.Pow(2, a); }
 }

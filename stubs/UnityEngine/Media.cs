@@ -15,7 +15,6 @@ namespace UnityEngine
 	public enum FilterMode { Point, Bilinear, Trilinear }
 	public enum TextureFormat { Alpha8, RGB24, RGBA32, ARGB32 }
 	public enum RenderTextureFormat { ARGB32, Default }
-	public enum TextureWrapMode { Repeat, Clamp }
 	public enum AudioType { UNKNOWN, WAV, MPEG, OGGVORBIS }
 
 	public class Texture : Object
@@ -24,7 +23,6 @@ namespace UnityEngine
 		public virtual int height { get; protected set; }
 		public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
 		public int anisoLevel { get; set; } = 1;
-		public TextureWrapMode wrapMode { get; set; }
 	}
 
 	/** Keeps its pixels, row 0 at the bottom as in Unity. */
@@ -50,7 +48,6 @@ namespace UnityEngine
 			if (x < 0 || y < 0 || x >= width || y >= height) return;
 			pixels[y * width + x] = color;
 		}
-		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
 		public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
 		{
 			var block = new Color[blockWidth * blockHeight];
@@ -62,10 +59,8 @@ namespace UnityEngine
 		public Color32[] GetPixels32() { return pixels.Select(c => (Color32)c).ToArray(); }
 		public void SetPixels32(Color32[] colors) { for (int i = 0; i < Math.Min(colors.Length, pixels.Length); i++) pixels[i] = colors[i]; }
 		public void Apply() { }
-		public void Apply(bool updateMipmaps) { }
 		/** Plain stand-in: nothing is rendered, so there is nothing to read back. */
 		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { }
-		public void ReadPixels(Rect source, int destX, int destY) { }
 
 		/** Decodes a PNG or JPEG; the texture takes the image's size. */
 		public bool LoadImage(byte[] data)
@@ -135,7 +130,6 @@ namespace UnityEngine
 		{
 			return new RenderTexture(width, height, depthBuffer);
 		}
-		public static void ReleaseTemporary(RenderTexture temp) { }
 		public void Release() { }
 	}
 
@@ -210,7 +204,6 @@ namespace UnityEngine
 			}
 		}
 		public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
-		public Vector3 WorldToScreenPoint(Vector3 position) { return position; }
 		public Ray ScreenPointToRay(Vector3 position) { return new Ray(position, new Vector3(0, 0, 1)); }
 	}
 
@@ -253,8 +246,6 @@ namespace UnityEngine
 		public AudioClip clip { get; set; }
 		public bool isPlaying { get; private set; }
 		public bool loop { get; set; }
-		public float volume { get; set; } = 1f;
-		public bool playOnAwake { get; set; }
 		public float time
 		{
 			get { return position; }
@@ -267,7 +258,6 @@ namespace UnityEngine
 			isPlaying = true;
 		}
 		public void Pause() { isPlaying = false; }
-		public void UnPause() { Play(); }
 		public void Stop() { isPlaying = false; position = 0; }
 		internal override void EngineStep(float dt)
 		{
@@ -283,7 +273,7 @@ namespace UnityEngine
 	 * file:// URLs and plain paths are read from disk; http://localhost and 127.0.0.1 URLs are
 	 * fetched for real; any other host ends at once with an error and opens no connection.
 	 */
-	public class WWW : YieldInstruction, IDisposable
+	public class WWW : YieldInstruction
 	{
 		static readonly HttpClient client = new HttpClient();
 		byte[] data;
@@ -327,11 +317,9 @@ namespace UnityEngine
 			}
 		}
 		public AudioClip GetAudioClip(bool threeD) { return GetAudioClip(threeD, false, AudioType.UNKNOWN); }
-		public AudioClip GetAudioClip(bool threeD, bool stream) { return GetAudioClip(threeD, stream, AudioType.UNKNOWN); }
 		public AudioClip GetAudioClip(bool threeD, bool stream, AudioType audioType)
 		{
 			return AudioClip.FromData(Path.GetFileNameWithoutExtension(Uri.UnescapeDataString(url)), data);
 		}
-		public void Dispose() { }
 	}
 }

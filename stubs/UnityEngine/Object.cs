@@ -93,7 +93,6 @@ namespace UnityEngine
 	}
 
 	public class HideInInspector : Attribute { }
-	public class SerializeField : Attribute { }
 	public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
@@ -328,10 +327,6 @@ namespace UnityEngine
 			return PlayerLoop.StartCoroutine(this, routine, methodName);
 		}
 		public void StopCoroutine(string methodName) { PlayerLoop.StopCoroutines(this, c => c.methodName == methodName); }
-		public void StopCoroutine(IEnumerator routine) { PlayerLoop.StopCoroutines(this, c => c.routine == routine); }
-		public void StopCoroutine(Coroutine routine) { PlayerLoop.StopCoroutines(this, c => c == routine); }
-		public void StopAllCoroutines() { PlayerLoop.StopCoroutines(this, c => true); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -349,8 +344,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get { return local; } set { local = value; } }
 		public Vector3 localScale { get { return scale; } set { scale = value; } }
 		public Vector3 localEulerAngles { get { return euler; } set { euler = value; } }
-		public Vector3 eulerAngles { get { return parent == null ? euler : parent.eulerAngles + euler; } set { euler = parent == null ? value : value - parent.eulerAngles; } }
-		public Quaternion rotation { get { return Quaternion.identity; } set { } }
 		public Vector3 lossyScale { get { return parent == null ? scale : Vector3.Scale(parent.lossyScale, scale); } }
 		/** World position = parent's world position + parent's scale x local position (no rotation). */
 		public Vector3 position

@@ -161,7 +161,6 @@ namespace UnityEngine
 		public static float time { get { return (float)now; } }
 		public static double timeAsDouble { get { return now; } }
 		public static int frameCount { get; private set; }
-		public static float timeScale { get; set; } = 1f;
 		internal static void Advance(float dt) { deltaTime = dt; now += dt; frameCount++; }
 	}
 
