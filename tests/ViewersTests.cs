@@ -107,7 +107,9 @@ public class ViewersTests
 			Assert.Equal(1, CurrentPage("DifferencesController").SuccessCounter);
 			Assert.Equal(3, CurrentPage("DifferencesController").SuccessGoals);
 
-			Player.Execute("call Touchableb2 TouchableScript.click null");
+			// A tap reaches the touchable as its UI item sends it.
+			Player.Execute("mouse down 812 500");
+			Player.Execute("mouse up 812 500");
 			Player.Execute("call Touchablea3 TouchableScript.click null");
 			Player.Wait(2);
 			Assert.Equal(3, CurrentPage("DifferencesController").SuccessCounter);
