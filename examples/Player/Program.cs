@@ -35,7 +35,7 @@ public static class Player
 		while ((line = Console.ReadLine()) != null)
 		{
 			try { Execute(line); }
-			catch (Exception e) { Console.WriteLine("! " + e.Message); }
+			catch (Exception e) { Console.WriteLine("! " + (e.InnerException ?? e).Message); }
 		}
 	}
 
