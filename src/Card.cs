@@ -11,7 +11,7 @@ public class Card {
 	private string type;
 	private string image;
 	private string imageLocation;
-	private string imageBackGround;
+	private string imageBackGround = "";
 	private string imageBackgroundLocation;
 	private string backgroundSound;
 	private int numPages;

@@ -58,7 +58,7 @@ public class DifferencesScript : ViewerController {
 	}
 	#endregion
 
-	void showElements() {
+	protected override void showElements() {
 
 		if (card.ImageBackGround.Length > 0) {
 			sprBackground.GetComponent<tk2dSprite>().SetSprite(spriteCollectionData, UtilitiesViewers.stringWithoutExtension(card.ImageBackGround));

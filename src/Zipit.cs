@@ -87,7 +87,7 @@ public class Zipit : MonoBehaviour {
         // This setting will strip the leading part of the folder path in the entries, to
         // make the entries relative to the starting folder.
         // To include the full path for each entry up to the drive root, assign folderOffset = 0.
-        int folderOffset = folderName.Length + (folderName.EndsWith("\\") ? 0 : 1);
+        int folderOffset = folderName.Length + (folderName.EndsWith("\\") || folderName.EndsWith(Path.DirectorySeparatorChar.ToString()) ? 0 : 1);
 
         // Example: for folderName "C:\data" the offset is 8, so "C:\data\a\b.png" is stored as
         // "a/b.png".

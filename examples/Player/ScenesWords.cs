@@ -20,7 +20,9 @@ public static partial class Scenes
 	 * The keyboard: its layer waits below the screen (show slides it up 877) with one key a letter
 	 * ("Key_a", label upper-case as the keyboard starts), the accent and diaeresis keys
 	 * ("Key_acento", "Key_dieresis"), delete ("Key_borrar", sends "") and enter ("Key_enter"), and
-	 * the shift button ("Key_shift", its click is blockMayusc).
+	 * the shift button ("Key_shift", its click is blockMayusc). A key's click is keyPressed with its
+	 * item. The layer's collider covers the keys' area behind them: a tap there goes to
+	 * backgroundClick, then layerClick, and reaches nothing beneath the keyboard.
 	 */
 	static KeyboardScript Keyboard()
 	{
@@ -30,8 +32,10 @@ public static partial class Scenes
 		keyboard.layer = new GameObject("layer");
 		keyboard.layer.transform.SetParent(keyboard.transform, false);
 		keyboard.layer.transform.localPosition = new Vector3(512, -560, 0);
-		keyboard.layer.AddComponent<BoxCollider>().size = new Vector3(1024, 300, 1);
-		keyboard.layer.AddComponent<tk2dUIItem>();
+		BoxCollider area = keyboard.layer.AddComponent<BoxCollider>();
+		area.size = new Vector3(900, 204, 1);
+		area.center = new Vector3(2, 30, 1);
+		Click(keyboard.layer.AddComponent<tk2dUIItem>(), keyboard.gameObject, "layerClick").SendMessageOnDownMethodName = "backgroundClick";
 
 		string[] rows = { "qwertyuiop", "asdfghjklñ", "zxcvbnm" };
 		for (int r = 0; r < rows.Length; r++)
@@ -50,8 +54,8 @@ public static partial class Scenes
 		keyboard.shiftBtn.transform.SetParent(keyboard.layer.transform, false);
 		keyboard.shiftBtn.transform.localPosition = new Vector3(-400, -40, 0);
 		keyboard.shiftBtn.AddComponent<tk2dSprite>().SetSprite(atlas, "tecla_shift_act");
-		keyboard.shiftBtn.AddComponent<BoxCollider>();
-		keyboard.shiftBtn.AddComponent<tk2dUIItem>();
+		keyboard.shiftBtn.AddComponent<BoxCollider>().size = new Vector3(96, 64, 1);
+		Click(keyboard.shiftBtn.AddComponent<tk2dUIItem>(), keyboard.gameObject, "blockMayusc");
 		return keyboard;
 	}
 
@@ -62,7 +66,7 @@ public static partial class Scenes
 		go.transform.localPosition = position;
 		go.AddComponent<tk2dSprite>().SetSprite(atlas, "tecla");
 		go.AddComponent<BoxCollider>();
-		go.AddComponent<tk2dUIItem>();
+		Click(go.AddComponent<tk2dUIItem>(), keyboard.gameObject, "keyPressed");
 		var key = go.AddComponent<Keyboard_Key_Script>();
 		key.letter = letter;
 		key.keyboardController = keyboard;
@@ -71,6 +75,14 @@ public static partial class Scenes
 		key.txtLetter.text = letter;
 		keyboard.listKeys.Add(go);
 		return key;
+	}
+
+	/** What the item's click sends, and to whom, as the scene sets it. */
+	static tk2dUIItem Click(tk2dUIItem item, GameObject target, string method)
+	{
+		item.sendMessageTarget = target;
+		item.SendMessageOnReleaseMethodName = method;
+		return item;
 	}
 
 	static AudioSource SoundUnder(string name, Transform parent)
@@ -100,7 +112,8 @@ public static partial class Scenes
 		texto.sprBackground = Background("sprBackground");
 		texto.btnCorregir = new GameObject("btnCorregir");
 		texto.btnCorregir.transform.position = new Vector3(900, 80, 0);
-		texto.btnCorregir.AddComponent<tk2dUIItem>();
+		texto.btnCorregir.AddComponent<BoxCollider>().size = new Vector3(160, 60, 1);
+		Click(texto.btnCorregir.AddComponent<tk2dUIItem>(), texto.gameObject, "corregirPalabras");
 		texto.btnCorregir.SetActive(false);
 		texto.containerPage = GameObject.Find(ViewerController.kPagesContainerName);
 		texto.audioSourceResalte = SoundUnder("audioResalte", texto.transform);

@@ -85,8 +85,8 @@ public class tk2dTextMesh : MonoBehaviour
 /**
  * A pressable item: the pointer (the first touch, else the mouse; the camera maps a screen pixel
  * to a world unit) going down over its collider presses the frontmost item there, which sends its
- * down message to sendMessageTarget; going up sends the release message. While pressed, the drag
- * items that name it follow the pointer.
+ * down message, with the item itself, to sendMessageTarget; going up sends the release message.
+ * While pressed, the drag items that name it follow the pointer.
  */
 public class tk2dUIItem : MonoBehaviour
 {
@@ -140,7 +140,7 @@ public class tk2dUIItem : MonoBehaviour
 	void Send(string method)
 	{
 		if (sendMessageTarget != null && !string.IsNullOrEmpty(method))
-			sendMessageTarget.SendMessage(method, null, SendMessageOptions.DontRequireReceiver);
+			sendMessageTarget.SendMessage(method, this, SendMessageOptions.DontRequireReceiver);
 	}
 }
 

@@ -210,7 +210,7 @@ namespace UnityEngine
 	public class AudioClip : Object
 	{
 		public float length { get; internal set; }
-		public bool isReadyToPlay { get { return true; } }
+		public bool isReadyToPlay { get; internal set; } = true;
 		public int frequency { get; internal set; }
 
 		/** A clip of lengthSamples samples at frequency Hz (its samples are not kept). */
@@ -219,11 +219,11 @@ namespace UnityEngine
 			return new AudioClip { name = name, length = (float)lengthSamples / frequency, frequency = frequency };
 		}
 
-		/** Reads a WAV file's header; null when the data is not a sound that can be read. */
+		/** Reads a WAV file's header; a clip that is not ready to play when the data is not a sound that can be read. */
 		internal static AudioClip FromData(string name, byte[] data)
 		{
 			if (data == null || data.Length < 12 || System.Text.Encoding.ASCII.GetString(data, 0, 4) != "RIFF"
-				|| System.Text.Encoding.ASCII.GetString(data, 8, 4) != "WAVE") return null;
+				|| System.Text.Encoding.ASCII.GetString(data, 8, 4) != "WAVE") return new AudioClip { name = name, isReadyToPlay = false };
 			int byteRate = 0, sampleRate = 0;
 			long dataSize = -1;
 			for (int i = 12; i + 8 <= data.Length; )
@@ -234,7 +234,7 @@ namespace UnityEngine
 				if (id == "data") { dataSize = Math.Min(size, data.Length - i - 8); break; }
 				i += 8 + size + (size & 1);
 			}
-			if (byteRate <= 0 || dataSize < 0) return null;
+			if (byteRate <= 0 || dataSize < 0) return new AudioClip { name = name, isReadyToPlay = false };
 			return new AudioClip { name = name, length = (float)dataSize / byteRate, frequency = sampleRate };
 		}
 	}
@@ -253,7 +253,7 @@ namespace UnityEngine
 		}
 		public void Play()
 		{
-			if (clip == null) return;
+			if (clip == null || !clip.isReadyToPlay) return;
 			if (position >= clip.length) position = 0;
 			isPlaying = true;
 		}
