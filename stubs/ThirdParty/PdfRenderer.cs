@@ -31,18 +31,16 @@ namespace Paroxe.PdfRenderer
 
 		public PDFPage GetPage(int index)
 		{
-			return new PDFPage(this, index);
+			return new PDFPage(index);
 		}
 	}
 
 	public class PDFPage
 	{
-		public readonly PDFDocument Document;
 		public readonly int PageIndex;
 
-		public PDFPage(PDFDocument document, int pageIndex)
+		public PDFPage(int pageIndex)
 		{
-			Document = document;
 			PageIndex = pageIndex;
 		}
 	}

@@ -1,13 +1,12 @@
 // Stands in for the iTween animation library. Each call adds an iTween component to the target;
 // the player loop's Update moves it over "time" seconds (default 1) after "delay" (default 0)
 // with the "easetype" curve (default easeOutExpo), sets the end value exactly, repeats with
-// "looptype" (loop, pingPong), and at the end sends "oncomplete" (with "oncompleteparams") to
+// "looptype" loop, and at the end sends "oncomplete" (with "oncompleteparams") to
 // "oncompletetarget" (default: the target) through SendMessage. Keys are read whatever their case.
-// Values: "x", "y", "z" (float, int or double; an axis left out keeps its value) or a whole
-// Vector3 as "scale" (ScaleTo), "position" (MoveTo) or "amount" (MoveBy, RotateBy).
-// MoveTo and MoveBy work in world space ("islocal" true makes MoveTo local); rotations use the
-// local Euler angles, RotateTo in degrees and RotateBy in turns. When a tween starts, the running
-// tweens of the same kind on the object stop.
+// Values: "x", "y", "z" (float, int or double; an axis left out keeps its value).
+// MoveTo and MoveBy work in world space; rotations use the local Euler angles, RotateTo in
+// degrees and RotateBy in turns. When a tween starts, the running tweens of the same kind on the
+// object stop.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -15,14 +14,14 @@ using UnityEngine;
 public class iTween : MonoBehaviour
 {
 	public enum EaseType { linear, easeInSine, easeOutExpo, easeOutElastic, easeInOutElastic }
-	public enum LoopType { none, loop, pingPong }
+	public enum LoopType { none, loop }
 
 	string kind;
 	Hashtable args;
 	float time = 1, delay, elapsed;
 	EaseType easeType = EaseType.easeOutExpo;
 	LoopType loopType = LoopType.none;
-	bool running, reverse;
+	bool running;
 	Vector3 from, to;
 
 	public static Hashtable Hash(params object[] args)
@@ -68,15 +67,12 @@ public class iTween : MonoBehaviour
 		}
 		if (elapsed < time) {
 			float t = Ease(easeType, elapsed / time);
-			Apply(reverse ? to + (from - to) * t : from + (to - from) * t);
+			Apply(from + (to - from) * t);
 			return;
 		}
 		elapsed = 0;
 		if (loopType == LoopType.loop) {
 			Apply(from);
-		} else if (loopType == LoopType.pingPong) {
-			Apply(reverse ? from : to);
-			reverse = !reverse;
 		} else {
 			Apply(to);
 			Destroy(this);
@@ -97,32 +93,30 @@ public class iTween : MonoBehaviour
 		switch (kind) {
 		case "scale":
 			from = tr.localScale;
-			to = Target(from, "scale");
+			to = Target(from);
 			break;
 		case "move":
-			from = IsLocal() ? tr.localPosition : tr.position;
-			to = Target(from, "position");
+			from = tr.position;
+			to = Target(from);
 			break;
 		case "moveby":
 			from = tr.position;
-			to = from + Target(Vector3.zero, "amount");
+			to = from + Target(Vector3.zero);
 			break;
 		case "rotate":
 			from = tr.localEulerAngles;
-			to = Target(from, "rotation");
+			to = Target(from);
 			break;
 		case "rotateby":
 			from = tr.localEulerAngles;
-			to = from + Target(Vector3.zero, "amount") * 360f;
+			to = from + Target(Vector3.zero) * 360f;
 			break;
 		}
 	}
 
-	/** The Vector3 given under the key, else the start value with the "x", "y", "z" given. */
-	Vector3 Target(Vector3 start, string key)
+	/** The start value with the "x", "y", "z" given. */
+	Vector3 Target(Vector3 start)
 	{
-		if (args.ContainsKey(key) && args[key] is Vector3)
-			return (Vector3)args[key];
 		Vector3 v = start;
 		if (args.ContainsKey("x")) v.x = Convert.ToSingle(args["x"]);
 		if (args.ContainsKey("y")) v.y = Convert.ToSingle(args["y"]);
@@ -130,17 +124,12 @@ public class iTween : MonoBehaviour
 		return v;
 	}
 
-	bool IsLocal()
-	{
-		return args.ContainsKey("islocal") && Convert.ToBoolean(args["islocal"]);
-	}
-
 	void Apply(Vector3 v)
 	{
 		Transform tr = transform;
 		switch (kind) {
 		case "scale": tr.localScale = v; break;
-		case "move": if (IsLocal()) tr.localPosition = v; else tr.position = v; break;
+		case "move":
 		case "moveby": tr.position = v; break;
 		default: tr.localEulerAngles = v; break;
 		}

@@ -5,7 +5,6 @@
 // the transform's world position and scale.
 using UnityEngine;
 
-[RequireComponent(typeof(MeshRenderer))]
 public class tk2dBaseSprite : MonoBehaviour
 {
 	public tk2dSpriteCollectionData collection;
@@ -16,7 +15,7 @@ public class tk2dBaseSprite : MonoBehaviour
 
 	void Awake()
 	{
-		// What RequireComponent would add in Unity.
+		// The sprite's renderer, which Unity adds with the sprite.
 		if (GetComponent<MeshRenderer>() == null)
 			gameObject.AddComponent<MeshRenderer>();
 	}
@@ -50,25 +49,19 @@ public class tk2dBaseSprite : MonoBehaviour
 		return true;
 	}
 
-	/** The trimmed sprite's box in the world. */
+	/** The sprite's box in the world. */
 	public Bounds GetBounds()
 	{
 		tk2dSpriteDefinition def = GetCurrentSpriteDef();
-		return def == null ? WorldBounds(Vector3.zero, Vector3.zero) : WorldBounds(def.offset, def.size);
-	}
-
-	/** The box of the sprite's whole source picture in the world. */
-	public Bounds GetUntrimmedBounds()
-	{
-		tk2dSpriteDefinition def = GetCurrentSpriteDef();
-		return def == null ? WorldBounds(Vector3.zero, Vector3.zero) : WorldBounds(Vector3.zero, def.untrimmedSize);
-	}
-
-	Bounds WorldBounds(Vector3 offset, Vector3 size)
-	{
 		Vector3 s = Vector3.Scale(transform.lossyScale, scale);
 		s = new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z));
-		return new Bounds(transform.position + Vector3.Scale(offset, s), Vector3.Scale(size, s));
+		return new Bounds(transform.position, def == null ? Vector3.zero : Vector3.Scale(def.size, s));
+	}
+
+	/** The same box: the atlases hold no trimmed sprites. */
+	public Bounds GetUntrimmedBounds()
+	{
+		return GetBounds();
 	}
 }
 
@@ -95,7 +88,6 @@ public class tk2dUIItem : MonoBehaviour
 	public string SendMessageOnReleaseMethodName = "";
 
 	bool isPressed;
-	public bool IsPressed { get { return isPressed; } }
 
 	void Update()
 	{

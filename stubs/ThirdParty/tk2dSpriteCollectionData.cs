@@ -6,9 +6,6 @@
 //   name NAME        starts a sprite; the rest of the line is its name, looked up as written
 //   frame X Y W H    its rectangle in the atlas, in pixels from the atlas's top-left corner;
 //                    W and H are the sprite's own width and height
-//   rotated 1        the sprite lies turned a quarter in the atlas (H wide, W tall there)
-//   source W H       its untrimmed size (default: the frame's W H)
-//   offset X Y       the trimmed rectangle's top-left corner inside the untrimmed one (default 0 0)
 //   size W H         the atlas size in pixels, used only when there is no texture
 // Every other line (version, format, texture, "~" separators) is skipped. Sizes in world units
 // are the pixel sizes divided by the collection size's pixels per meter.
@@ -23,8 +20,8 @@ public class tk2dSpriteDefinition
 	public Material material;
 	/** Texture coordinates of the corners: bottom-left, bottom-right, top-left, top-right of the sprite. */
 	public Vector2[] uvs;
-	/** Trimmed size, untrimmed size and the trimmed box's centre from the untrimmed centre, in world units. */
-	public Vector3 size, untrimmedSize, offset;
+	/** The sprite's size in world units. */
+	public Vector3 size;
 }
 
 public class tk2dSpriteCollectionSize
@@ -54,8 +51,7 @@ public class tk2dSpriteCollectionData : UnityEngine.Object
 	class Frame
 	{
 		public string name;
-		public float x, y, w, h, sourceW = -1, sourceH = -1, offsetX, offsetY;
-		public bool rotated;
+		public float x, y, w, h;
 	}
 
 	public static tk2dSpriteCollectionData CreateFromTexturePacker(tk2dSpriteCollectionSize size, string texturePackerData, Texture texture)
@@ -82,12 +78,6 @@ public class tk2dSpriteCollectionData : UnityEngine.Object
 				continue;
 			} else if (key == "frame" && v.Length >= 4) {
 				f.x = v[0]; f.y = v[1]; f.w = v[2]; f.h = v[3];
-			} else if (key == "rotated") {
-				f.rotated = rest == "1" || rest == "true";
-			} else if (key == "source" && v.Length >= 2) {
-				f.sourceW = v[0]; f.sourceH = v[1];
-			} else if (key == "offset" && v.Length >= 2) {
-				f.offsetX = v[0]; f.offsetY = v[1];
 			}
 		}
 		if (texture != null) {
@@ -102,26 +92,19 @@ public class tk2dSpriteCollectionData : UnityEngine.Object
 		float ppm = size.pixelsPerMeter;
 		for (int i = 0; i < frames.Count; i++) {
 			f = frames[i];
-			float srcW = f.sourceW < 0 ? f.w : f.sourceW, srcH = f.sourceH < 0 ? f.h : f.sourceH;
 			tk2dSpriteDefinition def = new tk2dSpriteDefinition();
 			def.name = f.name;
 			def.material = material;
 			def.size = new Vector3(f.w / ppm, f.h / ppm, 0);
-			def.untrimmedSize = new Vector3(srcW / ppm, srcH / ppm, 0);
-			def.offset = new Vector3((f.offsetX + f.w / 2 - srcW / 2) / ppm, -(f.offsetY + f.h / 2 - srcH / 2) / ppm, 0);
 			// The region in the atlas and its texture coordinates (v grows upwards).
-			float regionW = f.rotated ? f.h : f.w, regionH = f.rotated ? f.w : f.h;
 			float u0 = 0, u1 = 0, v0 = 0, v1 = 0;
 			if (atlasW > 0 && atlasH > 0) {
 				u0 = f.x / atlasW;
-				u1 = (f.x + regionW) / atlasW;
-				v0 = 1 - (f.y + regionH) / atlasH;
+				u1 = (f.x + f.w) / atlasW;
+				v0 = 1 - (f.y + f.h) / atlasH;
 				v1 = 1 - f.y / atlasH;
 			}
-			if (f.rotated)
-				def.uvs = new Vector2[] { new Vector2(u0, v1), new Vector2(u0, v0), new Vector2(u1, v1), new Vector2(u1, v0) };
-			else
-				def.uvs = new Vector2[] { new Vector2(u0, v0), new Vector2(u1, v0), new Vector2(u0, v1), new Vector2(u1, v1) };
+			def.uvs = new Vector2[] { new Vector2(u0, v0), new Vector2(u1, v0), new Vector2(u0, v1), new Vector2(u1, v1) };
 			data.spriteDefinitions[i] = def;
 		}
 		return data;

@@ -144,10 +144,9 @@ namespace UnityEngine
 	{
 		public Texture2D texture { get; private set; }
 		public Rect rect { get; private set; }
-		public Vector2 pivot { get; private set; }
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
 		{
-			return new Sprite { texture = texture, rect = rect, pivot = pivot };
+			return new Sprite { texture = texture, rect = rect };
 		}
 	}
 
@@ -167,7 +166,6 @@ namespace UnityEngine
 			get { return instance ?? (instance = new Material { mainTexture = sharedMaterial?.mainTexture }); }
 			set { instance = value; }
 		}
-		public int sortingOrder { get; set; }
 	}
 	public class MeshRenderer : Renderer { }
 
@@ -211,12 +209,11 @@ namespace UnityEngine
 	{
 		public float length { get; internal set; }
 		public bool isReadyToPlay { get { return true; } }
-		public int frequency { get; internal set; }
 
 		/** A clip of lengthSamples samples at frequency Hz (its samples are not kept). */
 		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
 		{
-			return new AudioClip { name = name, length = (float)lengthSamples / frequency, frequency = frequency };
+			return new AudioClip { name = name, length = (float)lengthSamples / frequency };
 		}
 
 		/** Reads a WAV file's header; null when the data is not a sound that can be read. */
@@ -224,18 +221,18 @@ namespace UnityEngine
 		{
 			if (data == null || data.Length < 12 || System.Text.Encoding.ASCII.GetString(data, 0, 4) != "RIFF"
 				|| System.Text.Encoding.ASCII.GetString(data, 8, 4) != "WAVE") return null;
-			int byteRate = 0, sampleRate = 0;
+			int byteRate = 0;
 			long dataSize = -1;
 			for (int i = 12; i + 8 <= data.Length; )
 			{
 				string id = System.Text.Encoding.ASCII.GetString(data, i, 4);
 				int size = BitConverter.ToInt32(data, i + 4);
-				if (id == "fmt " && i + 20 <= data.Length) { sampleRate = BitConverter.ToInt32(data, i + 12); byteRate = BitConverter.ToInt32(data, i + 16); }
+				if (id == "fmt " && i + 20 <= data.Length) byteRate = BitConverter.ToInt32(data, i + 16);
 				if (id == "data") { dataSize = Math.Min(size, data.Length - i - 8); break; }
 				i += 8 + size + (size & 1);
 			}
 			if (byteRate <= 0 || dataSize < 0) return null;
-			return new AudioClip { name = name, length = (float)dataSize / byteRate, frequency = sampleRate };
+			return new AudioClip { name = name, length = (float)dataSize / byteRate };
 		}
 	}
 

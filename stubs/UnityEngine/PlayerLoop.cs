@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's player loop: Awake/OnEnable at creation, Start before a
-// component's first Update, the mouse messages (OnMouseEnter/OnMouseOver/OnMouseExit) of the
-// collider under the pointer, Update, coroutines, LateUpdate, then the destroys that are due and
+// component's first Update, the mouse messages (OnMouseOver/OnMouseExit) of the collider under
+// the pointer, Update, coroutines, then the destroys that are due and
 // a scene load asked for during the frame (additive loads too). The host calls Step(dt) once a frame. Also here:
 // Instantiate's cloning and the scene manager.
 using System;
@@ -43,8 +43,6 @@ namespace UnityEngine
 				foreach (Coroutine co in coroutines.ToList())
 					if (!co.done && Ready(co)) Advance(co);
 				coroutines.RemoveAll(c => c.done);
-				foreach (Behaviour b in behaviours)
-					if (b.started && b.isActiveAndEnabled) Lifecycle.Invoke(b, "LateUpdate", null, false);
 				foreach (var pair in destroyQueue.ToList())
 					if (pair.Value <= Time.timeAsDouble + 1e-6)
 					{
@@ -62,8 +60,7 @@ namespace UnityEngine
 
 		/**
 		 * The nearest enabled collider under Input.mousePosition (through the main camera) gets
-		 * OnMouseEnter when the pointer comes onto it, OnMouseOver every frame it stays, and
-		 * OnMouseExit when it leaves.
+		 * OnMouseOver every frame the pointer is on it, and OnMouseExit when it leaves.
 		 */
 		static void MouseMessages()
 		{
@@ -81,7 +78,6 @@ namespace UnityEngine
 				}
 			}
 			if (mouseOver != null && mouseOver != hit) mouseOver.gameObject.SendMessage("OnMouseExit", null, SendMessageOptions.DontRequireReceiver);
-			if (hit != null && hit != mouseOver) hit.gameObject.SendMessage("OnMouseEnter", null, SendMessageOptions.DontRequireReceiver);
 			mouseOver = hit;
 			if (hit != null) hit.gameObject.SendMessage("OnMouseOver", null, SendMessageOptions.DontRequireReceiver);
 		}
