@@ -10,7 +10,6 @@ public class MatrixCellScript : MonoBehaviour {
 	public ElementMatrixCell eMatrixCell;
 	
 	private Dictionary<object, object> strokes;
-	private MatrixScript matrix;
 	
 	void Start () {
 	
@@ -29,14 +28,11 @@ public class MatrixCellScript : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Puts the cell at its position on the page and reads its groups of strokes, if it has any.
+	/// Puts the cell at its position on the page and keeps its groups of strokes.
 	/// </summary>
 	public void showMatrixCell() {
 		transform.localPosition = new Vector3(eMatrixCell.PosInitialX, eMatrixCell.PosInitialY, eMatrixCell.PosInitialZ);
 		strokes = eMatrixCell.Strokes;
-		if (strokes != null) {
-			matrix = new MatrixScript(strokes);
-		}
 	}
 	
 	public void effectScaleDownUp(float scaleDown, float time){
@@ -75,12 +71,6 @@ public class MatrixCellScript : MonoBehaviour {
 		}
 		set {
 			eMatrixCell = value;
-		}
-	}
-	
-	public MatrixScript Matrix {
-		get {
-			return matrix;
 		}
 	}
 	

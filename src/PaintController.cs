@@ -40,8 +40,7 @@ public class PaintController : MonoBehaviour {
 
     void SetPainterToBrush()
     {
-        // SendMessage calls any method named SelectBrush on Painter's components. With no
-        // receiver, Unity logs an error by default.
+        // SendMessage calls SelectBrush on Painter's components (PaintToolController has it).
         Painter.SendMessage("SelectBrush");
     }
 

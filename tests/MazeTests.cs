@@ -26,9 +26,10 @@ public class MazeTests
 		Player.Execute("scene " + UtilitiesViewers.kSceneLaberinto);
 	}
 
-	static object Call(string member)
+	/** The groups of strokes of the page's second cell. */
+	static MatrixScript Matrix()
 	{
-		return Player.Call("MatrixCell1", member);
+		return new MatrixScript(Player.Find("MatrixCell1").GetComponent<MatrixCellScript>().eMatrixCell.Strokes);
 	}
 
 	static string Cells(IEnumerable<ElementMatrixCell> cells)
@@ -63,31 +64,31 @@ public class MazeTests
 			Assert.False(Player.Find("audioCountDown").GetComponent<AudioSource>().isPlaying);
 
 			// Groups and strokes in their keys' order, each group from its first stroke.
-			Assert.Equal(true, Call("MatrixCellScript.Matrix.hasNextGroup"));
-			Assert.Equal("0,0 1,0 2,2", Cells(cell.GetComponent<MatrixCellScript>().Matrix.CurrentGroup.CurrentStroke.AllElements));
-			Assert.Equal(true, Call("MatrixCellScript.Matrix.CurrentGroup.hasNextStroke"));
-			Assert.Equal("0,3", Cells(cell.GetComponent<MatrixCellScript>().Matrix.CurrentGroup.CurrentStroke.AllElements));
-			Assert.Equal(false, Call("MatrixCellScript.Matrix.CurrentGroup.hasNextStroke"));
-			Assert.Equal(true, Call("MatrixCellScript.Matrix.hasNextGroup"));
-			Assert.Equal("4,4", Cells(cell.GetComponent<MatrixCellScript>().Matrix.CurrentGroup.CurrentStroke.AllElements));
-			Assert.Equal(false, Call("MatrixCellScript.Matrix.CurrentGroup.hasNextStroke"));
-			Assert.Equal(false, Call("MatrixCellScript.Matrix.hasNextGroup"));
-			Assert.Equal(2, cell.GetComponent<MatrixCellScript>().Matrix.getCurrentGroupIndex());
+			MatrixScript matrix = Matrix();
+			Assert.True(matrix.hasNextGroup());
+			Assert.Equal("0,0 1,0 2,2", Cells(matrix.CurrentGroup.CurrentStroke.AllElements));
+			Assert.True(matrix.CurrentGroup.hasNextStroke());
+			Assert.Equal("0,3", Cells(matrix.CurrentGroup.CurrentStroke.AllElements));
+			Assert.False(matrix.CurrentGroup.hasNextStroke());
+			Assert.True(matrix.hasNextGroup());
+			Assert.Equal("4,4", Cells(matrix.CurrentGroup.CurrentStroke.AllElements));
+			Assert.False(matrix.CurrentGroup.hasNextStroke());
+			Assert.False(matrix.hasNextGroup());
+			Assert.Equal(2, matrix.getCurrentGroupIndex());
 		}
 	}
 
 	[Fact]
-	public void ACellWithoutStrokesHasNoMatrixAndTheWalkRestsOnItsKeys()
+	public void ACellIsShownAtItsPositionAndTheWalkRestsOnItsKeys()
 	{
 		using (var world = new TestWorld())
 		{
 			OpenMaze(world);
 			Player.Execute("call MatrixCell0 MatrixCellScript.showMatrixCell");
 			Assert.Equal(new Vector3(100, 100, 0), Player.Find("MatrixCell0").transform.position);
-			Assert.Null(Player.Find("MatrixCell0").GetComponent<MatrixCellScript>().Matrix);
 
 			// A group lists its strokes' cells as its dictionary holds them; there is no group after the last.
-			MatrixScript matrix = Player.Find("MatrixCell1").GetComponent<MatrixCellScript>().Matrix;
+			MatrixScript matrix = Matrix();
 			Assert.Equal("0,3 0,0 1,0 2,2", Cells(matrix.Groups["1"].AllElements));
 			Assert.Equal("0,3 0,0 1,0 2,2 4,4", Cells(matrix.AllElements));
 			matrix.setCurrentGroupWithIndex(2);
