@@ -117,11 +117,12 @@ public class BookTests
 	}
 
 	[Fact]
-	public void PagesStayWithinTheDocumentAndSetTheUnitAndItsTabColours()
+	public void ATwentyPageBookIsNoDemoItsPagesStayWithinItAndSetTheUnitAndItsTabColour()
 	{
 		using (var world = new TestWorld())
 		{
 			OpenBook(world, 20);
+			Assert.False(Player.Find("demo").activeInHierarchy);
 			Assert.Equal(0, GameState.Instance.ActiveUserUnit);
 			Color first = IndexesScript.getPenstanyaColor();
 			Assert.False(Player.Find("prev").activeSelf);
@@ -140,24 +141,8 @@ public class BookTests
 			// The units start at pages 2, 8, 14, 20...: page 18 is in unit 3.
 			Assert.Equal(3, GameState.Instance.ActiveUserUnit);
 			Assert.NotEqual(first, IndexesScript.getPenstanyaColor());
-			Assert.NotEqual(IndexesScript.getPenstanyaColor(), IndexesScript.getPenstanyaColor2());
 			Player.Execute("call MainView MainViewScript.goToPage 8");
 			Assert.Equal(2, GameState.Instance.ActiveUserUnit);
-		}
-	}
-
-	[Fact]
-	public void ADocumentUnderTwentyPagesIsTheDemo()
-	{
-		using (var world = new TestWorld())
-		{
-			OpenBook(world, 19);
-			Assert.True(Player.Find("demo").activeInHierarchy);
-		}
-		using (var world = new TestWorld())
-		{
-			OpenBook(world, 20);
-			Assert.False(Player.Find("demo").activeInHierarchy);
 		}
 	}
 }

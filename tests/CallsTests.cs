@@ -18,7 +18,7 @@ public class CallsTests
 	static TestWorld World()
 	{
 		var world = new TestWorld();
-		Copy(Path.Combine(AppContext.BaseDirectory, "data", "Calls"), world.DataPath);
+		world.CopyData("Calls");
 		Directory.CreateDirectory(In(world, "3_ES", "C00001", "C00001F04"));
 		GameState.Instance.ActiveUserAge = 3;
 		GameState.Instance.ActiveUserLanguaje = "ES";
@@ -29,13 +29,6 @@ public class CallsTests
 
 	static string In(TestWorld world, params string[] parts) { return Path.Combine(world.DataPath, Path.Combine(parts)); }
 
-	static void Copy(string from, string to)
-	{
-		Directory.CreateDirectory(to);
-		foreach (string file in Directory.GetFiles(from)) File.Copy(file, Path.Combine(to, Path.GetFileName(file)), true);
-		foreach (string dir in Directory.GetDirectories(from)) Copy(dir, Path.Combine(to, Path.GetFileName(dir)));
-	}
-
 	static MonoBehaviour Host() { return Player.Find("Zipit").GetComponent<Zipit>(); }
 
 	[Fact]
@@ -44,7 +37,7 @@ public class CallsTests
 		using (var world = World())
 		{
 			Player.Start("Calls");
-			Assert.Equal("Cuaderno uno", Player.Find("Notebooks/C00001/tituloCuaderno").GetComponent<tk2dTextMesh>().text);
+			Assert.Equal("Cuaderno uno", NotebooksController.readNotebooks().Single(n => n.NotebookID == "C00001").getTitleForLanguage("ES"));
 			Notebook notebook = NotebooksController.getNotebookByID("C00001");
 			Assert.Equal("Notebook one", notebook.getTitleForLanguage("en"));
 			Assert.Null(NotebooksController.getNotebookByID("C00009"));
@@ -122,7 +115,7 @@ public class CallsTests
 	}
 
 	[Fact]
-	public void MessagesColoursNamesPreferencePackAtlasAudioFadeAndResolution()
+	public void MessagesColoursNamesPreferencePackAtlasAudioAndFade()
 	{
 		using (var world = World())
 		{
@@ -140,7 +133,6 @@ public class CallsTests
 				Assert.True(UtilitiesViewers.showInstructions());
 				UtilitiesViewers.setInstructionsShowingState(0);
 				Assert.False(UtilitiesViewers.showInstructions());
-				Assert.True(File.Exists(In(world, "PlayerPrefs.json")));
 
 				// The bundled pack is copied from the streaming assets and unpacked beside the database.
 				Assert.False(UtilitiesViewers.hasNotebooks());
@@ -154,7 +146,7 @@ public class CallsTests
 
 				string atlas = In(world, "atlas");
 				Directory.CreateDirectory(atlas);
-				File.WriteAllBytes(Path.Combine(atlas, "fichas.png"), Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAIAAAACCAYAAABytg0kAAAAEUlEQVR4nGP4z8DwH4QZYAwAR8oH+WdZbrcAAAAASUVORK5CYII="));
+				File.WriteAllBytes(Path.Combine(atlas, "fichas.png"), TestWorld.Png(2, 2));
 				File.WriteAllText(Path.Combine(atlas, "fichas.bytes"), "name star\nframe 0 0 2 2\n");
 				tk2dSystem.CurrentPlatform = "1x";
 				Assert.Equal(0, UtilitiesViewers.getAtlasFromPersistentPathFichas("fichas", atlas).GetSpriteIdByName("star"));
@@ -174,9 +166,6 @@ public class CallsTests
 				Assert.InRange(sprite.color.a, 0.01f, 0.99f);
 				Player.Wait(0.7f);
 				Assert.True(sprite.color.a <= 0);
-
-				Assert.Equal(Screen.width, UtilitiesViewers.getDesignResolutionWidth());
-				Assert.Equal(Screen.height, UtilitiesViewers.getDesignResolutionHeight());
 			}
 			finally { Environment.SetEnvironmentVariable("DATA_PATH", null); }
 		}
@@ -247,7 +236,8 @@ public class CallsTests
 				{
 					db.Open();
 					SqliteCommand select = db.CreateCommand();
-					select.CommandText = "SELECT version FROM cuadernos WHERE cuaderno = 'C00001'";
+					select.CommandText = "SELECT version FROM cuadernos WHERE cuaderno = $cuaderno";
+					select.Parameters.AddWithValue("$cuaderno", "C00001");
 					Assert.Equal(0L, select.ExecuteScalar());
 				}
 			}

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static TestWorld;
 
 public class CardsTests
 {
@@ -9,12 +10,7 @@ public class CardsTests
 	static void Open(TestWorld world, string scene, string sheet)
 	{
 		string from = Path.Combine(AppContext.BaseDirectory, "data", "Cards"), notebook = Path.Combine(world.DataPath, "3_ES", "C00002");
-		foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
-		{
-			string to = Path.Combine(world.DataPath, Path.GetRelativePath(from, file));
-			Directory.CreateDirectory(Path.GetDirectoryName(to));
-			File.Copy(file, to, true);
-		}
+		world.CopyData("Cards");
 		byte[] png = TestWorld.Png(1, 1), wav = TestWorld.Wav(1f);
 		for (int f = 6; f <= 10; f++) Directory.CreateDirectory(Path.Combine(notebook, "C00002F" + f.ToString("00")));
 		foreach (string card in new[] { "C00002F01", "C00002F02", "C00002F07" })
@@ -50,12 +46,6 @@ public class CardsTests
 	static GameObject Digit(int cell) { return Player.Find("resultado(Clone)#" + cell).transform.Find("numero").gameObject; }
 
 	static Color CellColour(int cell) { return Player.Find("resultado(Clone)#" + cell).GetComponent<tk2dSprite>().color; }
-
-	static void AssertStars(int stars)
-	{
-		GameObject splash = Player.Find("ExitoSplashPrefab(Clone)");
-		for (int i = 1; i <= 3; i++) Assert.Equal(i <= stars, splash.transform.Find("Estrella" + i).gameObject.activeSelf);
-	}
 
 	[Fact]
 	public void PuzzlePiecesScoreOnTheirContainerAndBounceBackElsewhere()

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -10,13 +9,8 @@ public class MazeTests
 	/** The maze notebook (data/Maze: one worksheet of two matrix cells, the second with two groups of strokes) and its scene. */
 	static void OpenMaze(TestWorld world)
 	{
-		string from = Path.Combine(AppContext.BaseDirectory, "data", "Maze");
-		foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
-		{
-			string to = Path.Combine(world.DataPath, Path.GetRelativePath(from, file));
-			Directory.CreateDirectory(Path.GetDirectoryName(to));
-			File.Copy(file, to, true);
-		}
+		world.CopyData("Maze");
+		File.WriteAllBytes(Path.Combine(world.DataPath, "3_ES", "C00003", "C00003F01", "C00003F01.png"), TestWorld.Png(1, 1));
 		Player.Start("AgeSelectorScene");
 		tk2dSystem.CurrentPlatform = "1x";
 		GameState.Instance.ActiveUserAge = 3;

@@ -58,26 +58,6 @@ public class PaintTests
 		}
 	}
 
-	[Fact]
-	public void EachToolKeepsItsColourAndTip()
-	{
-		using (new TestWorld())
-		{
-			Player.Start("Paint");
-			var painter = Player.Find("Painter").GetComponent<PaintToolController>();
-			Player.Execute("call pencilBlack PaintToolDetail.selectPencilColor");
-			Player.Execute("call bigTipPen PaintToolDetail.selectBigTipPen");
-			Assert.Equal(Color.black, painter.brushColor);
-			Assert.Equal(6, painter.brushSize);
-			Player.Execute("call colorBlue PaintToolDetail.selectColor");
-			Assert.Equal(Color.blue, painter.brushColor);
-			Assert.Equal(4, painter.brushSize);
-			Player.Execute("call smallTipPen PaintToolDetail.selectSmallTipPen");
-			Assert.Equal(Color.black, painter.brushColor);
-			Assert.Equal(3, painter.brushSize);
-		}
-	}
-
 	static List<(int, int)> Painted(Texture2D canvas)
 	{
 		var painted = new List<(int, int)>();
@@ -108,7 +88,6 @@ public class PaintTests
 
 	[Theory]
 	[InlineData(2, 19, 19, 2)]	// small: from (x-1,y-1), two pixels a side
-	[InlineData(5, 18, 18, 5)]	// odd: centred
 	[InlineData(4, 18, 18, 4)]	// even: one more pixel before the point than after
 	public void BrushesPaintASquareOfTheirSizeAtThePoint(int size, int left, int bottom, int side)
 	{

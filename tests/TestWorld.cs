@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using System.Text;
 using UnityEngine;
@@ -15,14 +14,20 @@ public sealed class TestWorld : IDisposable
 
 	public TestWorld()
 	{
-		CopyFolder(Path.Combine(AppContext.BaseDirectory, "data", "sample"), DataPath);
+		CopyData("sample");
 		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", DataPath);
+	}
+
+	/** Copies data/<name> into the data folder, over what is there. */
+	public void CopyData(string name)
+	{
+		CopyFolder(Path.Combine(AppContext.BaseDirectory, "data", name), DataPath);
 	}
 
 	static void CopyFolder(string from, string to)
 	{
 		Directory.CreateDirectory(to);
-		foreach (string file in Directory.GetFiles(from)) File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
+		foreach (string file in Directory.GetFiles(from)) File.Copy(file, Path.Combine(to, Path.GetFileName(file)), true);
 		foreach (string dir in Directory.GetDirectories(from)) CopyFolder(dir, Path.Combine(to, Path.GetFileName(dir)));
 	}
 
@@ -32,34 +37,10 @@ public sealed class TestWorld : IDisposable
 		try { Directory.Delete(DataPath, true); } catch (IOException) { }
 	}
 
-	/** A white PNG of that size. */
+	/** A PNG of that size (a new texture's pixels). */
 	public static byte[] Png(int w, int h)
 	{
-		var raw = new MemoryStream();
-		using (var z = new ZLibStream(raw, CompressionLevel.Fastest, true))
-			for (int y = 0; y < h; y++) { z.WriteByte(0); z.Write(Enumerable.Repeat((byte)255, w * 3).ToArray(), 0, w * 3); }
-		var png = new MemoryStream();
-		png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, 0, 8);
-		Chunk(png, "IHDR", Be(w).Concat(Be(h)).Concat(new byte[] { 8, 2, 0, 0, 0 }).ToArray());
-		Chunk(png, "IDAT", raw.ToArray());
-		Chunk(png, "IEND", new byte[0]);
-		return png.ToArray();
-	}
-
-	static byte[] Be(int v) { return new[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v }; }
-
-	static void Chunk(Stream s, string type, byte[] data)
-	{
-		byte[] body = Encoding.ASCII.GetBytes(type).Concat(data).ToArray();
-		uint crc = 0xffffffff;
-		foreach (byte b in body)
-		{
-			crc ^= b;
-			for (int k = 0; k < 8; k++) crc = (crc >> 1) ^ (0xedb88320 & (uint)-(int)(crc & 1));
-		}
-		s.Write(Be(data.Length), 0, 4);
-		s.Write(body, 0, body.Length);
-		s.Write(Be((int)~crc), 0, 4);
+		return new Texture2D(w, h).EncodeToPNG();
 	}
 
 	/** A silent 8-bit mono WAV at 8000 Hz of that length. */
@@ -72,5 +53,12 @@ public sealed class TestWorld : IDisposable
 		w.Write(16); w.Write((short)1); w.Write((short)1); w.Write(8000); w.Write(8000); w.Write((short)1); w.Write((short)8);
 		w.Write(Encoding.ASCII.GetBytes("data")); w.Write(n); w.Write(Enumerable.Repeat((byte)128, n).ToArray());
 		return m.ToArray();
+	}
+
+	/** The success splash shows that many of its three stars. */
+	public static void AssertStars(int stars)
+	{
+		GameObject splash = Player.Find("ExitoSplashPrefab(Clone)");
+		for (int i = 1; i <= 3; i++) Assert.Equal(i <= stars, splash.transform.Find("Estrella" + i).gameObject.activeSelf);
 	}
 }

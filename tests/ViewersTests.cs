@@ -3,6 +3,7 @@ using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static TestWorld;
 
 public class ViewersTests
 {
@@ -10,12 +11,7 @@ public class ViewersTests
 	static void OpenSheet(TestWorld world, string sheet, string scene)
 	{
 		string notebook = Path.Combine(world.DataPath, "3_ES", "C00001");
-		foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "data", "Viewers", "3_ES", "C00001"), "*", SearchOption.AllDirectories))
-		{
-			string to = Path.Combine(notebook, Path.GetRelativePath(Path.Combine(AppContext.BaseDirectory, "data", "Viewers", "3_ES", "C00001"), file));
-			Directory.CreateDirectory(Path.GetDirectoryName(to));
-			File.Copy(file, to, true);
-		}
+		world.CopyData("Viewers");
 		foreach (string card in new[] { "C00001F01", "C00001F02" }) File.WriteAllBytes(Path.Combine(notebook, card, card + ".png"), TestWorld.Png(1, 1));
 		File.WriteAllBytes(Path.Combine(notebook, "C00001F01", "hola.wav"), TestWorld.Wav(1f));
 
@@ -31,12 +27,6 @@ public class ViewersTests
 	static Page CurrentPage(string controller)
 	{
 		return Player.Find(controller).GetComponent<ViewerController>().getCurrentPage();
-	}
-
-	static void AssertStars(int stars)
-	{
-		GameObject splash = Player.Find("ExitoSplashPrefab(Clone)");
-		for (int i = 1; i <= 3; i++) Assert.Equal(i <= stars, splash.transform.Find("Estrella" + i).gameObject.activeSelf);
 	}
 
 	[Fact]

@@ -9,14 +9,8 @@ public class WordsTests
 	/** The words notebook (a crossword and a text worksheet) with a 1x1 PNG for the sheet's atlas; the viewer's scene with its statement dismissed. */
 	static KeyboardScript Open(TestWorld world, string sheet, string scene)
 	{
-		string data = Path.Combine(AppContext.BaseDirectory, "data", "Words");
-		foreach (string file in Directory.GetFiles(Path.Combine(data, "3_ES"), "*", SearchOption.AllDirectories))
-		{
-			string to = Path.Combine(world.DataPath, Path.GetRelativePath(data, file));
-			Directory.CreateDirectory(Path.GetDirectoryName(to));
-			File.Copy(file, to, true);
-		}
-		File.Copy(Path.Combine(data, "pixel.png"), Path.Combine(world.DataPath, "3_ES", "C00002", sheet, sheet + ".png"));
+		world.CopyData("Words");
+		File.WriteAllBytes(Path.Combine(world.DataPath, "3_ES", "C00002", sheet, sheet + ".png"), TestWorld.Png(1, 1));
 		Player.Start("AgeSelectorScene");
 		GameState.Instance.ActiveUserAge = 3;
 		GameState.Instance.ActiveUserLanguaje = "ES";
