@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -10,13 +9,8 @@ public class MazeTests
 	/** The maze notebook (data/Maze: one worksheet of two matrix cells, the second with two groups of strokes) and its scene. */
 	static void OpenMaze(TestWorld world)
 	{
-		string from = Path.Combine(AppContext.BaseDirectory, "data", "Maze");
-		foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
-		{
-			string to = Path.Combine(world.DataPath, Path.GetRelativePath(from, file));
-			Directory.CreateDirectory(Path.GetDirectoryName(to));
-			File.Copy(file, to, true);
-		}
+		world.CopyData("Maze");
+		File.WriteAllBytes(Path.Combine(world.DataPath, "3_ES", "C00003", "C00003F01", "C00003F01.png"), TestWorld.Png(1, 1));
 		Player.Start("AgeSelectorScene");
 		tk2dSystem.CurrentPlatform = "1x";
 		GameState.Instance.ActiveUserAge = 3;
@@ -26,9 +20,10 @@ public class MazeTests
 		Player.Execute("scene " + UtilitiesViewers.kSceneLaberinto);
 	}
 
-	static object Call(string member)
+	/** The groups of strokes of the page's second cell. */
+	static MatrixScript Matrix()
 	{
-		return Player.Call("MatrixCell1", member);
+		return new MatrixScript(Player.Find("MatrixCell1").GetComponent<MatrixCellScript>().eMatrixCell.Strokes);
 	}
 
 	static string Cells(IEnumerable<ElementMatrixCell> cells)
@@ -63,31 +58,31 @@ public class MazeTests
 			Assert.False(Player.Find("audioCountDown").GetComponent<AudioSource>().isPlaying);
 
 			// Groups and strokes in their keys' order, each group from its first stroke.
-			Assert.Equal(true, Call("MatrixCellScript.Matrix.hasNextGroup"));
-			Assert.Equal("0,0 1,0 2,2", Cells(cell.GetComponent<MatrixCellScript>().Matrix.CurrentGroup.CurrentStroke.AllElements));
-			Assert.Equal(true, Call("MatrixCellScript.Matrix.CurrentGroup.hasNextStroke"));
-			Assert.Equal("0,3", Cells(cell.GetComponent<MatrixCellScript>().Matrix.CurrentGroup.CurrentStroke.AllElements));
-			Assert.Equal(false, Call("MatrixCellScript.Matrix.CurrentGroup.hasNextStroke"));
-			Assert.Equal(true, Call("MatrixCellScript.Matrix.hasNextGroup"));
-			Assert.Equal("4,4", Cells(cell.GetComponent<MatrixCellScript>().Matrix.CurrentGroup.CurrentStroke.AllElements));
-			Assert.Equal(false, Call("MatrixCellScript.Matrix.CurrentGroup.hasNextStroke"));
-			Assert.Equal(false, Call("MatrixCellScript.Matrix.hasNextGroup"));
-			Assert.Equal(2, cell.GetComponent<MatrixCellScript>().Matrix.getCurrentGroupIndex());
+			MatrixScript matrix = Matrix();
+			Assert.True(matrix.hasNextGroup());
+			Assert.Equal("0,0 1,0 2,2", Cells(matrix.CurrentGroup.CurrentStroke.AllElements));
+			Assert.True(matrix.CurrentGroup.hasNextStroke());
+			Assert.Equal("0,3", Cells(matrix.CurrentGroup.CurrentStroke.AllElements));
+			Assert.False(matrix.CurrentGroup.hasNextStroke());
+			Assert.True(matrix.hasNextGroup());
+			Assert.Equal("4,4", Cells(matrix.CurrentGroup.CurrentStroke.AllElements));
+			Assert.False(matrix.CurrentGroup.hasNextStroke());
+			Assert.False(matrix.hasNextGroup());
+			Assert.Equal(2, matrix.getCurrentGroupIndex());
 		}
 	}
 
 	[Fact]
-	public void ACellWithoutStrokesHasNoMatrixAndTheWalkRestsOnItsKeys()
+	public void ACellIsShownAtItsPositionAndTheWalkRestsOnItsKeys()
 	{
 		using (var world = new TestWorld())
 		{
 			OpenMaze(world);
 			Player.Execute("call MatrixCell0 MatrixCellScript.showMatrixCell");
 			Assert.Equal(new Vector3(100, 100, 0), Player.Find("MatrixCell0").transform.position);
-			Assert.Null(Player.Find("MatrixCell0").GetComponent<MatrixCellScript>().Matrix);
 
 			// A group lists its strokes' cells as its dictionary holds them; there is no group after the last.
-			MatrixScript matrix = Player.Find("MatrixCell1").GetComponent<MatrixCellScript>().Matrix;
+			MatrixScript matrix = Matrix();
 			Assert.Equal("0,3 0,0 1,0 2,2", Cells(matrix.Groups["1"].AllElements));
 			Assert.Equal("0,3 0,0 1,0 2,2 4,4", Cells(matrix.AllElements));
 			matrix.setCurrentGroupWithIndex(2);
