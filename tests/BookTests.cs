@@ -78,12 +78,7 @@ public class BookTests
 			Assert.Equal(Vector3.zero, Player.Find("index").transform.localScale);
 			Assert.True(Player.Find("paginas").activeSelf);
 
-			var log = new StringWriter();
-			TextWriter console = Console.Out;
-			Console.SetOut(log);
-			try { Player.Execute("call MainView MainViewScript.openLantatra"); }
-			finally { Console.SetOut(console); }
-			Assert.Contains("OpenURL https://www.publisher.example/", log.ToString());
+			Assert.Contains("OpenURL https://www.publisher.example/", TestWorld.Logged(() => Player.Execute("call MainView MainViewScript.openLantatra")));
 
 			// The song button opens its activity over the book, with its entry as the game's data.
 			Children("page1").Single().GetComponent<CancipnPaginasPlaceholderScript>().pulsada();

@@ -159,6 +159,9 @@ public class CallsTests
 				Player.Wait(Player.Step);
 				Assert.True(audio.isPlaying);
 				Assert.Equal("sound", audio.clip.name);
+				// A file that is not there gives a clip not ready to play: the one playing stays.
+				Assert.Contains("I can't play the audio", TestWorld.Logged(() => { Host().StartCoroutine(UtilitiesViewers.LoadAudioFromPath(In(world, "none.wav"), audio)); Player.Wait(Player.Step); }));
+				Assert.True(audio.isPlaying && audio.clip.name == "sound");
 
 				tk2dSprite sprite = Player.Find("Notebooks/C00001/image").GetComponent<tk2dSprite>();
 				Host().StartCoroutine(UtilitiesViewers.fadeOutSprite(sprite, 1f));
@@ -273,7 +276,8 @@ public class CallsTests
 		{
 			Player.Start("Calls");
 			string source = In(world, "3_ES", "C00001"), zip = In(world, "c.zip"), outFolder = In(world, "out");
-			Player.Execute("call Zipit Zipit.CreateSample " + zip + " null " + source);
+			// A folder named with its trailing separator gives the same entry names.
+			Player.Execute("call Zipit Zipit.CreateSample " + zip + " null " + source + Path.DirectorySeparatorChar);
 			Zipit.ExtractZipFile(zip, string.Empty, outFolder);
 			Assert.Equal(File.ReadAllText(Path.Combine(source, "C00001F02", "C00001F02.plist")), File.ReadAllText(Path.Combine(outFolder, "C00001F02", "C00001F02.plist")));
 
@@ -315,19 +319,15 @@ public class CallsTests
 			string file = In(world, "cards.unity3d");
 			File.WriteAllText(file, "bundle");
 			var got = new List<AssetBundle>();
-			TextWriter console = Console.Out;
-			var log = new StringWriter();
-			Console.SetOut(log);
-			try
+			string log = TestWorld.Logged(() =>
 			{
 				manager.StartCoroutine(manager.loadAssetBundle(file, b => got.Add(b)));
 				manager.StartCoroutine(manager.loadAssetBundle(file + ".none", b => got.Add(b)));
 				Player.Wait(Player.Step);
-			}
-			finally { Console.SetOut(console); }
+			});
 			Assert.Equal("cards.unity3d", got[0].name);
 			Assert.Null(got[1]);
-			Assert.Contains("Error cargando el AssetBundle. Ruta: " + file + ".none", log.ToString());
+			Assert.Contains("Error cargando el AssetBundle. Ruta: " + file + ".none", log);
 		}
 	}
 }

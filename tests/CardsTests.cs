@@ -6,7 +6,7 @@ using static TestWorld;
 
 public class CardsTests
 {
-	/** Notebook C00002 (puzzle F01, counting F02, vocabulary F07 of unit 2, lesson 2) with its atlases, words and vocabulary.plist; then the scene. */
+	/** Notebook C00002 (puzzle F01; counting F02 and vocabulary F07 of unit 2, lesson 2, both without a background) with its atlases, words and vocabulary.plist; then the scene. */
 	static void Open(TestWorld world, string scene, string sheet)
 	{
 		string from = Path.Combine(AppContext.BaseDirectory, "data", "Cards"), notebook = Path.Combine(world.DataPath, "3_ES", "C00002");

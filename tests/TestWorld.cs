@@ -55,6 +55,17 @@ public sealed class TestWorld : IDisposable
 		return m.ToArray();
 	}
 
+	/** What the run writes to the log. */
+	public static string Logged(Action run)
+	{
+		TextWriter console = Console.Out;
+		var log = new StringWriter();
+		Console.SetOut(log);
+		try { run(); }
+		finally { Console.SetOut(console); }
+		return log.ToString();
+	}
+
 	/** The success splash shows that many of its three stars. */
 	public static void AssertStars(int stars)
 	{

@@ -101,6 +101,16 @@ public class ViewersTests
 			Player.Execute("mouse down 812 500");
 			Player.Execute("mouse up 812 500");
 			Player.Execute("call Touchablea3 TouchableScript.click null");
+			Player.Wait(0.1f);
+
+			// The card's second page (the same picture) shows its points; finding them ends the game.
+			Assert.Equal(1, CurrentPage("DifferencesController").NumPage);
+			foreach (string point in new[] { "b1", "a2", "b3" })
+			{
+				Assert.True(Player.Find("PagesContainer/Pagina1/Touchable" + point).activeInHierarchy);
+				Player.Execute("call Touchable" + point + " TouchableScript.click null");
+				Player.Wait(0.1f);
+			}
 			Player.Wait(2);
 			Assert.Equal(3, CurrentPage("DifferencesController").SuccessCounter);
 			AssertStars(3);

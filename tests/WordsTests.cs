@@ -21,14 +21,21 @@ public class WordsTests
 		return Player.Find("Keyboard").GetComponent<KeyboardScript>();
 	}
 
-	/** Presses each key once the one before has sprung back: ´ ¨ are the signs, < deletes, > is enter. */
+	/** Taps each key where it shows, once the one before has sprung back: ´ ¨ are the signs, < deletes, > is enter, ^ is shift. */
 	static void Type(string keys)
 	{
 		foreach (char c in keys)
 		{
-			Player.Execute("call Keyboard KeyboardScript.keyPressed @Key_" + (c == '´' ? "acento" : c == '¨' ? "dieresis" : c == '<' ? "borrar" : c == '>' ? "enter" : c.ToString()));
+			TapOn("Key_" + (c == '´' ? "acento" : c == '¨' ? "dieresis" : c == '<' ? "borrar" : c == '>' ? "enter" : c == '^' ? "shift" : c.ToString()));
 			Player.Wait(0.2f);
 		}
+	}
+
+	static void TapOn(string path)
+	{
+		Vector3 at = Player.Find(path).transform.position;
+		Player.Execute("mouse down " + at.x + " " + at.y);
+		Player.Execute("mouse up " + at.x + " " + at.y);
 	}
 
 	static void Tap(string touchable) { Player.Execute("call " + touchable + " TouchableScript.click null"); Player.Wait(0.3f); }
@@ -63,7 +70,7 @@ public class WordsTests
 			Assert.Equal(rest + 877, layer.position.y);
 			Assert.Equal(204f, page.position.y);
 
-			Player.Execute("call Keyboard KeyboardScript.blockMayusc");
+			Type("^");
 			Assert.Equal("Q", Player.Find("Key_q").GetComponent<Keyboard_Key_Script>().txtLetter.text);
 			Assert.Equal("tecla_shift_act", Player.Find("Key_shift").GetComponent<tk2dSprite>().GetCurrentSpriteDef().name);
 			Type("ca");
@@ -170,7 +177,7 @@ public class WordsTests
 			Type("<cas<sa");
 			Assert.Equal("casa", Label("Touchablecasa"));
 
-			Player.Execute("call TextoController TextoScript.corregirPalabras");
+			TapOn("btnCorregir");
 			Color right = new Color(127f / 255f, 232f / 255f, 88f / 255f, 1f), wrong = new Color(252f / 255f, 96f / 255f, 96f / 255f, 1f);
 			Assert.Equal(new[] { right, wrong, right }, new[] { "arbol", "pinguino", "casa" }.Select(b => Player.Find("Touchable" + b).GetComponent<tk2dSprite>().color));
 			Assert.Equal(1, Player.Find("TextoController").GetComponent<TextoScript>().getCurrentPage().Fails);
