@@ -134,6 +134,7 @@ public class ControllerJuegoPreludiScript : MonoBehaviour
 		{
 			DestroyImmediate (eli);
 		}
+		arrastrables.Clear ();
 
 		pestanyaFacil.color = new Color (1f, 1f, 1f, 1f);
 		pestanyaMed.color = new Color (0.7f, 0.7f, 0.7f, 1f);
@@ -194,6 +195,7 @@ public class ControllerJuegoPreludiScript : MonoBehaviour
 		{
 			DestroyImmediate (eli);
 		}
+		arrastrables.Clear ();
 
 		pestanyaMed.color = new Color (1f, 1f, 1f, 1f);
 		pestanyaFacil.color = new Color (0.7f, 0.7f, 0.7f, 1f);
@@ -247,6 +249,7 @@ public class ControllerJuegoPreludiScript : MonoBehaviour
 		{
 			DestroyImmediate (eli);
 		}
+		arrastrables.Clear ();
 
 		pestanyaSup.color = new Color (1f, 1f, 1f, 1f);
 		pestanyaMed.color = new Color (0.7f, 0.7f, 0.7f, 1f);
@@ -482,8 +485,8 @@ public class ControllerJuegoPreludiScript : MonoBehaviour
 					yield return new WaitForSeconds (0.6f);
 					placeholders [i].GetComponent<PlaceholderJuegoPreludiScript> ().instrumento.sprite = interroganteSpr;
 					placeholders [i].GetComponent<PlaceholderJuegoPreludiScript> ().instrumento.SetNativeSize ();
-					placeholders [i].GetComponent<PlaceholderJuegoPreludiScript> ().instrumento.color  = IndexesScript.getColorJuego1();
-					placeholders [i].GetComponent<Image> ().color = IndexesScript.getColorJuego2();
+					placeholders [i].GetComponent<PlaceholderJuegoPreludiScript> ().instrumento.color  = IndexesScript.getColorJuego2();
+					placeholders [i].GetComponent<Image> ().color = IndexesScript.getColorJuego1();
 					placeholders [i].GetComponent<PlaceholderJuegoPreludiScript> ().solucionado = false;
 					iTween.ScaleTo (placeholders [i].gameObject, iTween.Hash("x", 1f, "y", 1f, "time", 0.15f));
 					bien = false;

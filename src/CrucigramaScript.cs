@@ -319,7 +319,7 @@ public class CrucigramaScript : ViewerController {
 
 	/// <summary>
 	/// An empty string means delete. Letters are ignored once every cell is filled; a delete in
-	/// that state indexes one past the last cell.
+	/// that state clears the last cell.
 	/// </summary>
 	public void onKeyPressed (string letter) {
 
@@ -332,7 +332,9 @@ public class CrucigramaScript : ViewerController {
 		if (letter.Length == 0) {
 			//Borrado
 			if (indexCurrentCelda > 0) {
-				this.selectedTouchable.GetComponent<TouchableScript>().listCeldasCrucigrama[indexCurrentCelda].GetComponent<CeldaCrucigrama>().hideMarcador();
+				// Past the last cell there is no marker to hide.
+				if (indexCurrentCelda < this.selectedTouchable.GetComponent<TouchableScript>().listCeldasCrucigrama.Count)
+					this.selectedTouchable.GetComponent<TouchableScript>().listCeldasCrucigrama[indexCurrentCelda].GetComponent<CeldaCrucigrama>().hideMarcador();
 				indexCurrentCelda = indexCurrentCelda - 1;
 				this.selectedTouchable.GetComponent<TouchableScript>().listCeldasCrucigrama[indexCurrentCelda].GetComponent<CeldaCrucigrama>().txtLetter.text = letter;
 
@@ -497,13 +499,13 @@ public class CrucigramaScript : ViewerController {
 	int calculateStars () {
 		
 		// All words give 3 stars, at least half (integer division) give 2, and any one gives 1.
-		// Example: 5 goals need 2 solved for 2 stars.
+		// Example: 5 goals need 2 solved for 2 stars; none solved gives none.
 		if (currentPage.SuccessCounter == currentPage.SuccessGoals) {
 			this.stars = 3;
 			return this.stars;
 		}
 		
-		if (currentPage.SuccessCounter >= currentPage.SuccessGoals / 2) {
+		if (currentPage.SuccessCounter > 0 && currentPage.SuccessCounter >= currentPage.SuccessGoals / 2) {
 			this.stars = 2;
 			return this.stars;
 			

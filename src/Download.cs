@@ -70,12 +70,8 @@ public class Download : MonoBehaviour {
 
             string response = string.Empty;
             WWW wwwVersion = new WWW("https://books-data.example/Preludi/" + GameState.Instance.ActiveUserLanguaje + "/Book" + GameState.Instance.ActiveUserAge + ".json");
-            // This loop busy-waits on the main thread until the version request finishes, freezing
-            // the frame meanwhile.
-            do {
-                ;
-            }
-            while (!wwwVersion.isDone) ;
+            // The coroutine waits for the version request without holding up the frame.
+            yield return wwwVersion;
 
             //saco los datos del cuaderno en cuestion.
             DBManager dbaux = new DBManager();

@@ -52,7 +52,7 @@ public class ImagenPentagramaScript : MonoBehaviour
         imagenes = new Dictionary<string, string>();
 
         // Keys are start times in seconds as strings ("0", "12.5", ...), and Update parses them
-        // with float.Parse.
+        // with float.Parse, a dot decimal whatever the device locale.
         foreach (string pista in ((IDictionary)gameData["fondos"]).Keys)
         {
             string urlfondos = Application.persistentDataPath + "/" + GameState.Instance.ActiveUserAge + "_" + GameState.Instance.ActiveUserLanguaje + "/" + ((IDictionary)gameData["fondos"])[pista];
@@ -156,9 +156,11 @@ public class ImagenPentagramaScript : MonoBehaviour
         if (www.error != null)
         {
             Debug.Log("Error: Can't laod movie! - " + www.error);
+            www.Dispose();
             yield break;
         }
         audio.clip = www.GetAudioClip(false);
+        www.Dispose();
        
         audioTool.SetActive(true);
     }
@@ -214,6 +216,12 @@ public class ImagenPentagramaScript : MonoBehaviour
         SceneManager.UnloadScene("ImagenPentagramaScene");
     }
 
+    // The background loaded at run time goes with the screen.
+    void OnDestroy()
+    {
+        Destroy(fondoImagen.texture);
+    }
+
     public void onDown()
     {
        showProgress = false;
@@ -243,9 +251,9 @@ public class ImagenPentagramaScript : MonoBehaviour
             {
                
 
-                float valueImg = float.Parse(imagenes.Keys.ToList<string>()[i + 1]);
+                float valueImg = float.Parse(imagenes.Keys.ToList<string>()[i + 1], System.Globalization.CultureInfo.InvariantCulture);
                
-                if (float.Parse(imagenes.Keys.ToList<string>()[i]) <= audio.time && audio.time <= valueImg)
+                if (float.Parse(imagenes.Keys.ToList<string>()[i], System.Globalization.CultureInfo.InvariantCulture) <= audio.time && audio.time <= valueImg)
                 {
                     Debug.Log("Carga la imagen "+ imagenes.Keys.ToList<string>()[i] + ", time: "+ audio.time);
                     // The texture name holds the current key, which stops the file from being
@@ -273,6 +281,8 @@ public class ImagenPentagramaScript : MonoBehaviour
             byte[] fileData = File.ReadAllBytes(imagenes[key]);
             tex = new Texture2D(2, 2);
             tex.LoadImage(fileData);
+            // The picture it replaces was loaded here or in loadData, and is freed.
+            Destroy(fondoImagen.texture);
             fondoImagen.texture = tex;
 
             fondoImagen.texture.name = key;

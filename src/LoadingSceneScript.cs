@@ -44,5 +44,6 @@ public class LoadingSceneScript : MonoBehaviour {
 		} else {
 			action (true);
 		}
+		www.Dispose();
 	}
 }

@@ -91,8 +91,8 @@ public class NotebooksController {
 					}
 					if(list.ContainsKey("version")) { 
 						// The comma is swapped for a dot before parsing, so "1,5" and "1.5" read
-						// the same under a culture whose decimal separator is the dot.
-						float aux = (float.Parse(list["version"].ToString().Replace(",",".")));
+						// the same whatever the device locale.
+						float aux = (float.Parse(list["version"].ToString().Replace(",","."), System.Globalization.CultureInfo.InvariantCulture));
 					}
 
 					string ord = "0"; //Siempre vamos a tener esto a 0
@@ -303,10 +303,9 @@ public class NotebooksController {
 						}
 						
 						if(list.ContainsKey("txtPlaceholder")) {
-							// txtPlaceholder must be a string in the plist. It is parsed with the
-							// current culture, so a comma or a dot decimal depends on the device
-							// locale.
-							card.CreatePlaceholderDraggableElements=float.Parse((string)list["txtPlaceholder"]);
+							// txtPlaceholder must be a string in the plist, with a dot decimal
+							// whatever the device locale.
+							card.CreatePlaceholderDraggableElements=float.Parse((string)list["txtPlaceholder"], System.Globalization.CultureInfo.InvariantCulture);
 						}else{
 							card.CreatePlaceholderDraggableElements=0;
 						}
@@ -378,7 +377,7 @@ public class NotebooksController {
 						
 					} else if(card.Type.Equals("Arrastre")) {
 						if(list.ContainsKey("txtPlaceholder")) {
-							card.CreatePlaceholderDraggableElements=float.Parse((string)list["txtPlaceholder"]);
+							card.CreatePlaceholderDraggableElements=float.Parse((string)list["txtPlaceholder"], System.Globalization.CultureInfo.InvariantCulture);
 						}else{
 							card.CreatePlaceholderDraggableElements=0;
 						}
@@ -623,7 +622,7 @@ public class NotebooksController {
 						}
 						
 						if(list.ContainsKey("txtPlaceholder")) {
-							card.CreatePlaceholderDraggableElements=float.Parse((string)list["txtPlaceholder"]);
+							card.CreatePlaceholderDraggableElements=float.Parse((string)list["txtPlaceholder"], System.Globalization.CultureInfo.InvariantCulture);
 						}else{
 							card.CreatePlaceholderDraggableElements=0;
 						}
@@ -691,7 +690,7 @@ public class NotebooksController {
 						
 					} else if(card.Type.Equals("Arrastre")) {
 						if(list.ContainsKey("txtPlaceholder")) {
-							card.CreatePlaceholderDraggableElements=float.Parse((string)list["txtPlaceholder"]);
+							card.CreatePlaceholderDraggableElements=float.Parse((string)list["txtPlaceholder"], System.Globalization.CultureInfo.InvariantCulture);
 						}else{
 							card.CreatePlaceholderDraggableElements=0;
 						}
@@ -787,6 +786,11 @@ public class NotebooksController {
 			while(!www.isDone) {
 			}
 			Debug.Log ("Generando ficha: "+www.error);
+			// A worksheet that can't be read is skipped, as the desktop version skips a missing plist.
+			if (www.error != null) {
+				www.Dispose();
+				continue;
+			}
 			
 			Card card = new Card();
 			card.FolderName=folderName;
@@ -798,6 +802,7 @@ public class NotebooksController {
 			PList list = new PList();
 			
 			list.PListFromString(www.text);
+			www.Dispose();
 			
 			
 			PList listSheet = (PList)list["Cabecera"];
@@ -890,7 +895,7 @@ public class NotebooksController {
 			//Los drag and drop se organizan por defecto, si no hay plist a null para que al llevarlo a Mono no de error
 			Debug.Log ("createPlaceholderDraggableElements Android");
 			if(list.ContainsKey("txtPlaceholder")) {
-				card.CreatePlaceholderDraggableElements=float.Parse((string)list["txtPlaceholder"]);
+				card.CreatePlaceholderDraggableElements=float.Parse((string)list["txtPlaceholder"], System.Globalization.CultureInfo.InvariantCulture);
 			}else{
 				card.CreatePlaceholderDraggableElements=0;
 			}

@@ -92,6 +92,8 @@ public class OrquestaScript : MonoBehaviour
                 byte[] fileData = File.ReadAllBytes(imagenes["0"]);
                 texFondo = new Texture2D(2, 2);
                 texFondo.LoadImage(fileData);
+                // The single background it replaces is freed.
+                Destroy(tex);
                 fondoImagen.texture = texFondo;
 
                 fondoImagen.texture.name = "0";
@@ -161,6 +163,12 @@ public class OrquestaScript : MonoBehaviour
         yield return new WaitForSeconds(tiempoMov + 0.2f);
         // The scene name must match the build settings; this screen is unloaded as "Tipo5Scene".
         SceneManager.UnloadScene("Tipo5Scene");
+    }
+
+    // The background loaded at run time goes with the screen.
+    void OnDestroy()
+    {
+        Destroy(fondoImagen.texture);
     }
 
     private void loadNewImage(string key)

@@ -20,6 +20,7 @@ public class PaintController : MonoBehaviour {
 
     void disableAllBrushes()
     {
+        WaxBrush.SetActive(false);
         EraserBrush.SetActive(false);
     }
 

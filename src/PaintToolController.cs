@@ -162,16 +162,15 @@ public class PaintToolController : MonoBehaviour {
 			
 			Vector3 lastPoint = TouchedPoints[ TouchedPoints.Count - 1];
  
-			// SetPixel takes (x, y), so the point's y is passed as x and x as y.
-			texture.SetPixel( ( int )lastPoint.y , ( int )lastPoint.x          , pixelColor );
-			texture.SetPixel( ( int )lastPoint.y - 1 , ( int )lastPoint.x - 1 , pixelColor );
-			texture.SetPixel( ( int )lastPoint.y + 1 ,  ( int )lastPoint.x + 1, pixelColor );
+			texture.SetPixel( ( int )lastPoint.x , ( int )lastPoint.y , pixelColor );
+			texture.SetPixel( ( int )lastPoint.x - 1 , ( int )lastPoint.y - 1 , pixelColor );
+			texture.SetPixel( ( int )lastPoint.x + 1, ( int )lastPoint.y + 1 , pixelColor );
 
-			texture.SetPixel( ( int )lastPoint.y ,  ( int )lastPoint.x + 1, pixelColor );
-			texture.SetPixel( ( int )lastPoint.y + 1,  ( int )lastPoint.x, pixelColor );
+			texture.SetPixel( ( int )lastPoint.x + 1, ( int )lastPoint.y , pixelColor );
+			texture.SetPixel( ( int )lastPoint.x, ( int )lastPoint.y + 1, pixelColor );
 
-			texture.SetPixel( ( int )lastPoint.y - 1,  ( int )lastPoint.x, pixelColor );
-			texture.SetPixel( ( int )lastPoint.y,  ( int )lastPoint.x - 1, pixelColor );
+			texture.SetPixel( ( int )lastPoint.x, ( int )lastPoint.y - 1, pixelColor );
+			texture.SetPixel( ( int )lastPoint.x - 1, ( int )lastPoint.y, pixelColor );
 
 			texture.Apply();
 		}
@@ -185,7 +184,7 @@ public class PaintToolController : MonoBehaviour {
 			for (int f = 0; f < 20; f++) {
 				Vector3 interPoint = Vector3.Lerp ( prevPoint, lastPoint, desp );
 				
-				texture.SetPixel( ( int )interPoint.y, ( int )interPoint.x  , pixelColor );
+				texture.SetPixel( ( int )interPoint.x , ( int )interPoint.y , pixelColor );
 				
 				// Applying inside the loop uploads the texture 20 times per segment.
 				texture.Apply();
@@ -237,8 +236,8 @@ public class PaintToolController : MonoBehaviour {
 				// Restore the previous Render Texture
 				RenderTexture.active = null;
 				
-				// Release the temporary texture
-				rt.Release();
+				// Give the temporary texture back to the pool
+				RenderTexture.ReleaseTemporary(rt);
 
 
 			yield return 0; 

@@ -28,7 +28,9 @@ public class PlaceholderJuegoPreludiScript : MonoBehaviour, IEventSystemHandler,
 		aux.GetComponent<PlaceholderJuegoPreludiScript> ().enabled = false;
 	}
 
+	// The press copy goes at the end of the frame, after a drag's end has checked its drop point.
 	public void up(){
+		Destroy (aux);
 	}
 
 	#region IDragHandler implementation
@@ -57,8 +59,9 @@ public class PlaceholderJuegoPreludiScript : MonoBehaviour, IEventSystemHandler,
 		if (arrastrar == false)
 			return;
 		
-		// The clone under pestanyaEfecto is what follows the pointer. Its script is disabled so
-		// the clone never handles drag events itself.
+		// The clone under pestanyaEfecto is what follows the pointer, in place of the press copy.
+		// Its script is disabled so the clone never handles drag events itself.
+		Destroy (aux);
 		aux = Instantiate(gameObject);
 		aux.transform.SetParent(parent.pestanyaEfecto.transform, false);
 		aux.GetComponent<Image>().SetNativeSize();

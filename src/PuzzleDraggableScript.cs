@@ -119,6 +119,7 @@ public class PuzzleDraggableScript : MonoBehaviour {
                     else
                     {
                         Debug.Log("Esta en un contenedor y NOOO es el que toca");
+                        resultado = true;
                     }
                     break;
                 }
@@ -135,7 +136,7 @@ public class PuzzleDraggableScript : MonoBehaviour {
                 this.gameObject.GetComponent<tk2dSprite>().SortingOrder = 11;
                 this.gameObject.transform.position = new Vector3(this.gameObject.transform.position.x, this.gameObject.transform.position.y, -4);
 
-                // resultado is never set to true here, so the bounce sound is the one played.
+                // A wrong container plays the fail sound; a drop outside every container bounces.
                 if (resultado)
                 {
 

@@ -87,8 +87,11 @@ public class ResultadoPrefabScript : MonoBehaviour {
     {
         yield return new WaitForSeconds(delay);
 
-        numeroGmaeObject.SetActive(false);
-        this.GetComponent<tk2dSprite>().color = new Color(171f / 255, 231f / 255, 244f / 255, 255f / 255);
+        // A number dropped in the freed cell meanwhile stays shown, and green once it is right.
+        if (!ocupied)
+            numeroGmaeObject.SetActive(false);
+        if (!solved)
+            this.GetComponent<tk2dSprite>().color = new Color(171f / 255, 231f / 255, 244f / 255, 255f / 255);
 
     }
 

@@ -189,6 +189,10 @@ public class TextoScript : ViewerController
 		if (keyboardController.isMoving()) {
 			return;
 		}
+		// The word picked before loses its highlight, as when the keyboard hides.
+		if (selectedTouchable != null && selectedTouchable.GetComponent<tk2dSprite>().color == new Color(218f/255f, 239f/255f, 247f/255f, 1f)) {
+			selectedTouchable.GetComponent<tk2dSprite>().color = new Color(1,1,1,1f);
+		}
 		selectedTouchable = touchablePrefab;
 
 		selectedTouchable.GetComponent<tk2dSprite>().color = new Color(218f/255f, 239f/255f, 247f/255f, 1f);

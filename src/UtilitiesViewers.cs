@@ -247,7 +247,7 @@ public class UtilitiesViewers {
 	{
 		if (audioPath.Equals(string.Empty))
 		{
-			yield return 0;
+			yield break;
 		}
 
 		//Proceso para transformar los .mp3 en .ogg y asegurar la compatibilidad con todas las plataformas
@@ -589,7 +589,8 @@ public class UtilitiesViewers {
 
 		string cachedAssetBundle = Path.Combine(Application.persistentDataPath, name);
 
-		if (!UtilitiesViewers.hasNotebook(name))
+		// A pack "C00001.zip" unpacks into the folder "C00001".
+		if (!UtilitiesViewers.hasNotebook(Path.GetFileNameWithoutExtension(name)))
 		{
 			WWW www = new WWW(filePath);
 			yield return www;
@@ -805,12 +806,13 @@ public class UtilitiesViewers {
 			yield return null;
 		}
 		
+		// Ten steps of a tenth of the alpha, each a tenth of the time.
 		float value = time / 10.0f;
 		Color newColor = sprite.color;
 		float alpha = sprite.color.a;
 		
 		while(sprite.color.a > 0){
-			alpha -= value;
+			alpha -= 0.1f;
 			newColor = new Color(sprite.color.r, sprite.color.g, sprite.color.b, alpha);
 			sprite.color = newColor;
 			yield return new WaitForSeconds(value);

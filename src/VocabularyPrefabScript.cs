@@ -16,6 +16,8 @@ public class VocabularyPrefabScript : MonoBehaviour
 	private GameObject mainController=null;
 	private bool enabled=true;
 	private bool down=false;
+	// Set while loadSoundAndPlay reads the clip, so a second tap does not read and play it again.
+	private bool loadingSound=false;
 	
 	
 	public AudioSource audioSourceStatic=null;
@@ -83,7 +85,7 @@ public class VocabularyPrefabScript : MonoBehaviour
 	
 	public IEnumerator loadSound()
 	{
-		if(this.audioSourceStatic.clip){ yield return null;}
+		if(this.audioSourceStatic.clip){ yield break;}
 		
 		string strAudio=eStatic.getSoundForLanguage(GameState.Instance.ActiveUserLanguaje);
 		if(strAudio.Length>0)
@@ -92,28 +94,32 @@ public class VocabularyPrefabScript : MonoBehaviour
 			// Waits frame by frame until the file read finishes before taking the clip.
 			while(!www.isDone){ yield return null; }
 			this.audioSourceStatic.clip = www.GetAudioClip(false);
+			www.Dispose();
 		}
 	}
 	
 	
 	public IEnumerator loadSoundAndPlay()
 	{
-		if(this.audioSourceStatic.clip){ yield return null;}
+		if(this.audioSourceStatic.clip){ yield break;}
 		
 		string strAudio=eStatic.getSoundForLanguage(GameState.Instance.ActiveUserLanguaje);
 		if(strAudio.Length>0)
 		{	
+			loadingSound = true;
 			WWW www = new WWW("file://" + card.FolderLocation + "/" + strAudio);
 			while(!www.isDone){ yield return null; }
 			this.audioSourceStatic.clip = www.GetAudioClip(false);
+			www.Dispose();
+			loadingSound = false;
 			this.audioSourceStatic.Play();
 		}
 	}
 
 	
 	/// <summary>
-	/// Does nothing when there is no sound or it is already playing. The first play loads the clip
-	/// first, and later plays reuse the stored clip.
+	/// Does nothing when there is no sound, it is already playing or still loading. The first play
+	/// loads the clip first, and later plays reuse the stored clip.
 	/// </summary>
 	public void playSound()
 	{
@@ -128,7 +134,7 @@ public class VocabularyPrefabScript : MonoBehaviour
 		
 		if(!this.audioSourceStatic.clip)
 		{
-			StartCoroutine(loadSoundAndPlay());
+			if(!loadingSound) StartCoroutine(loadSoundAndPlay());
 		}
 		else
 		{

@@ -91,8 +91,8 @@ public class VocabularyScript : GeneralControllerScript
 
 
     /// <summary>
-    /// The lists follow plist order. An entry without the active language is skipped, which moves
-    /// every later word up one place against the statics.
+    /// The lists follow plist order. An entry without the active language gives an empty text, so
+    /// every later word keeps its place against the statics.
     /// </summary>
     private void createFoneticsAndTranslations()
     {        
@@ -122,6 +122,10 @@ public class VocabularyScript : GeneralControllerScript
                         {
                             this.listFonetics.Add((string)fonetics[GameState.Instance.ActiveUserLanguaje]);
                         }
+                        else
+                        {
+                            this.listFonetics.Add("");
+                        }
                     }
 
                     // Traducción.
@@ -130,6 +134,10 @@ public class VocabularyScript : GeneralControllerScript
                         if(translations.ContainsKey(GameState.Instance.ActiveUserLanguaje))
                         {
                             this.listTranslations.Add((string)translations[GameState.Instance.ActiveUserLanguaje]);
+                        }
+                        else
+                        {
+                            this.listTranslations.Add("");
                         }
                     }
                 }

@@ -91,11 +91,13 @@ public class Zipit : MonoBehaviour {
 
         // Example: for folderName "C:\data" the offset is 8, so "C:\data\a\b.png" is stored as
         // "a/b.png".
-        CompressFolder(folderName, zipStream, folderOffset);
-
-        // Finally close the zip output stream and zip output file
-        zipStream.IsStreamOwner = true;	// Makes close also shut the underlying stream
-        zipStream.Close();
+        try {
+            CompressFolder(folderName, zipStream, folderOffset);
+        } finally {
+            // Finally close the zip output stream and zip output file, also when a file can't be read
+            zipStream.IsStreamOwner = true;	// Makes close also shut the underlying stream
+            zipStream.Close();
+        }
     }
 
     // Recursively compresses a folder structure
@@ -143,24 +145,29 @@ public class Zipit : MonoBehaviour {
         // Open the file as a FileStream object
         FileStream f = new FileStream(SrcFile, FileMode.Open, FileAccess.Read);
 
-        FileStream fileStreamOut = new FileStream(DstFile, FileMode.Create, FileAccess.Write);
-        ZipOutputStream zipOutStream = new ZipOutputStream(fileStreamOut);
+        FileStream fileStreamOut = null;
+        ZipOutputStream zipOutStream = null;
+        // The streams are closed also when the destination can't be opened or a read or write fails.
+        try {
+            fileStreamOut = new FileStream(DstFile, FileMode.Create, FileAccess.Write);
+            zipOutStream = new ZipOutputStream(fileStreamOut);
 
-        byte[] buffer = new byte[4096];
+            byte[] buffer = new byte[4096];
 
-        ZipEntry entry = new ZipEntry(Path.GetFileName(SrcFile));
-        zipOutStream.PutNextEntry(entry);
+            ZipEntry entry = new ZipEntry(Path.GetFileName(SrcFile));
+            zipOutStream.PutNextEntry(entry);
 
-        int size;
-        do {
-            size = f.Read(buffer, 0, buffer.Length);
-            // The final Read returns 0, so the last pass writes nothing and then ends the loop.
-            zipOutStream.Write(buffer, 0, size);
-        } while (size > 0);
-
-        zipOutStream.Close();
-        fileStreamOut.Close();
-        f.Close();
+            int size;
+            do {
+                size = f.Read(buffer, 0, buffer.Length);
+                // The final Read returns 0, so the last pass writes nothing and then ends the loop.
+                zipOutStream.Write(buffer, 0, size);
+            } while (size > 0);
+        } finally {
+            if (zipOutStream != null) zipOutStream.Close();
+            if (fileStreamOut != null) fileStreamOut.Close();
+            f.Close();
+        }
     }
 
     // This static method unzips the file at path SrcFile to folder DstFile,
@@ -175,7 +182,12 @@ public class Zipit : MonoBehaviour {
 
         // get the entry in the zip (currently works with single file zips)
         ZipEntry entry = zipInStream.GetNextEntry();
-
+        // An archive with no entries has nothing to extract.
+        if (entry == null) {
+            zipInStream.Close();
+            fileStreamIn.Close();
+            return;
+        }
 
         // setup a filestream for the destination file
         string destPath = Path.Combine(DstFile, entry.Name);
@@ -188,17 +200,19 @@ public class Zipit : MonoBehaviour {
         }
         FileStream fileStreamOut = new FileStream(destPath, FileMode.Create, FileAccess.Write);
 
-        // now, read all the zip data to a byte array
-        int size;
-        byte[] buffer = new byte[4096];
-        do {
-            // Read data in chunks of 4k and write to the output filestr
-            size = zipInStream.Read(buffer, 0, buffer.Length);
-            fileStreamOut.Write(buffer, 0, size);
-        } while (size > 0);
-
-        zipInStream.Close();
-        fileStreamOut.Close();
-        fileStreamIn.Close();
+        // now, read all the zip data to a byte array; the streams are closed also when a read fails
+        try {
+            int size;
+            byte[] buffer = new byte[4096];
+            do {
+                // Read data in chunks of 4k and write to the output filestr
+                size = zipInStream.Read(buffer, 0, buffer.Length);
+                fileStreamOut.Write(buffer, 0, size);
+            } while (size > 0);
+        } finally {
+            zipInStream.Close();
+            fileStreamOut.Close();
+            fileStreamIn.Close();
+        }
     }
 }

@@ -111,6 +111,14 @@ public class CallsTests
 			Assert.True(android[2].DraggableRandom && android[2].HideLabel);
 			Assert.Equal(25, android.Count);
 			Assert.Equal("C00001F25", android[24].FolderName);
+
+			// A worksheet that can't be read is skipped; a dot decimal reads the same under a comma locale.
+			File.Delete(Path.Combine(folder, "C00001F24", "C00001F24.plist"));
+			string f25 = Path.Combine(folder, "C00001F25", "C00001F25.plist");
+			File.WriteAllText(f25, File.ReadAllText(f25).Replace("</dict>\n</plist>", "<key>txtPlaceholder</key><string>1.5</string></dict></plist>"));
+			TestWorld.WithCommaDecimals(() => android = NotebooksController.notebooksInWorkbooksAndroid(notebook));
+			Assert.Equal(24, android.Count);
+			Assert.Equal(1.5f, android[23].CreatePlaceholderDraggableElements);
 		}
 	}
 
@@ -228,7 +236,7 @@ public class CallsTests
 			{
 				download = StartDownload("C00001", url + "C00001.zip");
 				Assert.Contains(download, DownloadsManager.Instance.downloads);
-				Player.Wait(Player.Step);
+				Player.Wait(2 * Player.Step);
 				Assert.Equal(1f, download.DownloadProgress);
 				Assert.True(download.unziped && download.downloaded && !download.downloadError);
 				Assert.True(download == null);
@@ -328,6 +336,14 @@ public class CallsTests
 			Assert.Equal("cards.unity3d", got[0].name);
 			Assert.Null(got[1]);
 			Assert.Contains("Error cargando el AssetBundle. Ruta: " + file + ".none", log);
+
+			// With no manager in the scene, Instance makes one on an object of its own.
+			Player.Start("AgeSelectorScene");
+			AssetsManager lone = AssetsManager.Instance;
+			Assert.NotNull(lone.gameObject);
+			lone.StartCoroutine(lone.loadAssetBundle(file, b => got.Add(b)));
+			Player.Wait(Player.Step);
+			Assert.Equal("cards.unity3d", got[2].name);
 		}
 	}
 }

@@ -117,8 +117,15 @@ public class GameTests
 			GameObject check = Player.Find("corregirBtn");
 			Assert.False(check.activeSelf);
 
-			// A drop away from the slots fills none.
+			// A press makes a copy that goes when the press ends, or when a drag takes over. A drop
+			// away from the slots fills none.
+			Player.Execute("call " + FirstOption + " PlaceholderJuegoPreludiScript.pulsado");
+			Player.Execute("call " + FirstOption + " PlaceholderJuegoPreludiScript.up");
+			Player.Execute("call " + FirstOption + " PlaceholderJuegoPreludiScript.pulsado");
 			Player.Execute("drag " + FirstOption + " 512 254 900 100");
+			Player.Execute("call " + FirstOption + " PlaceholderJuegoPreludiScript.up");
+			Player.Wait(Player.Step);
+			Assert.Null(Player.Find("prefabArrastrable(Clone)(Clone)"));
 			Assert.False(Slot(1).solucionado || Slot(2).solucionado);
 
 			Drop(1, true);

@@ -99,12 +99,20 @@ public class MusicTests
 		using (var world = new TestWorld())
 		{
 			Data(world);
-			Song("{\"titulo\":\"T\",\"subTitulo\":\"S\",\"fondos\":{\"0\":\"p2.png\"},\"pistas\":{\"Unica\":\"piano.wav\"}}");
+			Song("{\"titulo\":\"T\",\"subTitulo\":\"S\",\"fondos\":{\"0\":\"p2.png\",\"0.5\":\"p1.png\"},\"pistas\":{\"Unica\":\"piano.wav\"}}");
 			Player.Start("ImagenPentagramaScene");
 			Player.Wait(Player.Step);
 			Assert.Empty(Player.Find("pestanyas").GetComponentsInChildren<PestanyaImagenPentagramaScript>());
 			Assert.Equal(1.5f, Get<AudioSource>("ImagenPentagrama").clip.length, 3);
 			Assert.True(Player.Find("audioTool").activeSelf);
+
+			// A time with a dot decimal reads the same under a comma locale.
+			TestWorld.WithCommaDecimals(() =>
+			{
+				Player.Execute("call ImagenPentagrama ImagenPentagramaScript.tooglePlay");
+				Player.Wait(0.7f);
+			});
+			Assert.Equal("0.5 100x200", Picture("fondoImagen"));
 		}
 	}
 

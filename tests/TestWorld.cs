@@ -66,6 +66,18 @@ public sealed class TestWorld : IDisposable
 		return log.ToString();
 	}
 
+	/** Runs under a locale that writes decimals with a comma and groups thousands with a dot. */
+	public static void WithCommaDecimals(Action run)
+	{
+		var comma = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = comma;
+		try { run(); }
+		finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+	}
+
 	/** The success splash shows that many of its three stars. */
 	public static void AssertStars(int stars)
 	{

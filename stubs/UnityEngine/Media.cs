@@ -131,6 +131,7 @@ namespace UnityEngine
 			return new RenderTexture(width, height, depthBuffer);
 		}
 		public void Release() { }
+		public static void ReleaseTemporary(RenderTexture temp) { temp.Release(); }
 	}
 
 	/** Plain stand-in: nothing is drawn. */
@@ -270,7 +271,7 @@ namespace UnityEngine
 	 * file:// URLs and plain paths are read from disk; http://localhost and 127.0.0.1 URLs are
 	 * fetched for real; any other host ends at once with an error and opens no connection.
 	 */
-	public class WWW : YieldInstruction
+	public class WWW : YieldInstruction, IDisposable
 	{
 		static readonly HttpClient client = new HttpClient();
 		byte[] data;
@@ -280,6 +281,8 @@ namespace UnityEngine
 		public float progress { get { return isDone ? 1f : 0f; } }
 		public byte[] bytes { get { return data ?? new byte[0]; } }
 		public string text { get { return data == null ? "" : System.Text.Encoding.UTF8.GetString(data); } }
+		/** Lets go of the downloaded bytes (the engine's native buffers). */
+		public void Dispose() { data = null; }
 
 		public WWW(string url)
 		{
