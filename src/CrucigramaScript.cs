@@ -499,7 +499,7 @@ public class CrucigramaScript : ViewerController {
 	int calculateStars () {
 		
 		// All words give 3 stars, at least half (integer division) give 2, and any one gives 1.
-		// Example: 5 goals need 2 solved for 2 stars; none solved gives none.
+		// Example: 5 goals need 2 solved for 2 stars.
 		if (currentPage.SuccessCounter == currentPage.SuccessGoals) {
 			this.stars = 3;
 			return this.stars;

@@ -52,7 +52,7 @@ public class ImagenPentagramaScript : MonoBehaviour
         imagenes = new Dictionary<string, string>();
 
         // Keys are start times in seconds as strings ("0", "12.5", ...), and Update parses them
-        // with float.Parse, a dot decimal whatever the device locale.
+        // with float.Parse.
         foreach (string pista in ((IDictionary)gameData["fondos"]).Keys)
         {
             string urlfondos = Application.persistentDataPath + "/" + GameState.Instance.ActiveUserAge + "_" + GameState.Instance.ActiveUserLanguaje + "/" + ((IDictionary)gameData["fondos"])[pista];

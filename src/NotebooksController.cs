@@ -91,7 +91,7 @@ public class NotebooksController {
 					}
 					if(list.ContainsKey("version")) { 
 						// The comma is swapped for a dot before parsing, so "1,5" and "1.5" read
-						// the same whatever the device locale.
+						// the same under a culture whose decimal separator is the dot.
 						float aux = (float.Parse(list["version"].ToString().Replace(",","."), System.Globalization.CultureInfo.InvariantCulture));
 					}
 

@@ -236,7 +236,7 @@ public class PaintToolController : MonoBehaviour {
 				// Restore the previous Render Texture
 				RenderTexture.active = null;
 				
-				// Give the temporary texture back to the pool
+				// Release the temporary texture
 				RenderTexture.ReleaseTemporary(rt);
 
 

@@ -59,8 +59,9 @@ public class PlaceholderJuegoPreludiScript : MonoBehaviour, IEventSystemHandler,
 		if (arrastrar == false)
 			return;
 		
-		// The clone under pestanyaEfecto is what follows the pointer, in place of the press copy.
-		// Its script is disabled so the clone never handles drag events itself.
+		// The clone under pestanyaEfecto is what follows the pointer. Its script is disabled so
+		// the clone never handles drag events itself.
+		// It takes the press copy's place.
 		Destroy (aux);
 		aux = Instantiate(gameObject);
 		aux.transform.SetParent(parent.pestanyaEfecto.transform, false);

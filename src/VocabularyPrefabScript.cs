@@ -118,8 +118,8 @@ public class VocabularyPrefabScript : MonoBehaviour
 
 	
 	/// <summary>
-	/// Does nothing when there is no sound, it is already playing or still loading. The first play
-	/// loads the clip first, and later plays reuse the stored clip.
+	/// Does nothing when there is no sound or it is already playing. The first play loads the clip
+	/// first, and later plays reuse the stored clip.
 	/// </summary>
 	public void playSound()
 	{

@@ -94,7 +94,7 @@ public class Zipit : MonoBehaviour {
         try {
             CompressFolder(folderName, zipStream, folderOffset);
         } finally {
-            // Finally close the zip output stream and zip output file, also when a file can't be read
+            // Finally close the zip output stream and zip output file
             zipStream.IsStreamOwner = true;	// Makes close also shut the underlying stream
             zipStream.Close();
         }
@@ -200,7 +200,7 @@ public class Zipit : MonoBehaviour {
         }
         FileStream fileStreamOut = new FileStream(destPath, FileMode.Create, FileAccess.Write);
 
-        // now, read all the zip data to a byte array; the streams are closed also when a read fails
+        // now, read all the zip data to a byte array
         try {
             int size;
             byte[] buffer = new byte[4096];
