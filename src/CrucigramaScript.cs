@@ -26,7 +26,7 @@ public class CrucigramaScript : ViewerController {
 
 	List<Vector3> listAvailablePositions = new List<Vector3>();
 
-	private const int kStaticsToRemove = 0;
+	private const int kPagesToShow = 0;
 
 	List<int> listIndexStaticsToRemove = new List<int>() ;
 	List<Vector3> listPositionsWord = new List<Vector3>() ;
@@ -63,7 +63,7 @@ public class CrucigramaScript : ViewerController {
 	#region initializations
 	void initPages () {
 
-		selectRandomPages (kStaticsToRemove);
+		selectRandomPages (kPagesToShow);
 		listPages = new List<Page> (listPages);
 		currentPage = listPages [0];
 		currentPage.Showing = true;
@@ -180,7 +180,7 @@ public class CrucigramaScript : ViewerController {
 
 			// Each clue is shown at its own stored position; the random index only picks which
 			// available position gets dropped.
-			touchablePrefab.GetComponent<TouchableScript> ().showTouchableAtPosition (new Vector3 (touchablePrefab.GetComponent<TouchableScript>().Touchable.PosInitialX, touchablePrefab.GetComponent<TouchableScript>().Touchable.PosInitialY, (float)touchablePrefab.GetComponent<TouchableScript>().Touchable.PosInitialZ));
+			touchablePrefab.GetComponent<TouchableScript> ().showTouchableAtPosition (new Vector3 (touchablePrefab.GetComponent<TouchableScript>().Touchable.PosInitialX, touchablePrefab.GetComponent<TouchableScript>().Touchable.PosInitialY, touchablePrefab.GetComponent<TouchableScript>().Touchable.PosInitialZ));
 			listAvailablePositions.RemoveAt (index);
 			
 			touchablePrefab.transform.SetParent(containerCrucigrama.transform.Find("Pagina" + currentPage.NumPage));

@@ -49,9 +49,9 @@ public class MatrixGroupScript {
 	List<ElementMatrixCell> getAllElements() {
 		List<ElementMatrixCell> elements = new List<ElementMatrixCell>();
 		
-		foreach (MatrixStrokeScript element in strokes.Values) {
-			foreach (ElementMatrixCell element2 in element.AllElements) {
-				elements.Add(element2);
+		foreach (MatrixStrokeScript stroke in strokes.Values) {
+			foreach (ElementMatrixCell element in stroke.AllElements) {
+				elements.Add(element);
 			}
 		}
 		return elements;

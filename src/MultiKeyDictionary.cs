@@ -21,7 +21,7 @@ public class MultiKeyDictionary<T1, T2, T3> : Dictionary<T1, Dictionary<T2, T3>>
 			{
 				Add(key, new Dictionary<T2, T3>());
 			}
-			Dictionary<T2, T3> get; TryGetValue(key, out get); return get;
+			Dictionary<T2, T3> inner; TryGetValue(key, out inner); return inner;
 		}
     }
 

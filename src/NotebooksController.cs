@@ -71,23 +71,20 @@ public class NotebooksController {
 					//Lo mismo con las miniaturas. Es un ejemplo preparado. De momento no hay imágenes de miniaturas para cuadernos
 					if(list["Miniatura"]!=null) {
 						string temp=(string)list["Miniatura"];
-						string urlLocal = temp;
-						notebook.ImageLocation = urlLocal;
+						notebook.ImageLocation = temp;
 					}
 					
 					if(list.ContainsKey("Titulo")) {
-						Dictionary<System.Object, System.Object> aux = new Dictionary<System.Object, System.Object>();
 						// The title is kept as the raw dictionary from the plist, not flattened to
 						// one string. The cast throws if the entry is not a dictionary.
-						aux=(Dictionary<System.Object,System.Object>)list["Titulo"];
+						Dictionary<System.Object, System.Object> aux=(Dictionary<System.Object,System.Object>)list["Titulo"];
 						notebook.Title = aux;
 					}
 
 					//Fondo deprecated for notebooks
 					if(list.ContainsKey("thumbnailBGFilename")) {
 						string temp=(string)list["thumbnailBGFilename"];
-						string urlLocal = temp;
-						notebook.ImageBackgroundLocation = urlLocal;
+						notebook.ImageBackgroundLocation = temp;
 					}
 					if(list.ContainsKey("version")) { 
 						// The comma is swapped for a dot before parsing, so "1,5" and "1.5" read
@@ -141,9 +138,7 @@ public class NotebooksController {
 			foreach (FileInfo f2 in info2) {
 				string pListFile = folderLocation2+"/"+f2.Name; //obtenemos el nombre del plist dentro del directorio
 				
-				PList list = new PList();
-
-				list = new PList(pListFile);
+				PList list = new PList(pListFile);
 					// Header fields such as images, type, texts and sound live under "Cabecera".
 					// Activity rules are read from the top level of the file. A file without
 					// "Cabecera" fails on the first ContainsKey below.
@@ -159,8 +154,7 @@ public class NotebooksController {
 						// An empty name leaves the image unset rather than pointing at the folder
 						// itself.
 						if(temp.Length>0) {
-							string urlLocal = temp;
-							card.ImageLocation = urlLocal;
+							card.ImageLocation = temp;
 							card.Image = temp; //nombre de la imagen de miniatura
 						}
 					}
@@ -185,18 +179,15 @@ public class NotebooksController {
 						card.NumPages=int.Parse(aux);
 					} 
 					if(listSheet.ContainsKey("Titulo")) {
-						Dictionary<System.Object, System.Object> aux = new Dictionary<System.Object, System.Object>();
-						aux=(Dictionary<System.Object,System.Object>)listSheet["Titulo"];
+						Dictionary<System.Object, System.Object> aux=(Dictionary<System.Object,System.Object>)listSheet["Titulo"];
 						card.Title = aux;
 					}
 					if(listSheet.ContainsKey("Enunciado")) {
-						Dictionary<System.Object, System.Object> aux = new Dictionary<System.Object, System.Object>();
-						aux=(Dictionary<System.Object,System.Object>)listSheet["Enunciado"];
+						Dictionary<System.Object, System.Object> aux=(Dictionary<System.Object,System.Object>)listSheet["Enunciado"];
 						card.Description = aux;
 					}
 					if(listSheet.ContainsKey("narration")) {
-						Dictionary<System.Object, System.Object> aux = new Dictionary<System.Object, System.Object>();
-						aux=(Dictionary<System.Object,System.Object>)listSheet["narration"];
+						Dictionary<System.Object, System.Object> aux=(Dictionary<System.Object,System.Object>)listSheet["narration"];
 						card.Narration = aux;
 					}
 
@@ -212,8 +203,7 @@ public class NotebooksController {
 					
 					
 					if(list.ContainsKey("Etiquetas")) {
-						Dictionary<System.Object, System.Object> aux = new Dictionary<System.Object, System.Object>();
-						aux=(Dictionary<System.Object,System.Object>)list["Etiquetas"];
+						Dictionary<System.Object, System.Object> aux=(Dictionary<System.Object,System.Object>)list["Etiquetas"];
 						// Once "Etiquetas" is present, all four general label keys must exist in
 						// it. Only the font size may be empty, in which case LabelFontSize keeps
 						// its previous value.
@@ -474,9 +464,7 @@ public class NotebooksController {
 				foreach (FileInfo f2 in info2) {
 					string pListFile = folderLocation2+"/"+f2.Name; //obtenemos el nombre del plist dentro del directorio
 					
-					PList list = new PList();
-					
-					list = new PList(pListFile);
+					PList list = new PList(pListFile);
 					// Header values come from "Cabecera". Activity rules are read from the top
 					// level of the file.
 					PList listSheet = (PList)list["Cabecera"];
@@ -489,8 +477,7 @@ public class NotebooksController {
 					if(listSheet.ContainsKey("Miniatura")) {
 						string temp=(string)listSheet["Miniatura"];
 						if(temp.Length>0) {
-							string urlLocal = temp;
-							card.ImageLocation = urlLocal;
+							card.ImageLocation = temp;
 							card.Image = temp; //nombre de la imagen de miniatura
 						}
 					}
@@ -513,18 +500,15 @@ public class NotebooksController {
 						card.NumPages=int.Parse(aux);
 					} 
 					if(listSheet.ContainsKey("Titulo")) {
-						Dictionary<System.Object, System.Object> aux = new Dictionary<System.Object, System.Object>();
-						aux=(Dictionary<System.Object,System.Object>)listSheet["Titulo"];
+						Dictionary<System.Object, System.Object> aux=(Dictionary<System.Object,System.Object>)listSheet["Titulo"];
 						card.Title = aux;
 					}
 					if(listSheet.ContainsKey("Enunciado")) {
-						Dictionary<System.Object, System.Object> aux = new Dictionary<System.Object, System.Object>();
-						aux=(Dictionary<System.Object,System.Object>)listSheet["Enunciado"];
+						Dictionary<System.Object, System.Object> aux=(Dictionary<System.Object,System.Object>)listSheet["Enunciado"];
 						card.Description = aux;
 					}
 					if(listSheet.ContainsKey("narration")) {
-						Dictionary<System.Object, System.Object> aux = new Dictionary<System.Object, System.Object>();
-						aux=(Dictionary<System.Object,System.Object>)listSheet["narration"];
+						Dictionary<System.Object, System.Object> aux=(Dictionary<System.Object,System.Object>)listSheet["narration"];
 						card.Narration = aux;
 					}
 					
@@ -539,8 +523,7 @@ public class NotebooksController {
 					
 					
 					if(list.ContainsKey("Etiquetas")) {
-						Dictionary<System.Object, System.Object> aux = new Dictionary<System.Object, System.Object>();
-						aux=(Dictionary<System.Object,System.Object>)list["Etiquetas"];
+						Dictionary<System.Object, System.Object> aux=(Dictionary<System.Object,System.Object>)list["Etiquetas"];
 						card.LabelAlign=(string)aux["labelAlignGeneral"];
 						card.LabelFontName=(string)aux["labelFontNameGeneral"];
 						string strLabelFont = (string)aux["labelFontSizeGeneral"];
@@ -811,8 +794,7 @@ public class NotebooksController {
 			if(listSheet.ContainsKey("Miniatura")) {
 				string temp=(string)listSheet["Miniatura"];
 				if(temp.Length>0) {
-					string urlLocal = temp;
-					card.ImageLocation = urlLocal;
+					card.ImageLocation = temp;
 					card.Image = temp; //nombre de la imagen de miniatura
 				}
 			}
@@ -835,18 +817,15 @@ public class NotebooksController {
 				card.NumPages=int.Parse(aux);
 			} 
 			if(listSheet.ContainsKey("Titulo")) {
-				Dictionary<System.Object, System.Object> aux = new Dictionary<System.Object, System.Object>();
-				aux=(Dictionary<System.Object,System.Object>)listSheet["Titulo"];
+				Dictionary<System.Object, System.Object> aux=(Dictionary<System.Object,System.Object>)listSheet["Titulo"];
 				card.Title = aux;
 			}
 			if(listSheet.ContainsKey("Enunciado")) {
-				Dictionary<System.Object, System.Object> aux = new Dictionary<System.Object, System.Object>();
-				aux=(Dictionary<System.Object,System.Object>)listSheet["Enunciado"];
+				Dictionary<System.Object, System.Object> aux=(Dictionary<System.Object,System.Object>)listSheet["Enunciado"];
 				card.Description = aux;
 			}
 			if(listSheet.ContainsKey("narration")) {
-				Dictionary<System.Object, System.Object> aux = new Dictionary<System.Object, System.Object>();
-				aux=(Dictionary<System.Object,System.Object>)listSheet["narration"];
+				Dictionary<System.Object, System.Object> aux=(Dictionary<System.Object,System.Object>)listSheet["narration"];
 				card.Narration = aux;
 			}
 			
@@ -861,8 +840,7 @@ public class NotebooksController {
 			
 			
 			if(list.ContainsKey("Etiquetas")) {
-				Dictionary<System.Object, System.Object> aux = new Dictionary<System.Object, System.Object>();
-				aux=(Dictionary<System.Object,System.Object>)list["Etiquetas"];
+				Dictionary<System.Object, System.Object> aux=(Dictionary<System.Object,System.Object>)list["Etiquetas"];
 				card.LabelAlign=(string)aux["labelAlignGeneral"];
 				card.LabelFontName=(string)aux["labelFontNameGeneral"];
 				string strLabelFont = (string)aux["labelFontSizeGeneral"];

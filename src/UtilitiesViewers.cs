@@ -171,15 +171,15 @@ public class UtilitiesViewers {
 		int startYear = DateTime.Now.Month == 1 ? DateTime.Now.Year - 1 : DateTime.Now.Year;
 		string strStartDateFormat = startYear + "##12##01 00*00*00"; 
 		string strEndDateFormat = (startYear + 1) + "##01##07 00*00*00"; 
-		DateTime summerDateStart = DateTime.ParseExact(strStartDateFormat, strFormat, null);
-		DateTime summerDateEnd = DateTime.ParseExact(strEndDateFormat, strFormat, null);
+		DateTime christmasDateStart = DateTime.ParseExact(strStartDateFormat, strFormat, null);
+		DateTime christmasDateEnd = DateTime.ParseExact(strEndDateFormat, strFormat, null);
 		
 		DateTime currentDate = DateTime.Now;
 		Debug.Log("Ahora: " + currentDate);
-		Debug.Log("Inicio navidad: " + summerDateStart);
-		Debug.Log("Fin navidad: " + summerDateEnd);
+		Debug.Log("Inicio navidad: " + christmasDateStart);
+		Debug.Log("Fin navidad: " + christmasDateEnd);
 		
-		if (summerDateStart<currentDate && currentDate<summerDateEnd){
+		if (christmasDateStart<currentDate && currentDate<christmasDateEnd){
 			Debug.Log("Estamos en navidad.");
 			bIsChristmas=true;
 		}
@@ -258,8 +258,7 @@ public class UtilitiesViewers {
 		WWW audioF = new WWW(audioPath);
 		yield return audioF;
 
-		AudioType TipoAudio = AudioType.MPEG;
-		TipoAudio = AudioType.OGGVORBIS;
+		AudioType TipoAudio = AudioType.OGGVORBIS;
 		
 		AudioClip soundToPlay = audioF.GetAudioClip(false,false,TipoAudio);
 
@@ -460,7 +459,7 @@ public class UtilitiesViewers {
 		textureFileURL = new WWW (textureFile);
 		while (!textureFileURL.isDone) {}
 		
-		byte[] textureBytes = dataFileURL.bytes;
+		byte[] dataBytes = dataFileURL.bytes;
 		
 		Texture2D texture = textureFileURL.texture;
 		texture.filterMode = FilterMode.Bilinear;
@@ -515,8 +514,7 @@ public class UtilitiesViewers {
 	{
 		Debug.Log("Creando lista de fichas para el cuaderno: " + notebook.NotebookID);
 		
-		List<Card> listCards = new List<Card> ();
-		listCards = NotebooksController.agileNotebooksInWorkbooks(notebook);
+		List<Card> listCards = NotebooksController.agileNotebooksInWorkbooks(notebook);
 		
 		foreach(Card card in listCards)
 		{
@@ -528,8 +526,7 @@ public class UtilitiesViewers {
 	public static List<Card> getCardsForWorkBook(Notebook notebook) {
 		Debug.Log("Creando lista de fichas para el cuaderno: " + notebook.NotebookID);
 
-		List<Card> cards = new List<Card> ();
-		cards = NotebooksController.notebooksInWorkbooks(notebook);
+		List<Card> cards = NotebooksController.notebooksInWorkbooks(notebook);
 				
 		foreach(Card card in cards) {
 			card.Available = true;
