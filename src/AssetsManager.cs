@@ -25,16 +25,15 @@ public class AssetsManager : MonoBehaviour {
 		}
 	}
 
-	public IEnumerator loadAssetBundle(String path, Action<AssetBundle> assetBundle){
+	public IEnumerator loadAssetBundle(String path, Action<AssetBundle> callback){
 		
-		AssetBundle resultBundle = null;
-		resultBundle = AssetBundle.LoadFromFile(path);
+		AssetBundle resultBundle = AssetBundle.LoadFromFile(path);
 		// The load above already finished; this only delays the callback by one frame.
 		yield return null;
 		if (resultBundle == null){
 			Debug.Log ("***ATENCION!!! Error cargando el AssetBundle. Ruta: "+ path);
 		}
 		// Always invoked, receiving null when loading failed, so callers must check the bundle.
-		assetBundle (resultBundle);
+		callback (resultBundle);
 	}
 }

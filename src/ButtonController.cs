@@ -10,7 +10,7 @@ public class ButtonController : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		franja.color = IndexesScript.getPenstanyaColor ();
+		franja.color = IndexesScript.getPestanyaColor ();
 
 		// Only age groups 1 to 6 set a colour. Any other value leaves the background as set in the
 		// editor. Every colour uses 0.8 alpha.

@@ -67,12 +67,12 @@ public class ControllerJuegoPreludiScript : MonoBehaviour
 		facilTocado ();
 
 		// List is a reference type, so soluciones1 and instumentos1 are the same list, and every
-		// later chuffle reorders both.
+		// later shuffle reorders both.
 		soluciones1 = instumentos1;
 		soluciones2 = instrumentos2;
 
 
-		pestanyaImg.color = IndexesScript.getPenstanyaColor ();
+		pestanyaImg.color = IndexesScript.getPestanyaColor ();
 		reproducirSnd.color = IndexesScript.getColorJuego1 ();
 		reproducirFondo.color = IndexesScript.getColorJuego2 ();
 
@@ -144,9 +144,9 @@ public class ControllerJuegoPreludiScript : MonoBehaviour
 		List<cartaJuego> aux = null;
 		// Ages below 2 draw from instumentos1, all other ages from instrumentos2.
 		if (GameState.Instance.ActiveUserAge < 2) {
-			aux = chuffle (instumentos1);
+			aux = shuffle (instumentos1);
 		} else {
-			aux = chuffle (instrumentos2);
+			aux = shuffle (instrumentos2);
 		}
 
 		for (int i = 0; i < 5; i++) 
@@ -203,9 +203,9 @@ public class ControllerJuegoPreludiScript : MonoBehaviour
 
 		List<cartaJuego> aux = null;
 		if (GameState.Instance.ActiveUserAge < 2) {
-			aux = chuffle (instumentos1);
+			aux = shuffle (instumentos1);
 		} else {
-			aux = chuffle (instrumentos2);
+			aux = shuffle (instrumentos2);
 		}
 
 		for (int i = 0; i < 5; i++) 
@@ -257,9 +257,9 @@ public class ControllerJuegoPreludiScript : MonoBehaviour
 
 		List<cartaJuego> aux = null;
 		if (GameState.Instance.ActiveUserAge < 2) {
-			aux = chuffle (instumentos1);
+			aux = shuffle (instumentos1);
 		} else {
-			aux = chuffle (instrumentos2);
+			aux = shuffle (instrumentos2);
 		}
 
 		for (int i = 0; i < 5; i++) 
@@ -529,7 +529,7 @@ public class ControllerJuegoPreludiScript : MonoBehaviour
 	/// Fisher–Yates shuffles the passed list in place, then returns its first numRespuestas()
 	/// cards. The source list must hold at least that many cards.
 	/// </summary>
-	public List<cartaJuego> chuffle(List<cartaJuego> instrumentos ){
+	public List<cartaJuego> shuffle(List<cartaJuego> instrumentos ){
 
 		List<cartaJuego> auxInstrumentos = new List<cartaJuego>();
 

@@ -39,7 +39,7 @@ public class ImagenPentagramaScript : MonoBehaviour
         pestanyaEfecto.transform.localScale = new Vector3(0, 0, 0);
         StartCoroutine(loadData(GameState.Instance.GameData));
         // Colour comes from IndexesScript; its meaning is not shown here.
-        pestanyaImagen.color = IndexesScript.getPenstanyaColor();
+        pestanyaImagen.color = IndexesScript.getPestanyaColor();
     }
 
     public IEnumerator loadData(IDictionary gameData)
@@ -100,8 +100,7 @@ public class ImagenPentagramaScript : MonoBehaviour
         {
             string url = ("file:///" + Application.persistentDataPath + "/" + GameState.Instance.ActiveUserAge + "_" + GameState.Instance.ActiveUserLanguaje + "/" + ((IDictionary)gameData["pistas"])[pista]).Replace(" ", "%20");
 
-            PestanyaImagenPentagramaScript clonPestanya = null;
-            clonPestanya = Instantiate(pestanyaPrefab.gameObject).GetComponent<PestanyaImagenPentagramaScript>();
+            PestanyaImagenPentagramaScript clonPestanya = Instantiate(pestanyaPrefab.gameObject).GetComponent<PestanyaImagenPentagramaScript>();
             clonPestanya.transform.SetParent(pestanyaPrefab.transform.parent, false);
             clonPestanya.gameObject.SetActive(true);
             clonPestanya.tituloPestanya.text = pista;

@@ -30,7 +30,7 @@ public class ImagenesActivityScript : MonoBehaviour
     {
 
         pestanyaEfecto.transform.localScale = new Vector3(0, 0, 0);
-        pestanyaImagen.color = IndexesScript.getPenstanyaColor();
+        pestanyaImagen.color = IndexesScript.getPestanyaColor();
         StartCoroutine(loadData(GameState.Instance.GameData));
     }
 

@@ -17,7 +17,7 @@ public class IndexViewScript : MonoBehaviour {
 
 	public IEnumerator paintIndex(Paroxe.PdfRenderer.PDFDocument doc) {
 		for (int i = 0; i < doc.GetPageCount () / 2; i++) {
-			GameObject entrada = (GameObject)Instantiate (prefabEntrada);
+			GameObject entrada = Instantiate (prefabEntrada);
 			entrada.transform.SetParent (contenedor.transform, false);
 			entrada.GetComponent<ControBolaScript> ().pagina = i;
 			entrada.GetComponent<Image> ().sprite = mainView.getSprite (i * 2);

@@ -19,22 +19,22 @@ public class IndexesScript : MonoBehaviour {
 		return Mathf.Clamp (GameState.Instance.ActiveUserUnit, 0, coloresPestanya.Length - 1);
 	}
 
-	public static Color getPenstanyaColor() {
+	public static Color getPestanyaColor() {
 		return UtilitiesViewers.hexToColor (coloresPestanya [unidadActiva ()]);
 	}
 
-	public static Color getPenstanyaColor2() {
+	public static Color getPestanyaColor2() {
 		return UtilitiesViewers.hexToColor (coloresPestanya2 [unidadActiva ()]);
 	}
 
 	// The listening game's colours follow the unit's tabs: the strong one for the empty slots and
 	// the play button, the light one for the filled slots and the options.
 	public static Color getColorJuego1() {
-		return getPenstanyaColor ();
+		return getPestanyaColor ();
 	}
 
 	public static Color getColorJuego2() {
-		return getPenstanyaColor2 ();
+		return getPestanyaColor2 ();
 	}
 
 	// Cards dealt in a round of the listening game, all of them offered as options: five for the

@@ -204,7 +204,7 @@ public class MainViewScript : MonoBehaviour {
 			// e.g. document page 10 matches "pagina": "12".
 			if ((((IDictionary)ej["posicion"]) ["pagina"]).Equals ((page + 2).ToString ())) {
 				
-				cancion = ((GameObject)(Instantiate (prefabBtn.gameObject))).GetComponent<CancipnPaginasPlaceholderScript>();
+				cancion = Instantiate (prefabBtn.gameObject).GetComponent<CancipnPaginasPlaceholderScript>();
 				cancion.transform.SetParent (prefabBtn.transform.parent, false);
 				cancion.update (ej);
 				cancion.gameObject.transform.parent = pagaGo.transform;

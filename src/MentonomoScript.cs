@@ -53,12 +53,11 @@ public class MentonomoScript : MonoBehaviour {
 		// -1 in CurrentBPM means the metronome is off; any other value switches it back on at
 		// bpms[indice], not at the stored tempo.
 		if (GameState.Instance.CurrentBPM != -1) {
-			MentonomoScript mentonomoScript=this;
 			int entr=int.Parse(bpms[indice]);
 
 			GameState.Instance.CurrentBPM =entr;
 
-			mentonomoScript.BPM=entr;
+			BPM=entr;
 			dial.text = BPM.ToString ();
 			
 			toogleOn();
@@ -69,8 +68,8 @@ public class MentonomoScript : MonoBehaviour {
 		this.activoTxt.text = UtilitiesViewers.getLocalizedMessage("activoTxt");
 		this.inactivoTxt.text = UtilitiesViewers.getLocalizedMessage("inactivoTxt");
 		this.metronomoTxt.text = UtilitiesViewers.getLocalizedMessage("metronomoTxt");
-		pestanyaSup.color = IndexesScript.getPenstanyaColor ();
-		pestanyaInf.color = IndexesScript.getPenstanyaColor2 ();
+		pestanyaSup.color = IndexesScript.getPestanyaColor ();
+		pestanyaInf.color = IndexesScript.getPestanyaColor2 ();
 	
 	}
 

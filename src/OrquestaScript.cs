@@ -34,7 +34,7 @@ public class OrquestaScript : MonoBehaviour
     void Start()
     {
         pestanyaEfecto.transform.localScale = new Vector3(0, 0, 0);
-        pestanyacolor.color = IndexesScript.getPenstanyaColor();
+        pestanyacolor.color = IndexesScript.getPestanyaColor();
         StartCoroutine(loadData(GameState.Instance.GameData));
     }
 
@@ -119,16 +119,15 @@ public class OrquestaScript : MonoBehaviour
             string url = ("file:///" + Application.persistentDataPath + "/" + GameState.Instance.ActiveUserAge + "_" + GameState.Instance.ActiveUserLanguaje + "/" + ((IDictionary)gameData["pistas"])[pista]).Replace(" ", "%20");
             // "nombres" must hold an entry for every key in "pistas"; the "" + prefix turns a
             // missing value into an empty string.
-            string nameInsrtrumento = "" + ((IDictionary)gameData["nombres"])[pista];
-            PestanyaOrquestaScript clonPestanya = null;
-            clonPestanya = Instantiate(pestanyaPrefab.gameObject).GetComponent<PestanyaOrquestaScript>();
+            string nameInstrumento = "" + ((IDictionary)gameData["nombres"])[pista];
+            PestanyaOrquestaScript clonPestanya = Instantiate(pestanyaPrefab.gameObject).GetComponent<PestanyaOrquestaScript>();
             clonPestanya.transform.SetParent(pestanyaPrefab.transform.parent, false);
             clonPestanya.gameObject.SetActive(true);
             clonPestanya.tituloPestanya.text = pista;
             clonPestanya.urlVideo = url;
-            // Each tab loads its own image as a coroutine owned by this screen, so destroying this
+            // Each tab loads its own track as a coroutine owned by this screen, so destroying this
             // object stops those loads.
-            StartCoroutine(clonPestanya.updateImage(pista, nameInsrtrumento));
+            StartCoroutine(clonPestanya.loadTrack(pista, nameInstrumento));
             pestanyas.Add(clonPestanya);
         }
 

@@ -17,7 +17,7 @@ public class PaginatorInferiorScript : MonoBehaviour {
 		// gets pagina = i.
 		for(int i=0;i<pairpages/2;i++){
 			Debug.Log ("pinto bolas");
-			GameObject bola =(GameObject) GameObject.Instantiate(prefabBtn);
+			GameObject bola = GameObject.Instantiate(prefabBtn);
 			bola.SetActive(true);
 			bola.transform.parent=parentToAtach.transform;
 			bola.GetComponent<ControBolaScript>().pagina=i;

@@ -15,7 +15,7 @@ public class PestanyaOrquestaScript : MonoBehaviour {
 	/// <summary>
 	/// Shows the part's name on the tab and loads its track from urlVideo into audioSrc.
 	/// </summary>
-	public IEnumerator updateImage(string pista, string nombre) {
+	public IEnumerator loadTrack(string pista, string nombre) {
 		tituloPestanya.text = nombre;
 		WWW www = new WWW(urlVideo);
 		yield return www;

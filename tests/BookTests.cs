@@ -119,7 +119,7 @@ public class BookTests
 			OpenBook(world, 20);
 			Assert.False(Player.Find("demo").activeInHierarchy);
 			Assert.Equal(0, GameState.Instance.ActiveUserUnit);
-			Color first = IndexesScript.getPenstanyaColor();
+			Color first = IndexesScript.getPestanyaColor();
 			Assert.False(Player.Find("prev").activeSelf);
 			Player.Execute("call MainView MainViewScript.previusPage");
 			Assert.Equal("0", Text("p1"));
@@ -135,7 +135,7 @@ public class BookTests
 
 			// The units start at pages 2, 8, 14, 20...: page 18 is in unit 3.
 			Assert.Equal(3, GameState.Instance.ActiveUserUnit);
-			Assert.NotEqual(first, IndexesScript.getPenstanyaColor());
+			Assert.NotEqual(first, IndexesScript.getPestanyaColor());
 			Player.Execute("call MainView MainViewScript.goToPage 8");
 			Assert.Equal(2, GameState.Instance.ActiveUserUnit);
 		}

@@ -208,7 +208,7 @@ public class MusicTests
 			Assert.Equal("60", Get<Text>("dial").text);
 			Assert.Equal("Andante", Get<Text>("name").text);
 			Assert.Equal("Inactivo", Get<Text>("inactivoTxt").text);
-			Assert.Equal(IndexesScript.getPenstanyaColor2(), Get<RawImage>("pestanyaInf").color);
+			Assert.Equal(IndexesScript.getPestanyaColor2(), Get<RawImage>("pestanyaInf").color);
 			Assert.Equal(0, Ticks(1.5f));
 
 			Player.Execute("call Mentonomo MentonomoScript.toogleOn");
@@ -302,7 +302,7 @@ public class MusicTests
 			Player.Start("PentagramaScene");
 			Assert.Equal("PENTAGRAMA", Get<Text>("titulo").text);
 			Assert.Equal(new Color(0.02745098f, 0.5294118f, 0.5764706f, 0.8f), Get<Image>("menuButton").color);
-			Assert.Equal(IndexesScript.getPenstanyaColor(), Get<RawImage>("franja").color);
+			Assert.Equal(IndexesScript.getPestanyaColor(), Get<RawImage>("franja").color);
 			Player.Execute("call menuButton ButtonController.gotoBack");
 			Assert.Null(Player.Find("Pentagrama"));
 
